@@ -1,7 +1,5 @@
 using System.Drawing;
 using SOLVETRA.Debug;
-using SOLVETRA.Types;
-using SOLVETRA.ImageUtilities;
 
 namespace SOLVETRA.ImageRecognition
 {

@@ -1,5 +1,4 @@
 using System.Drawing;
-using SOLVETRA.Types;
 
 namespace SOLVETRA.ImageRecognition
 {

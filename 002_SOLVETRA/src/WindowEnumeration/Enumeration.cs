@@ -2,9 +2,7 @@ using System;
 using System.Text;
 using System.Collections.Generic;
 using SOLVETRA.Win32;
-using SOLVETRA.Win32API;
 using SOLVETRA.Debug;
-using SOLVETRA.Types;
 
 namespace SOLVETRA.WindowEnumeration
 {

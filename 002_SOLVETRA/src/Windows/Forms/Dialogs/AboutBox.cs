@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
-using SOLVETRA.Version;
 using SOLVETRA.Debug;
 using System.Drawing;
 

@@ -1,7 +1,6 @@
 using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
-using SOLVETRA.Windows.Forms.Tools;
 using DevExpress.XtraEditors;
 
 namespace SOLVETRA.Windows.Forms.Dialogs
