@@ -7,7 +7,7 @@ using System.Windows.Forms;
 using SOLVETRA.Debug;
 using SOLVETRA.IO;
 using SOLVETRA.Win32;
-using SOLVETRA.Win32.Structures;
+using static SOLVETRA.Win32.Structures;
 
 namespace SOLVETRA
 {

@@ -81,7 +81,7 @@ namespace SOLVETRA {
         if (icons == null) {
           return;
         }
-        BinaryWriter bw = ReaderWriterManagement.Manager.CreateWriter(filename, true);
+        BinaryWriter bw = IO.ReaderWriterManagement.Manager.CreateWriter(filename, true);
 
         int headerLength = 0;
         for (int i = 0; i < icons.Count; i++) {
@@ -123,7 +123,7 @@ namespace SOLVETRA {
           }
         }
 
-        ReaderWriterManagement.Manager.ReleaseWriter(bw);
+        IO.ReaderWriterManagement.Manager.ReleaseWriter(bw);
         // The file is written in plain form first and encrypted afterwards, so the writer must be
         // released before encryption.
         IO.File.EncryptFile(filename);

@@ -183,9 +183,9 @@ namespace SOLVETRA {
       //-------------------------------------------------------------------------------
       public static string CombineWithApplicationStartupPath(params string[] arguments) {
         if (arguments == null || arguments.Length == 0) {
-          return Application.StartupPath;
+          return System.Windows.Forms.Application.StartupPath;
         }
-        string path = Application.StartupPath;
+        string path = System.Windows.Forms.Application.StartupPath;
         for (int i = 0; i < arguments.Length; i++) {
           path = System.IO.Path.Combine(path, arguments[i]);
         }

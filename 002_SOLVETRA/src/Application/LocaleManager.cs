@@ -253,8 +253,8 @@ namespace SOLVETRA.Application
         /// </summary>
         public void SetLanguageStringsForControls(Form form, int level)
         {
-            String controlname = form.Name;
-            String controlText = form.Text;
+            string controlname = form.Name;
+            string controlText = form.Text;
 
             string newControlText =
                 ApplicationObject.CurrentApplication.LocaleManager.GetLocaleStringFromSection("controls", controlname);
@@ -278,13 +278,13 @@ namespace SOLVETRA.Application
 
                 // Unnamed controls get no entry of their own; their children are visited with the
                 // same prefix.
-                if (!String.IsNullOrEmpty(control.Name))
+                if (!string.IsNullOrEmpty(control.Name))
                 {
-                    String controlname = control.Name;
-                    if (!String.IsNullOrEmpty(prefix))
+                    string controlname = control.Name;
+                    if (!string.IsNullOrEmpty(prefix))
                         controlname = prefix + "_" + controlname;
 
-                    String controlText = control.Text;
+                    string controlText = control.Text;
 
                     string newControlText =
                         ApplicationObject.CurrentApplication.LocaleManager.GetLocaleStringFromSection("controls", controlname);
@@ -395,7 +395,7 @@ namespace SOLVETRA.Application
                             // Each radio item is keyed by its index, for example
                             // prefix_RadioGroup1_0 and prefix_RadioGroup1_1, so reordering the
                             // items moves their translations.
-                            String newControlname = prefix + "_" + ctrl.Name + "_" + i.ToString();
+                            string newControlname = prefix + "_" + ctrl.Name + "_" + i.ToString();
                             string newControlText2 =
                                 ApplicationObject.CurrentApplication.LocaleManager.GetLocaleStringFromSection("controls", newControlname);
 
@@ -408,7 +408,7 @@ namespace SOLVETRA.Application
                         DevExpress.XtraTab.XtraTabControl ctrl = (DevExpress.XtraTab.XtraTabControl)(Control)control;
                         for (int i = 0; i < ctrl.TabPages.Count; i++)
                         {
-                            String newControlname = prefix + "_" + ctrl.TabPages[i].Name;
+                            string newControlname = prefix + "_" + ctrl.TabPages[i].Name;
                             string newControlText2 =
                                 ApplicationObject.CurrentApplication.LocaleManager.GetLocaleStringFromSection("controls", newControlname);
 
@@ -424,7 +424,7 @@ namespace SOLVETRA.Application
 
                         for (int i = 0; i < ctrl.Groups.Count; i++)
                         {
-                            String newControlname = prefix + "_" + ctrl.Groups[i].Name;
+                            string newControlname = prefix + "_" + ctrl.Groups[i].Name;
                             string newControlText2 =
                                 ApplicationObject.CurrentApplication.LocaleManager.GetLocaleStringFromSection("controls", newControlname);
 
@@ -432,7 +432,7 @@ namespace SOLVETRA.Application
                         }
                         for (int i = 0; i < ctrl.Items.Count; i++)
                         {
-                            String newControlname = prefix + "_" + ctrl.Items[i].Name;
+                            string newControlname = prefix + "_" + ctrl.Items[i].Name;
                             string newControlText2 =
                                 ApplicationObject.CurrentApplication.LocaleManager.GetLocaleStringFromSection("controls", newControlname);
 
@@ -452,10 +452,10 @@ namespace SOLVETRA.Application
                             {
                                 DevExpress.XtraGrid.Columns.GridColumn column = view.Columns[i];
 
-                                String newControlname = prefix + "_" + column.Name;
+                                string newControlname = prefix + "_" + column.Name;
                                 string newControlText2 =
                                     ApplicationObject.CurrentApplication.LocaleManager.GetLocaleStringFromSection("controls", newControlname);
-                                string newControlTooltip =
+                                newControlTooltip =
                                     ApplicationObject.CurrentApplication.LocaleManager.GetLocaleStringFromSection(
                                         "controls_tooltips", newControlname + "_tooltip");
 
@@ -473,7 +473,7 @@ namespace SOLVETRA.Application
                         for (int i = 0; i < ctrl.Pages.Count; i++)
                         {
                             var page = ctrl.Pages[i];
-                            String newControlname = prefix + "_" + page.Name;
+                            string newControlname = prefix + "_" + page.Name;
                             string newControlText2 =
                                 ApplicationObject.CurrentApplication.LocaleManager.GetLocaleStringFromSection("controls", newControlname);
 
@@ -498,7 +498,7 @@ namespace SOLVETRA.Application
                             {
                                 var item = (DevExpress.XtraBars.BarStaticItem)ctrl.Items[i];
 
-                                String newControlname = prefix + "_" + item.Name;
+                                string newControlname = prefix + "_" + item.Name;
                                 string newControlText2 =
                                     ApplicationObject.CurrentApplication.LocaleManager.GetLocaleStringFromSection("controls", newControlname);
 
@@ -509,10 +509,10 @@ namespace SOLVETRA.Application
                                 var item = (DevExpress.XtraBars.BarButtonItem)ctrl.Items[i];
 
 
-                                String newControlname = prefix + "_" + item.Name;
+                                string newControlname = prefix + "_" + item.Name;
                                 string newControlText2 =
                                     ApplicationObject.CurrentApplication.LocaleManager.GetLocaleStringFromSection("controls", newControlname);
-                                string newControlTooltip =
+                                newControlTooltip =
                                     ApplicationObject.CurrentApplication.LocaleManager.GetLocaleStringFromSection(
                                         "controls_tooltips", newControlname + "_tooltip");
                                 string newControlDescription =
@@ -530,10 +530,10 @@ namespace SOLVETRA.Application
                             {
                                 var item = (DevExpress.XtraBars.BarCheckItem)ctrl.Items[i];
 
-                                String newControlname = prefix + "_" + item.Name;
+                                string newControlname = prefix + "_" + item.Name;
                                 string newControlText2 =
                                     ApplicationObject.CurrentApplication.LocaleManager.GetLocaleStringFromSection("controls", newControlname);
-                                string newControlTooltip =
+                                newControlTooltip =
                                     ApplicationObject.CurrentApplication.LocaleManager.GetLocaleStringFromSection(
                                         "controls_tooltips", newControlname + "_tooltip");
                                 string newControlDescription =
@@ -549,7 +549,7 @@ namespace SOLVETRA.Application
                             {
                                 var item = (DevExpress.XtraBars.BarSubItem)ctrl.Items[i];
 
-                                String newControlname = prefix + "_" + item.Name;
+                                string newControlname = prefix + "_" + item.Name;
                                 string newControlText2 =
                                     ApplicationObject.CurrentApplication.LocaleManager.GetLocaleStringFromSection("controls", newControlname);
                                

@@ -24,7 +24,7 @@ namespace SOLVETRA.CSharp
     ///	  <returns>
     ///	  An assembly compiled from the source code.
     ///	  </returns>
-    public static Assembly BuildAssembly(String code, String[] referencedAssemblies, ref String errorOutput, string path)
+    public static Assembly BuildAssembly(string code, string[] referencedAssemblies, ref string errorOutput, string path)
     {
       // Returns null on compile errors or on any exception. errorOutput is set only for compile
       // errors; otherwise it keeps the caller's value.
@@ -92,7 +92,7 @@ namespace SOLVETRA.CSharp
     ///	  <returns>
     ///	  An assembly compiled from the source code.
     ///	  </returns>
-    public static Assembly BuildAssembly(String code, String[] referencedAssemblies, ref String errorOutput)
+    public static Assembly BuildAssembly(string code, string[] referencedAssemblies, ref string errorOutput)
     {
       // A null path compiles in memory and writes no file.
       return BuildAssembly(code, referencedAssemblies, ref errorOutput, null);

@@ -291,6 +291,16 @@ namespace SOLVETRA.Debug {
         }
 
         /// <summary>
+        /// Schreibt Zeile in Logdatei mit dem Level als <see cref="LogLevel"/>.
+        /// </summary>
+        /// <param name="debugLine">Ausgabezeile.</param>
+        /// <param name="logLevel">Debug Level.</param>
+        /// <returns>Erfolg</returns>
+        public static bool Write(string debugLine, LogLevel logLevel) {
+            return Write(debugLine, (int)logLevel);
+        }
+
+        /// <summary>
         /// Schreibt Zeile in Logdatei.
         /// </summary>
         /// <param name="debugLine">Ausgabezeile.</param>

@@ -1005,7 +1005,7 @@ namespace SOLVETRA.FlowChart
         public void LoadStrategy()
         {
             string filename = SOLVETRA.Windows.Forms.Dialogs.OpenSaveFileDialog.GetFilename(
-                true, "Bitte Dateinamen auswählen", "xml", Application.StartupPath);
+                true, "Bitte Dateinamen auswählen", "xml", System.Windows.Forms.Application.StartupPath);
 
             if (filename != null)
             {

@@ -369,7 +369,7 @@ namespace SOLVETRA.IO
                     for (int j = 0; j < foundFiles.Length; ++j)
                     {
                         if (currentFileNameHandler != null)
-                            currentFileNameHandler(Path.GetFileName(foundFiles[j]));
+                            currentFileNameHandler(System.IO.Path.GetFileName(foundFiles[j]));
 
                         // Check whether the user wants the file.
                         Search.WantedFileResult wantedResult = WantedFileResult.FileNotWanted;

@@ -223,7 +223,7 @@ namespace SOLVETRA.ImageRecognition
         {
             foreach (char c in symbolString.ToCharArray())
             {
-                Symbol symbol = this.CreateSymbolFromString(new String(c, 1), font, size, bold, useAntialiasing);
+                Symbol symbol = this.CreateSymbolFromString(new string(c, 1), font, size, bold, useAntialiasing);
                 this.symbolList.Add(symbol);
             }
         }

@@ -173,9 +173,9 @@ namespace SOLVETRA.Database
         /// assigned before ExecuteQuery or ExecuteQuerySA is called.
         /// </summary>
         public static Base m_oDatabaseAccess = null;
-        private String m_sTable;
+        private string m_sTable;
         private QueryType m_eType;
-        private String m_sSelectClause;
+        private string m_sSelectClause;
         private ListDictionary m_oWhereClause;
         private ListDictionary m_oAddItems;
         private ListDictionary m_oSetClause;
@@ -184,7 +184,7 @@ namespace SOLVETRA.Database
         /// With in_bExecute set, the query runs at once inside the constructor, before any clauses
         /// can be added; it is silently skipped while no database access is assigned.
         /// </summary>
-        public Query(QueryType in_eType, String in_sTable, bool in_bExecute)
+        public Query(QueryType in_eType, string in_sTable, bool in_bExecute)
         {
             m_sTable = in_sTable;
             m_eType = in_eType;
@@ -194,7 +194,7 @@ namespace SOLVETRA.Database
             }
         }
 
-        public String Table
+        public string Table
         {
             get { return m_sTable; }
             set { m_sTable = value; }
@@ -206,7 +206,7 @@ namespace SOLVETRA.Database
             set { m_eType = value; }
         }
 
-        public String SelectClause
+        public string SelectClause
         {
             get { return m_sSelectClause;}
             set { m_sSelectClause = value; }
@@ -233,30 +233,30 @@ namespace SOLVETRA.Database
         /// <summary>
         /// Runs immediately with no clauses added, since Truncate needs only the table name.
         /// </summary>
-        public static void Truncate(String in_sTable)
+        public static void Truncate(string in_sTable)
         {
             new Query(QueryType.Truncate, in_sTable, true);
         }
 
-        public static Query DeleteQuery(String in_sTable)
+        public static Query DeleteQuery(string in_sTable)
         {
             Query oReturn = new Query(QueryType.Delete, in_sTable, false);
             return oReturn;
         }
 
-        public static Query InsertQuery(String in_sTable)
+        public static Query InsertQuery(string in_sTable)
         {
             Query oReturn = new Query(QueryType.Insert, in_sTable, false);
             return oReturn;
         }
 
-        public static Query UpdateQuery(String in_sTable)
+        public static Query UpdateQuery(string in_sTable)
         {
             Query oReturn = new Query(QueryType.Update, in_sTable, false);
             return oReturn;
         }
 
-        public static Query SelectQuery(String in_sTable, String in_sSelectClause)
+        public static Query SelectQuery(string in_sTable, string in_sSelectClause)
         {
             Query oReturn = new Query(QueryType.Select, in_sTable, false);
             oReturn.SelectClause = in_sSelectClause;
@@ -266,14 +266,14 @@ namespace SOLVETRA.Database
         /// <summary>
         /// Uses "*" as the select list, so every column is returned.
         /// </summary>
-        public static Query SelectQuery(String in_sTable)
+        public static Query SelectQuery(string in_sTable)
         {
             Query oReturn = new Query(QueryType.Select, in_sTable, false);
             oReturn.SelectClause = "*";
             return oReturn;
         }
 
-        public static Query CountQuery(String in_sTable)
+        public static Query CountQuery(string in_sTable)
         {
             Query oReturn = new Query(QueryType.Count, in_sTable, false);
             return oReturn;
@@ -310,7 +310,7 @@ namespace SOLVETRA.Database
         /// ListDictionary keys must be unique: adding the same column twice in any clause throws
         /// ArgumentException. Entries keep their insertion order.
         /// </summary>
-        public void AddWhereClause(String in_sKey, String in_sValue)
+        public void AddWhereClause(string in_sKey, string in_sValue)
         {
             if (m_oWhereClause == null)
             {
@@ -319,7 +319,7 @@ namespace SOLVETRA.Database
             m_oWhereClause.Add(in_sKey, new ClauseItem(QueryCondition.Equal, ClauseType.String, in_sValue));
         }
 
-        public void AddWhereClause(String in_sKey, int in_nValue)
+        public void AddWhereClause(string in_sKey, int in_nValue)
         {
             if (m_oWhereClause == null)
             {
@@ -328,7 +328,7 @@ namespace SOLVETRA.Database
             m_oWhereClause.Add(in_sKey, new ClauseItem(QueryCondition.Equal, ClauseType.Int, in_nValue));
         }
 
-        public void AddWhereClause(String in_sKey, float in_fValue)
+        public void AddWhereClause(string in_sKey, float in_fValue)
         {
             if (m_oWhereClause == null)
             {
@@ -337,7 +337,7 @@ namespace SOLVETRA.Database
             m_oWhereClause.Add(in_sKey, new ClauseItem(QueryCondition.Equal, ClauseType.Float, in_fValue));
         }
 
-        public void AddWhereClause(String in_sKey, double in_dValue)
+        public void AddWhereClause(string in_sKey, double in_dValue)
         {
             if (m_oWhereClause == null)
             {
@@ -346,7 +346,7 @@ namespace SOLVETRA.Database
             m_oWhereClause.Add(in_sKey, new ClauseItem(QueryCondition.Equal, ClauseType.Double, in_dValue));
         }
 
-        public void AddWhereClause(String in_sKey, QueryCondition in_eCondition, String in_sValue)
+        public void AddWhereClause(string in_sKey, QueryCondition in_eCondition, string in_sValue)
         {
             if (m_oWhereClause == null)
             {
@@ -354,7 +354,7 @@ namespace SOLVETRA.Database
             }
             m_oWhereClause.Add(in_sKey, new ClauseItem(in_eCondition, ClauseType.String, in_sValue));
         }
-        public void AddWhereClause(String in_sKey, QueryCondition in_eCondition, int in_nValue)
+        public void AddWhereClause(string in_sKey, QueryCondition in_eCondition, int in_nValue)
         {
             if (m_oWhereClause == null)
             {
@@ -366,7 +366,7 @@ namespace SOLVETRA.Database
         /// <summary>
         /// A null string is stored as empty text, so the column is set to '' rather than NULL.
         /// </summary>
-        public void AddSetClause(String in_sKey, String in_sValue)
+        public void AddSetClause(string in_sKey, string in_sValue)
         {
             if (m_oSetClause == null)
             {
@@ -375,7 +375,7 @@ namespace SOLVETRA.Database
             m_oSetClause.Add(in_sKey, new ClauseItem(ClauseType.String, in_sValue != null ? in_sValue : ""));
         }
 
-        public void AddSetClause(String in_sKey, int in_nValue)
+        public void AddSetClause(string in_sKey, int in_nValue)
         {
             if (m_oSetClause == null)
             {
@@ -384,7 +384,7 @@ namespace SOLVETRA.Database
             m_oSetClause.Add(in_sKey, new ClauseItem(ClauseType.Int, in_nValue));
         }
 
-        public void AddInsertItem(String in_sKey, String in_sValue)
+        public void AddInsertItem(string in_sKey, string in_sValue)
         {
             if (m_oAddItems == null)
             {
@@ -393,7 +393,7 @@ namespace SOLVETRA.Database
             m_oAddItems.Add(in_sKey, new ClauseItem(ClauseType.String, in_sValue != null ? in_sValue : ""));
         }
 
-        public void AddInsertItem(String in_sKey, bool in_bValue)
+        public void AddInsertItem(string in_sKey, bool in_bValue)
         {
             if (m_oAddItems == null)
             {
@@ -402,7 +402,7 @@ namespace SOLVETRA.Database
             m_oAddItems.Add(in_sKey, new ClauseItem(ClauseType.Bool, in_bValue));
         }
 
-        public void AddInsertItem(String in_sKey, byte in_nValue)
+        public void AddInsertItem(string in_sKey, byte in_nValue)
         {
             if (m_oAddItems == null)
             {
@@ -411,7 +411,7 @@ namespace SOLVETRA.Database
             m_oAddItems.Add(in_sKey, new ClauseItem(ClauseType.Byte, in_nValue));
         }
 
-        public void AddInsertItem(String in_sKey, int in_nValue)
+        public void AddInsertItem(string in_sKey, int in_nValue)
         {
             if (m_oAddItems == null)
             {
@@ -420,7 +420,7 @@ namespace SOLVETRA.Database
             m_oAddItems.Add(in_sKey, new ClauseItem(ClauseType.Int, in_nValue));
         }
 
-        public void AddInsertItem(String in_sKey, long in_nValue)
+        public void AddInsertItem(string in_sKey, long in_nValue)
         {
             if (m_oAddItems == null)
             {
@@ -429,7 +429,7 @@ namespace SOLVETRA.Database
             m_oAddItems.Add(in_sKey, new ClauseItem(ClauseType.Long, in_nValue));
         }
 
-        public void AddInsertItem(String in_sKey, float in_fValue)
+        public void AddInsertItem(string in_sKey, float in_fValue)
         {
             if (m_oAddItems == null)
             {
@@ -438,7 +438,7 @@ namespace SOLVETRA.Database
             m_oAddItems.Add(in_sKey, new ClauseItem(ClauseType.Float, in_fValue));
         }
 
-        public void AddInsertItem(String in_sKey, double in_dValue)
+        public void AddInsertItem(string in_sKey, double in_dValue)
         {
             if (m_oAddItems == null)
             {
@@ -452,9 +452,9 @@ namespace SOLVETRA.Database
         /// with items 'O''Brien', 3 and 1.5 and separator ',': 'O''Brien',3,1.5. Throws if no
         /// insert item was added.
         /// </summary>
-        public String GetQueryValuesAsString(char in_cSeparator)
+        public string GetQueryValuesAsString(char in_cSeparator)
         {
-            String sReturn = "";
+            string sReturn = "";
             int nElement = 0;
             foreach (System.Collections.DictionaryEntry de in m_oAddItems)
             {

@@ -22,7 +22,7 @@ namespace SOLVETRA.Windows.Forms.Dialogs
 		/// <param name="title">The application title.</param>
 		/// <param name="version">The application version, as will be displayed.</param>
 		/// <param name="filename">The absolute or relative path to the splash image (not verified).</param>
-		public AboutBox(Icon icon, string title, string version, String filename)
+		public AboutBox(Icon icon, string title, string version, string filename)
 		{
 			InitializeComponent();
 			this.Icon = icon;

@@ -83,7 +83,7 @@ namespace SOLVETRA.Windows.Forms.Dialogs
 		{
 			InitializeComponent();
 
-			Application.DoEvents();
+			System.Windows.Forms.Application.DoEvents();
 
 			ThreadStart starter = new ThreadStart(         this.Start        );  
 			thread = new Thread(starter);
@@ -111,7 +111,7 @@ namespace SOLVETRA.Windows.Forms.Dialogs
 			wait.labelControlPleaseWait.Text = message;
 			wait.Text = caption;
 			wait.marqueeProgressBarControlWait.Text = caption;
-			Application.DoEvents();
+			System.Windows.Forms.Application.DoEvents();
 			return wait;
 		}
 
@@ -138,7 +138,7 @@ namespace SOLVETRA.Windows.Forms.Dialogs
 				// about half a second after Stop clears keepGoing.
 				while (this.keepGoing) 
 				{ 
-					Application.DoEvents(); 
+					System.Windows.Forms.Application.DoEvents(); 
 					Thread.Sleep(500); 
 				} 
 			} 

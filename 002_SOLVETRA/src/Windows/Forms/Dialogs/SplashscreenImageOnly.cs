@@ -73,7 +73,7 @@ namespace SOLVETRA.Windows.Forms.Dialogs
 
 			// Pumps pending messages so the new text paints even while startup work blocks the UI
 			// thread.
-			Application.DoEvents();
+			System.Windows.Forms.Application.DoEvents();
 		}
 
 		private void pictureEdit_Click(object sender, System.EventArgs e)
