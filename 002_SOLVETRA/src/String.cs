@@ -109,11 +109,11 @@ namespace SOLVETRA
 		}
 
 		/// <summary>
-		/// Parses a decimal with '.' as decimal point; 0 when the text is no number.
+		/// Parses a decimal in the current culture; 0 when the text is no number.
 		/// </summary>
 		public static decimal ToDecimal(string s)
 		{
-			return ToDecimal(s, CultureInfo.InvariantCulture);
+			return ToDecimal(s, CultureInfo.CurrentCulture);
 		}
 
 		/// <summary>

@@ -1,0 +1,89 @@
+using System.IO;
+using System.Windows.Forms;
+using SOLVETRA.Application;
+using SOLVETRA.Debug;
+using SOLVETRA.IO.Parsers;
+using Xunit;
+
+namespace Tests
+{
+    public class CoreTests
+    {
+        private static string NewFolder()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(dir);
+            return dir;
+        }
+
+        [Fact]
+        public void IniFileLoadsIncludesQueriesAndSavesForReload()
+        {
+            string dir = NewFolder();
+            File.WriteAllText(Path.Combine(dir, "main.ini"), "top = 1\n[main]\nname = first\n#include extra.ini\n");
+            File.WriteAllText(Path.Combine(dir, "extra.ini"), "[extra]\nValue = 2.5\n");
+            IniFile ini = new IniFile();
+            ini.ReadFromFile(Path.Combine(dir, "main.ini"));
+            Assert.Equal("1", ini.GetFromSection("@", "top"));
+            Assert.Equal("first", ini.GetFromSection("main", "name"));
+            Assert.Equal("2.5", ini.GetFromSection("extra", "value"));
+            Assert.Null(ini.GetFromSection("main", "missing"));
+
+            ini.IniData["main"]["name"] = "with \"quotes\" = kept";
+            string saved = Path.Combine(dir, "sub", "saved.ini");
+            ini.SaveToFile(saved);
+            IniFile reloaded = new IniFile();
+            reloaded.ReadFromFile(saved);
+            Assert.Equal("with \"quotes\" = kept", reloaded.GetFromSection("main", "name"));
+            Assert.Equal(2.5m, reloaded.GetDecimal(reloaded.GetFromSection("extra", "value")));
+        }
+
+        [Fact]
+        public void LocaleManagerSwitchesLocalesAndLooksUpStrings()
+        {
+            string dir = NewFolder();
+            File.WriteAllText(Path.Combine(dir, "index.ini"), "[en]\nlanguage = English\nlocalefile = en.ini\n[de]\nlanguage = Deutsch\nlocalefile = de.ini\n");
+            File.WriteAllText(Path.Combine(dir, "en.ini"), "[misc]\nhello = Hello\\nworld\n");
+            File.WriteAllText(Path.Combine(dir, "de.ini"), "[misc]\nhello = Hallo\\nWelt\n");
+            LocaleManager locales = new LocaleManager(Path.Combine(dir, "index.ini"));
+            Assert.Equal(new[] { "en", "de" }, locales.RegisteredLocales);
+            Assert.Equal("Deutsch", locales.GetLanguageString("de"));
+
+            locales.CurrentLocale = "de";
+            Assert.Equal("Hallo\nWelt", locales.GetLocaleStringFromSection("misc", "hello"));
+            locales.CurrentLocale = "en";
+            Assert.Equal("Hello\nworld", locales.GetLocaleStringFromSection("misc", "hello"));
+            Assert.Equal("?missing", locales.GetLocaleStringFromSection("misc", "missing"));
+            locales.CurrentLocale = "fr";
+            Assert.Equal("en", locales.CurrentLocale);
+        }
+
+        [Fact]
+        public void PathCombineKeepsLaterPartsBelowTheFirst()
+        {
+            Assert.Equal(Path.Combine("a", "b", "c"), SOLVETRA.IO.Path.Combine("a", "/b", "\\c"));
+            Assert.Equal(Path.Combine(Application.StartupPath, "templates", "x.html"),
+                SOLVETRA.IO.Path.CombineWithApplicationStartupPath("templates", "x.html"));
+        }
+
+        [Fact]
+        public void LogWritesStampedLinesToTheFileAndListsEachTextOnce()
+        {
+            string file = Path.Combine(NewFolder(), "log.txt");
+            Log.Logfile = file;
+            try
+            {
+                Log.Write("same text");
+                Log.Write("same text");
+                string[] lines = File.ReadAllLines(file);
+                Assert.Matches(@"^\d\d:\d\d:\d\d\.\d\d -- same text$", lines[lines.Length - 1]);
+                Assert.Equal(2, System.Array.FindAll(lines, l => l.EndsWith("-- same text")).Length);
+                Assert.Single(Log.DebugOutputLines.FindAll(l => l.Line.EndsWith("-- same text")));
+            }
+            finally
+            {
+                Log.Logfile = null;
+            }
+        }
+    }
+}
