@@ -44,10 +44,10 @@ namespace SOLVETRA.CSharp
                         MethodInfo[] methodInfo = type.GetMethods();
                         for (int i = 0; i < methodInfo.Length; i++)
                         {
-                            // Add throws on a name already present, so a class with overloaded
-                            // public methods makes this constructor throw. GetMethods also lists
-                            // inherited public methods such as ToString.
-                            methods.Add(methodInfo[i].Name, methodInfo[i]);
+                            // The first method of a name is kept, so of overloaded public methods
+                            // only one can be called. GetMethods also lists inherited public
+                            // methods such as ToString.
+                            if (!methods.ContainsKey(methodInfo[i].Name)) methods.Add(methodInfo[i].Name, methodInfo[i]);
                         }
                     }
                 }
@@ -73,7 +73,7 @@ namespace SOLVETRA.CSharp
                 }
                 else
                 {
-                    SOLVETRA.Debug.Log.Write("CompiledAssemblyAccess " + className + ", GetString: missing method " + methodName, SOLVETRA.Debug.LogLevel.Warn);
+                    SOLVETRA.Debug.Log.Write("CompiledAssemblyAccess " + className + ", Execute: missing method " + methodName, SOLVETRA.Debug.LogLevel.Warn);
                 }
             }
             catch (Exception ex)

@@ -783,9 +783,8 @@ namespace SOLVETRA.FlowChart
                 // is a block defined at this logic block
                 if (!string.IsNullOrEmpty(logicBlock.JoinedBlock))
                 {
-                    // Script methods receive (data, this block's Parameters, args[1], args[2]), so
-                    // args must hold at least three entries here. That means the public overload
-                    // needs at least two extra arguments.
+                    // Script methods receive (data, this block's Parameters, args[1], args[2]); the
+                    // public overload fills missing extra arguments with null.
                     object[] defaultParameters = new object[] {
                         args[0], logicBlock.Parameters, args[1], args[2]
                     };
@@ -873,9 +872,9 @@ namespace SOLVETRA.FlowChart
             // create default parameters
             // this default parameters always grow
             // with time
-            object[] defaultParameters = new object[args.Length == 0 ? 1 : args.Length + 1];
+            object[] defaultParameters = new object[System.Math.Max(args.Length + 1, 3)];
             defaultParameters[0] = gameData;
-            for (int c = 1; c < defaultParameters.Length; c++)
+            for (int c = 1; c <= args.Length; c++)
             {
                 defaultParameters[c] = args[c - 1];
             }
@@ -967,7 +966,7 @@ namespace SOLVETRA.FlowChart
             LastFilename = xmlFilename;
             if (openedFileChanged != null)
             {
-                openedFileChanged(filename);
+                openedFileChanged(xmlFilename);
             }
         }
 
@@ -1009,9 +1008,9 @@ namespace SOLVETRA.FlowChart
 
             if (filename != null)
             {
-                // The extension check is case-sensitive; any other extension is read with the
-                // binary loader.
-                if (Path.GetExtension(filename) == ".xml")
+                // The extension check ignores case; any other extension is read with the binary
+                // loader.
+                if (Path.GetExtension(filename).ToLower() == ".xml")
                 {
                     LoadStrategyFromXML(filename);
                 }

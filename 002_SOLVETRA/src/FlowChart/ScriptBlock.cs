@@ -49,9 +49,9 @@ namespace SOLVETRA.FlowChart
         {
             get
             {
-                // Each match is the text between "return" and the next semicolon, so a return with
-                // no value or one spanning a nested semicolon yields a partial or empty exit name.
-                string[] returns = SOLVETRA.Text.RegularExpressions.MatchAll("return(.*?);", code);
+                // Each match is the text between the word "return" and the next semicolon, so a return
+                // with no value or one spanning a nested semicolon yields a partial or empty exit name.
+                string[] returns = SOLVETRA.Text.RegularExpressions.MatchAll("\\breturn\\b(.*?);", code);
                 List<string> result = new List<string>();
                 for (int i = 0; i < returns.Length; ++i)
                     result.Add(returns[i].Trim().Replace("(", string.Empty).Replace(")", string.Empty).Replace("\"", string.Empty));
