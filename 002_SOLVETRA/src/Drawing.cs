@@ -225,6 +225,8 @@ namespace SOLVETRA
 		/// </summary>
 		public static Bitmap GetDesktopWindowCaptureAsBitmap()
 		{
+			Graphics gfxBmp = null;
+			IntPtr dstHdc = IntPtr.Zero;
 			try
 			{
 				System.Drawing.Rectangle screenBounds = System.Drawing.Rectangle.Empty;
@@ -239,12 +241,12 @@ namespace SOLVETRA
 
 				Bitmap bitmap = new Bitmap(screenBounds.Width, screenBounds.Height);
 				
-				Graphics gfxBmp = Graphics.FromImage(bitmap);
+				gfxBmp = Graphics.FromImage(bitmap);
 				gfxBmp.CompositingQuality = System.Drawing.Drawing2D.CompositingQuality.HighSpeed;
 				// The background fill shows through in gaps between monitors of differing sizes.
 				gfxBmp.FillRectangle(SystemBrushes.Desktop, 0, 0, screenBounds.Width - screenBounds.X, screenBounds.Height - screenBounds.Y);
 				
-				IntPtr dstHdc = gfxBmp.GetHdc();
+				dstHdc = gfxBmp.GetHdc();
 
 				foreach (Screen screen in screens)
 				{
@@ -275,7 +277,9 @@ namespace SOLVETRA
 			}
 			catch (Exception)
 			{
-				
+				// A Graphics left holding its HDC fails when it is finalized, so both are let go here.
+				if (dstHdc != IntPtr.Zero) gfxBmp.ReleaseHdc(dstHdc);
+				if (gfxBmp != null) gfxBmp.Dispose();
 			}
 			return null;
 		}

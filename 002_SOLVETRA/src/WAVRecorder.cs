@@ -37,7 +37,7 @@ namespace SOLVETRA {
       public static void StopRecording(string filename) {
         // The file name is quoted so paths containing spaces stay one MCI argument; it relies on
         // the "capture" alias opened by StartRecording.
-        string saveString = String.Format("save capture \"{0}\"", filename);
+        string saveString = string.Format("save capture \"{0}\"", filename);
         Win32.DLLImports.mciSendString(saveString, null, 0, IntPtr.Zero);
         // Closing after the save frees the alias so a later StartRecording can open it again.
         Win32.DLLImports.mciSendString("close capture", null, 0, IntPtr.Zero);

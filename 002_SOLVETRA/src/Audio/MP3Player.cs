@@ -23,7 +23,7 @@ namespace SOLVETRA.Audio
 
 			bool playing = false;
 
-			StringBuilder stringBuilder = new StringBuilder(new String(' ', 256));
+			StringBuilder stringBuilder = new StringBuilder(new string(' ', 256));
 			// The short path keeps spaces and unusual characters out of the MCI command string; a
 			// result of zero means the path could not be converted.
 			if (DLLImports.GetShortPathName(fileName, stringBuilder, stringBuilder.Length) > 0)

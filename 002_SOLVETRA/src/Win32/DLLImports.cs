@@ -61,6 +61,12 @@ namespace SOLVETRA.Win32
         /// Callback of EnumWindows and EnumChildWindows: return 1 to continue, 0 to stop.
         /// </summary>
         public delegate int EnumWindowsProc(IntPtr hWnd, IntPtr lParam);
+
+        /// <summary>
+        /// Hook procedure of SetWindowsHookEx. The native side keeps only a function pointer, so
+        /// the caller must keep the delegate referenced while the hook is installed.
+        /// </summary>
+        public delegate IntPtr HookProcedure(int nCode, IntPtr wParam, IntPtr lParam);
         #endregion
 
         #region user32
@@ -115,6 +121,37 @@ namespace SOLVETRA.Win32
         /// </summary>
         [DllImport("user32.dll", CharSet = CharSet.Auto)]
         public static extern IntPtr SendMessage(IntPtr hWnd, int Msg, IntPtr wParam, StringBuilder lParam);
+
+        [DllImport("user32.dll", CharSet = CharSet.Auto)]
+        public static extern IntPtr SendMessage(IntPtr hWnd, int Msg, IntPtr wParam, IntPtr lParam);
+
+        [DllImport("user32.dll", CharSet = CharSet.Auto, SetLastError = true)]
+        public static extern bool PostMessage(IntPtr hWnd, int Msg, IntPtr wParam, IntPtr lParam);
+
+        [DllImport("user32.dll")]
+        public static extern bool IsWindowVisible(IntPtr hWnd);
+
+        [DllImport("user32.dll")]
+        public static extern bool SetForegroundWindow(IntPtr hWnd);
+
+        /// <summary>
+        /// gaFlags 2 (GA_ROOT) gives the top-level window that holds hwnd.
+        /// </summary>
+        [DllImport("user32.dll")]
+        public static extern IntPtr GetAncestor(IntPtr hwnd, uint gaFlags);
+
+        /// <summary>
+        /// Returns the hook handle, IntPtr.Zero on failure. With hMod IntPtr.Zero only threads of
+        /// this process can be hooked.
+        /// </summary>
+        [DllImport("user32.dll", SetLastError = true)]
+        public static extern IntPtr SetWindowsHookEx(int idHook, HookProcedure lpfn, IntPtr hMod, uint dwThreadId);
+
+        [DllImport("user32.dll", SetLastError = true)]
+        public static extern bool UnhookWindowsHookEx(IntPtr hhk);
+
+        [DllImport("user32.dll")]
+        public static extern IntPtr CallNextHookEx(IntPtr hhk, int nCode, IntPtr wParam, IntPtr lParam);
 
         [DllImport("user32.dll")]
         public static extern bool EnumWindows(EnumWindowsProc lpEnumFunc, IntPtr lParam);

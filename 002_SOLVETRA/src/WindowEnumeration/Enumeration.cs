@@ -155,7 +155,7 @@ namespace SOLVETRA.WindowEnumeration
                     {
                         // If the classNameToFind is null then our 'title' was blank.  We can't
                         // find a window without its name or a blank name - there are so many.
-                        if(!String.IsNullOrEmpty(className) && fw != null && !String.IsNullOrEmpty(fw.ClassNameToFind) && 
+                        if(!string.IsNullOrEmpty(className) && fw != null && !string.IsNullOrEmpty(fw.ClassNameToFind) && 
                            className.CompareTo(fw.ClassNameToFind.ToLower()) == 0)
                         {
                             fw.ClassIndexToFindCur++;
