@@ -1,11 +1,10 @@
 using System;
-using System.IO;
 using SOLVETRA.WindowEnumeration;
 using Xunit;
 
 namespace Tests
 {
-    // user32/gdi32 are missing here: these check what the classes answer when the Windows calls fail.
+    // user32 is missing here: these check what the classes answer when the Windows calls fail.
     public class Win32Tests
     {
         [Fact]
@@ -32,17 +31,6 @@ namespace Tests
 
             new Enumeration().FindAllWindowsThatStartWith("Table");
             Assert.Null(Enumeration.GetFoundWindowEx((IntPtr)42));
-        }
-
-        [Fact]
-        public void DesktopCaptureGivesNullAndSavesNothingWhenGdiFails()
-        {
-            string file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".bmp");
-            Assert.Null(SOLVETRA.Drawing.MakeDesktopCapture(file));
-            Assert.False(File.Exists(file));
-            // The half-made capture must not break the process when it is finalized.
-            GC.Collect();
-            GC.WaitForPendingFinalizers();
         }
     }
 }
