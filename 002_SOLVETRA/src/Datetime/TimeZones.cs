@@ -118,9 +118,9 @@ namespace SOLVETRA.Datetime
             {
                 // This only works with USA timezones.
                 TimeSpan offset = TimeOffsets[timezone];
-                // Only zones whose hour offset is from -10 to -5 pass. AST, ADT, EDT (-4) and the
-                // Europe zones always return false.
-                if (offset.Hours < -4 && TimeOffsets[timezone].Hours >= -10)
+                // Only standard time codes whose hour offset is from -9 to -5 pass. Daylight codes
+                // (EDT, CDT, MDT, PDT, AKDT), HST, AST, NST and the Europe zones always return false.
+                if (offset.Hours < -4 && offset.Hours > -10 && !timezone.EndsWith("DT"))
                 {
                     // Before 2007, summer time runs from the first Sunday in April up to the last
                     // Sunday in October.

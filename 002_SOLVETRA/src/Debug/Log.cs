@@ -96,9 +96,13 @@ namespace SOLVETRA.Debug {
             set {
                 logfile = value;
                 // CreateDirectory also makes missing parent folders, and does nothing if the
-                // folder exists, so the first Write does not fail on a missing path.
+                // folder exists, so the first Write does not fail on a missing path. A bare file
+                // name has no folder to make.
                 if (logfile != null) {
-                    System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(logfile));
+                    string folder = System.IO.Path.GetDirectoryName(logfile);
+                    if (!string.IsNullOrEmpty(folder)) {
+                        System.IO.Directory.CreateDirectory(folder);
+                    }
 
                     // This Write runs after the new path is stored, so the announcement lands in
                     // the new file.

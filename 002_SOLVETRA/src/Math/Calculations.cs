@@ -63,9 +63,9 @@ namespace SOLVETRA.Math
 
             for (int i = 0; i < points.Length; i++)
             {
-                // With numberOfPoints 5, t takes 0, 0.25, 0.5, 0.75 and 1. A count of 1 divides
-                // zero by zero and gives NaN.
-                float t = (float)i / (float)(points.Length - 1);
+                // With numberOfPoints 5, t takes 0, 0.25, 0.5, 0.75 and 1. A count of 1 gives t 0,
+                // the first control point.
+                float t = (float)i / (float)System.Math.Max(1, points.Length - 1);
 
                 float x = ((1.0f - t) * (1 - t) * (1 - t)) * definitionPoints[0].X +
                           3.0f * t * ((1.0f - t) * (1 - t) * definitionPoints[1].X) +
@@ -126,9 +126,12 @@ namespace SOLVETRA.Math
         {
             int newValue = value + 1;
 
-            // Only the upper bound is applied, so a value already under 0 stays under 0 despite
-            // the remarks.
-            if (newValue > maximum)
+            // Clamped to 0 and maximum as the remarks say.
+            if (newValue < 0)
+            {
+                newValue = 0;
+            }
+            else if (newValue > maximum)
             {
                 newValue = maximum;
             }

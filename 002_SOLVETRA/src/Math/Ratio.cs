@@ -195,11 +195,10 @@ namespace SOLVETRA.Math {
 		}
 
 		/// <summary>
-		/// Negation Operator
+		/// Negation Operator; the operand (e.g. PositiveInfinity) stays as it is.
 		/// </summary>
 		public static Ratio operator-(Ratio left) {
-			left.numerator *= -1;
-			return left;
+			return new Ratio(-left.numerator, left.denominator, left.denominatorIsZeroResult);
 		}
 
 		/// <summary>
@@ -210,10 +209,10 @@ namespace SOLVETRA.Math {
 		}
 
 		/// <summary>
-		/// Subtraction Operator
+		/// Subtraction Operator: takes right's counts off again, the reverse of Add.
 		/// </summary>
 		public static Ratio operator-(Ratio left, Ratio right) {
-			return Add(left, right);
+			return new Ratio(left.numerator - right.numerator, left.denominator - right.denominator);
 		}
 
 		public int CompareTo(object obj) {

@@ -48,7 +48,7 @@ namespace SOLVETRA.Net {
 				//pokud je odpoved OK
 				if ( response == awaitedResponse ) break;
 				//jinak brat dalsi pres delay
-				else System.Threading.Thread.Sleep(0);
+				else System.Threading.Thread.Sleep(1000);
 			}
 		}
 

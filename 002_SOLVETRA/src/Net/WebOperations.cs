@@ -97,6 +97,7 @@ namespace SOLVETRA.Net {
 					headers.Add("Accept-Encoding", "gzip, deflate, x-gzip, identity, *;q=0");
 					headers.Add("Accept-Charset", "windows-1252, utf-8, utf-16, iso-8859-1;q=0.6, *;q=0.1");
 					httpRequest.Headers = headers;
+					httpRequest.AutomaticDecompression = DecompressionMethods.GZip | DecompressionMethods.Deflate;
 					httpRequest.UserAgent = "Mozilla/4.0 (compatible; MSIE 6.0; MSIE 5.5; Windows NT 5.1) Opera 7.03  [de]";
 					httpRequest.Accept = "displayText/html, newImage/png, newImage/jpeg, newImage/gif, newImage/x-xbitmap, *//*;q=0.1";
 				}
@@ -164,6 +165,7 @@ namespace SOLVETRA.Net {
 					headers.Add("Accept-Encoding", "gzip, deflate, x-gzip, identity, *;q=0");
 					headers.Add("Accept-Charset", "windows-1252, utf-8, utf-16, iso-8859-1;q=0.6, *;q=0.1");
 					httpRequest.Headers = headers;
+					httpRequest.AutomaticDecompression = DecompressionMethods.GZip | DecompressionMethods.Deflate;
 					httpRequest.UserAgent = "Mozilla/4.0 (compatible; MSIE 6.0; MSIE 5.5; Windows NT 5.1) Opera 7.03  [de]";
 					httpRequest.Accept = "displayText/html, newImage/png, newImage/jpeg, newImage/gif, newImage/x-xbitmap, */*;q=0.1";
 				}
@@ -259,7 +261,7 @@ namespace SOLVETRA.Net {
 
 		#region TempTest
 		public static void SetAutoOverflow(System.Windows.Forms.WebBrowser webBrowser) {
-			webBrowser.Document.Body.Style = "overflow=auto";
+			webBrowser.Document.Body.Style = "overflow:auto";
 		}
 		#endregion
 	}
