@@ -300,15 +300,22 @@ namespace DevExpress.XtraBars
             ToolStripMenuItem view = new ToolStripMenuItem(Caption, GetImage());
             view.ToolTipText = Hint;
             BarManager.FillItems(view.DropDownItems, itemLinks);
-            view.DropDownOpening += delegate { OnPopup(); };
+            bool popupRaised = false;
+            view.DropDownOpening += delegate
+            {
+                if (!popupRaised)
+                    OnPopup();
+            };
             // An empty sub menu does not open by itself: its Popup handler may fill it.
             view.Click += delegate
             {
                 if (view.HasDropDownItems)
                     return;
                 OnPopup();
+                popupRaised = true;
                 if (view.HasDropDownItems)
                     view.ShowDropDown();
+                popupRaised = false;
             };
             return view;
         }
