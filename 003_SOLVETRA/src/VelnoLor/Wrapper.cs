@@ -244,8 +244,6 @@ namespace VelnoLor
                     if (ValidDatabaseSelected())
                     {
                         int safetyCount = 10;
-                        // A command that legitimately reports -1 affected rows is also treated as
-                        // a failure and retried.
                         if (query.StartsWith("DROP"))
                             safetyCount = 2;
 
