@@ -69,7 +69,9 @@ namespace SOLVETRA.Windows.Forms.Dialogs
 			using (PrintDialog dialog = new PrintDialog())
 			{
 				dialog.Document = document;
-				if (dialog.ShowDialog(this) == DialogResult.OK) document.Print();
+				if (dialog.ShowDialog(this) != DialogResult.OK) return;
+				try { document.Print(); }
+				catch (InvalidPrinterException ex) { MessageBox.Show(this.Text, ex.Message); }
 			}
 		}
 
