@@ -70,6 +70,8 @@ namespace SOLVETRA.Windows.Forms.Dialogs
 			{
 				dialog.Document = document;
 				if (dialog.ShowDialog(this) != DialogResult.OK) return;
+				// Without a status window, which Mono leaves open when printing fails.
+				document.PrintController = new StandardPrintController();
 				try { document.Print(); }
 				catch (InvalidPrinterException ex) { MessageBox.Show(this.Text, ex.Message); }
 			}
