@@ -18,6 +18,7 @@ using GamePlayerInfo = Poker.Information.GamePlayerInfo;
 
 using SOLVETRA;
 using Log = SOLVETRA.Debug.Log;
+using MessageBox = System.Windows.Forms.MessageBox;
 using SOLVETRA.Windows.Forms.Dialogs;
 
 
