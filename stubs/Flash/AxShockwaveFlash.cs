@@ -35,7 +35,7 @@ namespace AxShockwaveFlashObjects
 
         public AxShockwaveFlash()
         {
-            SetStyle(ControlStyles.ResizeRedraw | ControlStyles.OptimizedDoubleBuffer | ControlStyles.SupportsTransparentBackColor, true);
+            SetStyle(ControlStyles.ResizeRedraw | ControlStyles.SupportsTransparentBackColor, true);
         }
 
         /// <summary>
