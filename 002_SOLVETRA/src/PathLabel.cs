@@ -76,7 +76,7 @@ namespace SOLVETRA {
               // First the second-last component becomes "..."; later passes remove the component
               // before it, keeping the first and last. Example: C:\a\b\c\file becomes
               // C:\a\b\...\file, then C:\a\...\file, then C:\...\file.
-              if (list.Count > 2) {
+              if (list.Count > 3 || (list.Count == 3 && list[1].CompareTo("...") != 0)) {
                 string test = list[list.Count - 2];
                 if (test.CompareTo("...") == 0) {
                   list.RemoveAt(list.Count - 3);
@@ -84,7 +84,7 @@ namespace SOLVETRA {
                   list[list.Count - 2] = "...";
                 }
               } else {
-                // With two components or fewer, characters are cut from the end until the text
+                // When no component can go, characters are cut from the end until the text
                 // fits or is empty.
                 for (; ; ) {
                   if (part.Length <= 0) {
@@ -245,7 +245,7 @@ namespace SOLVETRA {
           string final = string.Empty;
           string[] data = end.Split('\\');
           for (int i = data.Length - 1; i >= 0; i--) {
-            final = data[i] + @"\" + final;
+            final = final.Length == 0 ? data[i] : data[i] + @"\" + final;
             if (final.Length + shortened.Length >= length) {
               break;
             }

@@ -60,7 +60,7 @@ namespace SOLVETRA.IO
                 SingleDrive drive = new SingleDrive();
                 drive.Path = path;
                 drive.Name = volName.ToString();
-                drive.DriveType = SOLVETRA.Win32.DLLImports.GetDriveType(path);
+                drive.DriveType = (DriveType)SOLVETRA.Win32.DLLImports.GetDriveType(System.IO.Path.GetPathRoot(path));
                 drive.VolumeSerialNumber = serNum;
                 return drive;
             }
@@ -72,7 +72,7 @@ namespace SOLVETRA.IO
                 SingleDrive drive = new SingleDrive();
                 drive.Path = path;
                 drive.Name = path;
-                drive.DriveType = SOLVETRA.Win32.DLLImports.GetDriveType(path);
+                drive.DriveType = (DriveType)SOLVETRA.Win32.DLLImports.GetDriveType(System.IO.Path.GetPathRoot(path));
                 return drive;
             }
             catch (Exception ex)

@@ -76,5 +76,55 @@ namespace SOLVETRA.IO
 				return false;
 			}
 		}
+
+		/// <summary>
+		/// The file's length in bytes, or -1 when it can't be read.
+		/// </summary>
+		public static long GetFileSize(string path)
+		{
+			try
+			{
+				return new FileInfo(path).Length;
+			}
+			catch (Exception ex)
+			{
+				Debug.Log.Write(ex);
+				return -1;
+			}
+		}
+
+		/// <summary>
+		/// Reads on from the stream's position and returns the first line that starts with none of
+		/// the comment tags, or null at the end; the stream is left after that line.
+		/// </summary>
+		public static string ReadFirstLine(ref Stream stream, ref BinaryReader reader, ref List<string> commentTags)
+		{
+			Parsers.LineReader lineReader = new Parsers.LineReader(ref stream, ref reader, 0, false);
+			string line;
+			while ((line = lineReader.ReadNextLine()) != null)
+			{
+				if (!commentTags.Exists(tag => line.StartsWith(tag, StringComparison.Ordinal)))
+				{
+					return line;
+				}
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// Encrypted files are not supported in this build.
+		/// </summary>
+		public static byte[] ReadEncryptedFileAsByteArray(string path)
+		{
+			throw new NotSupportedException("Encrypted files are not supported.");
+		}
+
+		/// <summary>
+		/// Encrypted files are not supported in this build.
+		/// </summary>
+		public static void EncryptFile(string path)
+		{
+			throw new NotSupportedException("Encrypted files are not supported.");
+		}
 	}
 }

@@ -282,7 +282,9 @@ namespace SOLVETRA.IO
       // Any exception, including one from the handler, is discarded and the event is dropped.
       try
       {
-        if (FileChanged == null) { return; }
+        // Created events come here too and go to FileCreated.
+        FileChangedDelegate handler = e.ChangeType == WatcherChangeTypes.Created ? FileCreated : FileChanged;
+        if (handler == null) { return; }
 
         FileSystemWatcher fileSystemWatcher = (FileSystemWatcher)sender;
 
@@ -295,7 +297,7 @@ namespace SOLVETRA.IO
         // RemoveProcessedFile can find it.
         AddFileIfNotExisting(e.FullPath);
         Int32 blockedSeconds = 0;
-        DateTime dateTime = FileChanged(fileSystemWatcher.Path, e.FullPath, ref blockedSeconds);
+        DateTime dateTime = handler(fileSystemWatcher.Path, e.FullPath, ref blockedSeconds);
 
         if (dateTime.Ticks != 0 && dateTime <= System.DateTime.Now)
         {
@@ -311,6 +313,7 @@ namespace SOLVETRA.IO
 
     private void OnWatcher_Created(object sender, FileSystemEventArgs e)
     {
+      OnWatcher_Changed(sender, e);
     }
 
     private void OnWatcher_Deleted(object sender, FileSystemEventArgs e)

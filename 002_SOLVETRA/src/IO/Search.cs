@@ -56,7 +56,7 @@ namespace SOLVETRA.IO
         /// Holds every file the wanted handler did not accept, including FileNotWanted and
         /// FileDefect. It is recreated on each threaded search.
         /// </summary>
-        private List<string> defectiveFiles;
+        private List<string> defectiveFiles = new List<string>();
 
         public List<string> DefectiveFiles
         {
@@ -94,8 +94,7 @@ namespace SOLVETRA.IO
         # region FileFound
 
         /// <summary>
-        /// Never reset inside this class, so once it is set, later searches on the same instance
-        /// stop after their first directory.
+        /// Reset when a threaded search starts.
         /// </summary>
         private bool fileFound = false;
         /// <summary>
@@ -219,7 +218,7 @@ namespace SOLVETRA.IO
         /// </summary>
         public Search() { }
 
-        private List<string> searchedDirectories;
+        private List<string> searchedDirectories = new List<string>();
         /// <summary>
         /// Only one search thread is tracked, so starting another search replaces the reference to
         /// the earlier thread.
@@ -307,8 +306,8 @@ namespace SOLVETRA.IO
         /// <returns>The number of found files.</returns>
         public int EnumerateFiles(string startDirectory, ref List<string> searchedTypes, bool searchRecursive)
         {
-            // LoadFiles returns null on cancel, on a directory searched earlier, on a found file,
-            // or on an error, and each of these counts as zero here.
+            // LoadFiles returns null on cancel or on a directory searched earlier, and each of
+            // these counts as zero here.
             foundFiles = LoadFiles(startDirectory, ref searchedTypes, searchRecursive);
             if (foundFiles == null)
                 return 0;
@@ -322,6 +321,7 @@ namespace SOLVETRA.IO
             // is searched once.
             searchedDirectories = new List<string>();
             defectiveFiles = new List<string>();
+            fileFound = false;
             this.directories = directories;
             this.types = searchedTypes;
 
@@ -333,8 +333,9 @@ namespace SOLVETRA.IO
         }
 
         /// <summary>
-        /// Returns the matching files under startDirectory, or null when the search stops early,
-        /// when startDirectory was already visited, or when an error occurs.
+        /// Returns the matching files under startDirectory (on a found file or an error, those
+        /// collected so far), or null when the search is cancelled or startDirectory was already
+        /// visited.
         /// </summary>
         private string[] LoadFiles(string startDirectory, ref List<string> searchedTypes, bool searchRecursive)
         {
@@ -353,9 +354,9 @@ namespace SOLVETRA.IO
             if (currentDirectoryNameHandler != null)
                 currentDirectoryNameHandler(startDirectory);
 
+            List<string> all = new List<string>();
             try
             {
-                List<string> all = new List<string>();
                 List<string> recursiveSearchedDirectories = new List<string>();
 
                 List<string> interestedFiles = new List<string>();
@@ -406,8 +407,10 @@ namespace SOLVETRA.IO
                         else
                             defectiveFiles.Add(foundFiles[j]);
 
+                        if (FileFound)
+                            return interestedFiles.ToArray();
                         // Cancel the searching? The user know it ...
-                        if (FileFound || (SearchIsCancelledHandler != null && SearchIsCancelledHandler(false)))
+                        if (SearchIsCancelledHandler != null && SearchIsCancelledHandler(false))
                             return null;
                     }
                 }
@@ -427,10 +430,9 @@ namespace SOLVETRA.IO
                             string[] childDirFiles = LoadFiles(childDirs[childDirCount], ref searchedTypes, searchRecursive);
                             if (childDirFiles != null)
                                 all.AddRange(childDirFiles);
-                            // A found file stops the search, and the files collected so far at
-                            // this level are dropped.
+                            // A found file stops the search with the files collected so far.
                             if (FileFound)
-                                return null;
+                                return all.ToArray();
                         }
                     }
                 }
@@ -438,11 +440,9 @@ namespace SOLVETRA.IO
             }
             catch (Exception ex)
             {
-                // An access error anywhere under this directory discards all files collected for
-                // it.
                 Debug.Log.Write(ex);
             }
-            return null;
+            return all.ToArray();
         }
 
     }

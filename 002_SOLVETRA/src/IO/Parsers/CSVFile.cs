@@ -98,9 +98,7 @@ namespace SOLVETRA.IO.Parsers
             if (filename == null)
                 return null;
 
-            // Loading into memory and decoding are always switched on here, whatever
-            // directlyToMemory and encrypted say; those two flags only reach ReadInFile.
-            CSVFile file = new CSVFile(filename, readWrite, separator, true, true);
+            CSVFile file = new CSVFile(filename, readWrite, separator, directlyToMemory, encrypted);
 
             if (parameters != null)
             {
@@ -129,14 +127,13 @@ namespace SOLVETRA.IO.Parsers
 
             string line = File.ReadFirstLine(ref fileStream, ref binaryReader, ref commentTags);
 
-            if (encrypted)
+            if (encrypted && line != null)
                 line = line.Decrypt();
 
             if (line == null)
                 return null;
 
-            // The header is always split on ';', whatever separator was set.
-            return line.Split(';');
+            return String.Split(line, separator);
         }
         public bool ReadInFile(
             string encapsulation, bool directlyToMemory, bool mustBeValidFile, bool encrypted)
@@ -150,8 +147,7 @@ namespace SOLVETRA.IO.Parsers
 
             string line = File.ReadFirstLine(ref fileStream, ref binaryReader, ref commentTags);
             
-            // Decrypt runs before the null check, so a file with no header line can fail here.
-            if (encrypted)
+            if (encrypted && line != null)
                 line = line.Decrypt();
 
             if (line == null)
@@ -250,6 +246,9 @@ namespace SOLVETRA.IO.Parsers
                             }
                         }//OF
                     }//WHILE
+                    // A separator at the end of the line ends with an empty field: "1;2;" has three.
+                    if (len > 0 && pos == len && newline.EndsWith(separator))
+                        cols.Add("");
                 }
                 catch (Exception ex)
                 {
