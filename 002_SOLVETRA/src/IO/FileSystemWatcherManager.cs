@@ -111,8 +111,8 @@ namespace SOLVETRA.IO
         // is added.
         FileSystemWatcher watcher = new FileSystemWatcher(path);
         // LastWrite is not in the filter, and IsChanged compares only size, so edits that keep the
-        // file length are not processed.
-        watcher.NotifyFilter = NotifyFilters.LastAccess | NotifyFilters.CreationTime | NotifyFilters.Size;
+        // file length are not processed. FileName is needed for Created events.
+        watcher.NotifyFilter = NotifyFilters.LastAccess | NotifyFilters.CreationTime | NotifyFilters.Size | NotifyFilters.FileName;
         watcher.Changed += new FileSystemEventHandler(OnWatcher_Changed);
         watcher.Created += new FileSystemEventHandler(OnWatcher_Created);
         watcher.Deleted += new FileSystemEventHandler(OnWatcher_Deleted);
