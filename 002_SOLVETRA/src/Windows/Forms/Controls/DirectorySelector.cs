@@ -33,7 +33,7 @@ namespace SOLVETRA.Windows.Forms.Controls
         private string registryKey;
 
         private System.Windows.Forms.Button buttonZielVerzeichnisWaehlen;
-        private ComboBox comboBoxDirectories;
+        private ComboBoxEdit comboBoxDirectories;
         private System.ComponentModel.Container components = null;
 
 
@@ -141,7 +141,7 @@ namespace SOLVETRA.Windows.Forms.Controls
                         // Only the text between the first and second underscore is taken as the
                         // index.
                         string sIndex = parts[1];
-                        int index = SOLVETRA.Windows.Forms.String.ToInt32(sIndex);
+                        int index = SOLVETRA.String.ToInt32(sIndex);
                         string value = SOLVETRA.Windows.Forms.Registry.HKCUReadString(registryPath, keys[i]);
                         if (value != null)
                         {
@@ -184,7 +184,7 @@ namespace SOLVETRA.Windows.Forms.Controls
             {
                 // Selecting the item raises SelectedIndexChanged, which sets SelectedDirectory
                 // again; skipChanges stops that loop.
-                comboBoxDirectories.SetIndex(directory);
+                comboBoxDirectories.SelectedItem = directory;
 
             }
         }
@@ -335,7 +335,7 @@ namespace SOLVETRA.Windows.Forms.Controls
 
                         if (keys2[i].StartsWith(registryKey + "_"))
                         {
-                            SOLVETRA.Windows.Forms.Registry.HKCUDeleteValue(registryPath, registryKey);
+                            SOLVETRA.Windows.Forms.Registry.HKCUDeleteValue(registryPath, keys2[i]);
 
                         }
                     }
@@ -471,7 +471,7 @@ namespace SOLVETRA.Windows.Forms.Controls
         private void InitializeComponent()
         {
             this.buttonZielVerzeichnisWaehlen = new System.Windows.Forms.Button();
-            this.comboBoxDirectories = new ComboBox();
+            this.comboBoxDirectories = new ComboBoxEdit();
             this.SuspendLayout();
             // 
             // buttonZielVerzeichnisWaehlen
@@ -494,6 +494,8 @@ namespace SOLVETRA.Windows.Forms.Controls
             this.comboBoxDirectories.Size = new System.Drawing.Size(154, 21);
             this.comboBoxDirectories.TabIndex = 0;
             this.comboBoxDirectories.SelectedIndexChanged += new System.EventHandler(this.comboBoxDirectories_SelectedIndexChanged);
+            this.comboBoxDirectories.DrawMode = System.Windows.Forms.DrawMode.OwnerDrawFixed;
+            this.comboBoxDirectories.DrawItem += new System.Windows.Forms.DrawItemEventHandler(this.comboBoxDirectories_DrawItem);
             // 
             // DirectorySelector
             // 
