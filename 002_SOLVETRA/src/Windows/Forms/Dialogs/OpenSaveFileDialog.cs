@@ -165,24 +165,24 @@ namespace SOLVETRA.Windows.Forms.Dialogs
                     {
                         string currentExtension = extensions[i];
 
-                        // The position of the dot decides the form: a leading dot is only
-                        // stripped, a dot later on means the part is used as its own pattern, and
-                        // no dot means a filter pair is built.
+                        // The position of the dot decides the form: a leading dot is stripped, a
+                        // dot later on means the part is taken as given (a description or pattern
+                        // of a pair), and no dot means a filter pair is built.
                         int point = currentExtension.IndexOf('.');
-                        // For a part with a leading dot, only the dot is removed and nothing is
-                        // appended to the filter for it.
+                        // For a part with a leading dot, the dot is removed and the pair is then
+                        // built as for a part without a dot.
                         if (point == 0)
                         {
                             // Remove the point before the extension.
                             if (currentExtension.StartsWith("."))
                                 currentExtension = currentExtension.Substring(1);
                         }
-                        else if (point > 0)
-                            extension += currentExtension + "|" + currentExtension;
+                        if (point > 0)
+                            extension += currentExtension;
                         else
                             extension += string.Format(ApplicationObject.GetLocale("SOLVETRA.ini", "00000215", "{0} Dateien (*.{0})|*.{0}|"), currentExtension);
-                        // Parts are joined with a separator, so building from pairs that already
-                        // end in | can leave "||" behind.
+                        // Parts are joined with a separator; built pairs already end in |, and
+                        // the "||" this leaves is replaced below.
                         if (i < extensions.Length - 1)
                             extension += "|";
                     }
@@ -214,7 +214,7 @@ namespace SOLVETRA.Windows.Forms.Dialogs
                     if (dlgOpen.ShowDialog(parentWindow) == DialogResult.OK)
                     {
                         // lastDirectory keeps the trailing backslash: C:\a\b.txt gives C:\a\.
-                        int lastSlash = dlgOpen.FileName.LastIndexOf("\\");
+                        int lastSlash = dlgOpen.FileName.LastIndexOfAny(new char[] { '\\', '/' });
                         lastDirectory = dlgOpen.FileName.Substring(0, lastSlash + 1);
                         return dlgOpen.FileName;
                     }
@@ -230,16 +230,16 @@ namespace SOLVETRA.Windows.Forms.Dialogs
                     if (initialFilename != null)
                         dlgSave.FileName = initialFilename;
 
-                    // Leading and trailing separators are trimmed because the Filter setter
-                    // rejects empty pairs at the ends.
-                    dlgSave.Filter = extension.Trim('|');
+                    // Doubled, leading and trailing separators are removed because the Filter
+                    // setter rejects empty parts.
+                    dlgSave.Filter = extension.Replace("||", "|").Trim('|');
                     if (initialDirectory != null && initialDirectory.Length > 0 && Directory.Exists(initialDirectory))
                         dlgSave.InitialDirectory = initialDirectory;
 
                     // Show dialog and get result if OK is pressed.
                     if (dlgSave.ShowDialog(parentWindow) == DialogResult.OK)
                     {
-                        int lastSlash = dlgSave.FileName.LastIndexOf("\\");
+                        int lastSlash = dlgSave.FileName.LastIndexOfAny(new char[] { '\\', '/' });
                         lastDirectory = dlgSave.FileName.Substring(0, lastSlash + 1);
                         return dlgSave.FileName;
                     }
