@@ -135,12 +135,13 @@ namespace SOLVETRA.Windows.Forms.Dialogs
 				base.Show(); 
 		
 				// Pumps messages every 500 ms so the marquee keeps moving; the loop ends within
-				// about half a second after Stop clears keepGoing.
+				// about half a second after Stop clears keepGoing, and the window is closed.
 				while (this.keepGoing) 
 				{ 
 					System.Windows.Forms.Application.DoEvents(); 
 					Thread.Sleep(500); 
 				} 
+				base.Close();
 			} 
 			catch (Exception) 
 			{ 
