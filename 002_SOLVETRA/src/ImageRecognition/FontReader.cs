@@ -133,8 +133,8 @@ namespace SOLVETRA.ImageRecognition
                     // is not set yet, so the first match always sets it.
                     if ( (minimumValue > node.MatchError) || (node.MatchError == float.MaxValue) )
 					{
-                        // throw off the not recognized char.
-                        if ( minimumValue > 0.0f )
+                        // throw off the not recognized char when it is above a limit already set.
+                        if ( node.MatchError != float.MaxValue )
                         {
                             symbol = FontReader.NotRecognizedCharacter;
                         }
@@ -198,8 +198,7 @@ namespace SOLVETRA.ImageRecognition
             	// ignore
             }
 
-            // A font that fails to load gives null, and the string-based CreateSymbols still adds
-            // that null to the list.
+            // A font that fails to load gives null, which CreateSymbols leaves out.
             return null;
         }
 
@@ -224,7 +223,7 @@ namespace SOLVETRA.ImageRecognition
             foreach (char c in symbolString.ToCharArray())
             {
                 Symbol symbol = this.CreateSymbolFromString(new string(c, 1), font, size, bold, useAntialiasing);
-                this.symbolList.Add(symbol);
+                if (symbol != null) { this.symbolList.Add(symbol); }
             }
         }
 
