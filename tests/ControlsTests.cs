@@ -51,14 +51,13 @@ namespace Tests
         /// <summary>
         /// Types the path into Mono's file dialog form and presses its open/save button.
         /// </summary>
-        private static string Choose(Form form, string path, ref string filter)
+        private static void Choose(Form form, string path, ref string filter)
         {
             BindingFlags flags = BindingFlags.Instance | BindingFlags.NonPublic;
             FileDialog dialog = (FileDialog)form.GetType().GetField("owner", flags).GetValue(form);
             filter = dialog.Filter;
             ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", flags).GetValue(dialog)).Text = path;
             ((Button)typeof(FileDialog).GetField("openSaveButton", flags).GetValue(dialog)).PerformClick();
-            return path;
         }
 
         private class ClickableTrackBar : GraphicTrackBar
