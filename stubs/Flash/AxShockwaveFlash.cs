@@ -29,7 +29,6 @@ namespace AxShockwaveFlashObjects
 
     public class AxShockwaveFlash : Control
     {
-        private string movie = string.Empty;
         private string wmode = "Window";
         private int readyState = 0;
 
@@ -69,18 +68,11 @@ namespace AxShockwaveFlashObjects
             get { return readyState; }
         }
 
-        public string Movie
-        {
-            get { return movie; }
-            set { LoadMovie(0, value); }
-        }
-
         /// <summary>
         /// Loads a movie file; a missing file leaves the player without a movie.
         /// </summary>
         public void LoadMovie(int layer, string url)
         {
-            movie = url;
             readyState = File.Exists(url) ? 4 : 0;
             if (readyState == 4)
             {
