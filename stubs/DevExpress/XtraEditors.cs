@@ -62,7 +62,7 @@ namespace DevExpress.XtraEditors
         public LabelControl()
         {
             SetStyle(ControlStyles.SupportsTransparentBackColor | ControlStyles.UserPaint | ControlStyles.AllPaintingInWmPaint |
-                ControlStyles.OptimizedDoubleBuffer | ControlStyles.ResizeRedraw, true);
+                ControlStyles.ResizeRedraw, true);
             SetStyle(ControlStyles.Selectable, false);
             BackColor = Color.Transparent;
             TabStop = false;
@@ -172,6 +172,9 @@ namespace DevExpress.XtraEditors
         public SimpleButton()
         {
             appearance = new AppearanceObject(this);
+            // Its own opaque colour: under Mono a button that takes Transparent from its panel
+            // paints as a blank box.
+            BackColor = SystemColors.Control;
             ImageAlign = ContentAlignment.MiddleLeft;
             TextImageRelation = TextImageRelation.ImageBeforeText;
         }
