@@ -3,6 +3,7 @@ using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using DevExpress.XtraTreeList;
+using DevExpress.XtraTreeList.Nodes;
 using SOLVETRA.CSharp;
 using SOLVETRA.FlowChart;
 using Xunit;
@@ -65,12 +66,12 @@ namespace Tests
             tree.FocusedNode = FindNode(tree, tree.Nodes, index);
         }
 
-        private static DevExpress.XtraTreeList.Nodes.TreeListNode FindNode(TreeList tree, TreeNodeCollection nodes, int index)
+        private static TreeListNode FindNode(TreeList tree, TreeNodeCollection nodes, int index)
         {
-            foreach (DevExpress.XtraTreeList.Nodes.TreeListNode node in nodes)
+            foreach (TreeListNode node in nodes)
             {
                 if (((LogicBlock)tree.GetDataRecordByNode(node)).Index == index) return node;
-                DevExpress.XtraTreeList.Nodes.TreeListNode found = FindNode(tree, node.Nodes, index);
+                TreeListNode found = FindNode(tree, node.Nodes, index);
                 if (found != null) return found;
             }
             return null;
