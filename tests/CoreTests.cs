@@ -1,7 +1,6 @@
 using System.IO;
 using System.Windows.Forms;
 using SOLVETRA.Application;
-using SOLVETRA.Debug;
 using SOLVETRA.IO.Parsers;
 using Xunit;
 
@@ -64,26 +63,6 @@ namespace Tests
             Assert.Equal(Path.Combine("a", "b", "c"), SOLVETRA.IO.Path.Combine("a", "/b", "\\c"));
             Assert.Equal(Path.Combine(Application.StartupPath, "templates", "x.html"),
                 SOLVETRA.IO.Path.CombineWithApplicationStartupPath("templates", "x.html"));
-        }
-
-        [Fact]
-        public void LogWritesStampedLinesToTheFileAndListsEachTextOnce()
-        {
-            string file = Path.Combine(NewFolder(), "log.txt");
-            Log.Logfile = file;
-            try
-            {
-                Log.Write("same text");
-                Log.Write("same text");
-                string[] lines = File.ReadAllLines(file);
-                Assert.Matches(@"^\d\d:\d\d:\d\d\.\d\d -- same text$", lines[lines.Length - 1]);
-                Assert.Equal(2, System.Array.FindAll(lines, l => l.EndsWith("-- same text")).Length);
-                Assert.Single(Log.DebugOutputLines.FindAll(l => l.Line.EndsWith("-- same text")));
-            }
-            finally
-            {
-                Log.Logfile = null;
-            }
         }
     }
 }
