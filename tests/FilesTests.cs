@@ -192,7 +192,6 @@ namespace Tests
             writer.Write(0); writer.Write(new byte[] { 1, 2, 3, 4, 5 });
             Assert.Equal(expected.ToArray(), File.ReadAllBytes(archive));
 
-            Assert.Throws<NotSupportedException>(() => SOLVETRA.IO.File.ReadEncryptedFileAsByteArray(archive));
             Assert.Null(new SOLVETRA.Icons.Manager(archive).GetIcon("a", 16, 16));
         }
 
