@@ -19,7 +19,7 @@ namespace VelnoLor
         /// </summary>
         private static Object databaseLock = new Object();
         private List<object[]> resultList = new List<object[]>();
-        private string query = "";
+        private String query = "";
         /// <summary>
         /// Holds only the most recently started background thread; a second asynchronous call
         /// overwrites both this and the shared query text.
@@ -55,7 +55,7 @@ namespace VelnoLor
         /// Returns the copied count from the database, or -1 when no valid connection is selected
         /// or the copy throws; the exception is swallowed, not logged.
         /// </summary>
-        public int ExecuteDatabaseCopy(string filename, string copyCommand)
+        public int ExecuteDatabaseCopy(String filename, String copyCommand)
         {
             lock (databaseLock)
             {
@@ -73,7 +73,7 @@ namespace VelnoLor
             return -1;
         }
 
-        public int ExecuteDatabaseCopy(CacheItemCollection cacheItemCollection, string copyCommand)
+        public int ExecuteDatabaseCopy(CacheItemCollection cacheItemCollection, String copyCommand)
         {
             lock (databaseLock)
             {
@@ -91,7 +91,7 @@ namespace VelnoLor
             return -1;
         }
 
-        public int ExecuteDatabaseCopy(System.IO.Stream stream, string copyCommand)
+        public int ExecuteDatabaseCopy(System.IO.Stream stream, String copyCommand)
         {
             lock (databaseLock)
             {
@@ -146,7 +146,7 @@ namespace VelnoLor
         /// goes to the handler. A retry after a partial failure may feed the handler rows it
         /// already received.
         /// </summary>
-        public bool ExecuteQuery(string in_sQuery, int lines, Base.ExecuteQueryResultPortionDelegate handler)
+        public bool ExecuteQuery(String in_sQuery, int lines, Base.ExecuteQueryResultPortionDelegate handler)
         {
             lock (databaseLock)
             {
