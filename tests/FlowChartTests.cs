@@ -19,8 +19,8 @@ namespace Tests
 {
     public class FlowChartTests : IDisposable
     {
-        // The editor keeps its blocks in <StartupPath>/scripts, here the test host's folder.
-        private static readonly string Scripts = SOLVETRA.IO.Path.CombineWithApplicationStartupPath("scripts");
+        // The editor keeps its blocks in <StartupPath>/scripts, read at each use: the ICM tests move the start path.
+        private static string Scripts { get { return SOLVETRA.IO.Path.CombineWithApplicationStartupPath("scripts"); } }
 
         public void Dispose()
         {
