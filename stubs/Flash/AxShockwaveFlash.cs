@@ -2,7 +2,7 @@
 // the interop wrapper of Flash.ocx), which can't be had here. It plays no movie: it loads the
 // movie file and answers the host as the ICM hand-replayer movie does. Once a movie is loaded it
 // calls back "initialised", after "addHand" it calls back "handLoaded", other calls ("toggleRemote")
-// change nothing. Its Text is the last call's last argument, which it paints, so a screen shows
+// change nothing. Its Text is the last hand's XML (addHand's last argument), which it paints, so a screen shows
 // which hand was sent; it draws no table.
 using System;
 using System.Drawing;
@@ -93,13 +93,13 @@ namespace AxShockwaveFlashObjects
             XmlDocument document = new XmlDocument();
             document.LoadXml(request);
             XmlNodeList arguments = document.DocumentElement.SelectNodes("arguments/*");
-            if (arguments.Count > 0)
-            {
-                Text = arguments[arguments.Count - 1].InnerText;
-                Invalidate();
-            }
             if (document.DocumentElement.GetAttribute("name") == "addHand")
             {
+                if (arguments.Count > 0)
+                {
+                    Text = arguments[arguments.Count - 1].InnerText;
+                    Invalidate();
+                }
                 CallHost("handLoaded");
             }
             return "<undefined/>";
