@@ -9,6 +9,7 @@ using SOLVETRA;
 using SOLVETRA.Windows.Forms.Controls;
 using SOLVETRA.Windows.Forms.Dialogs;
 using Xunit;
+using static Tests.Folders;
 
 namespace Tests
 {
@@ -20,13 +21,6 @@ namespace Tests
         public void Dispose()
         {
             Registry.CurrentUser.DeleteSubKeyTree(key, false);
-        }
-
-        private static string NewFolder()
-        {
-            string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            Directory.CreateDirectory(dir);
-            return dir;
         }
 
         /// <summary>

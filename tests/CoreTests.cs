@@ -3,18 +3,12 @@ using System.Windows.Forms;
 using SOLVETRA.Application;
 using SOLVETRA.IO.Parsers;
 using Xunit;
+using static Tests.Folders;
 
 namespace Tests
 {
     public class CoreTests
     {
-        private static string NewFolder()
-        {
-            string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            Directory.CreateDirectory(dir);
-            return dir;
-        }
-
         [Fact]
         public void IniFileLoadsIncludesQueriesAndSavesForReload()
         {

@@ -7,18 +7,12 @@ using Search = SOLVETRA.IO.Search;
 using SearchDirectory = SOLVETRA.IO.SearchDirectory;
 using SOLVETRA.IO.Parsers;
 using Xunit;
+using static Tests.Folders;
 
 namespace Tests
 {
     public class FilesTests
     {
-        private static string NewFolder()
-        {
-            string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            Directory.CreateDirectory(dir);
-            return dir;
-        }
-
         [Fact]
         public void CsvReadsHeaderQuotedFieldsCommentsAndTrailingEmptyField()
         {
