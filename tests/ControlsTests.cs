@@ -114,6 +114,30 @@ namespace Tests
             again.Shown += delegate { shown = true; again.Close(); };
             again.ShowDialog();
             Assert.False(shown);
+
+            // The non-modal form shows its text, closes on OK and hands the checkbox state to the callback.
+            bool? reported = null;
+            MessageBox_WithCheckBox.Show("Title", "Text", "Check", false, null, state => reported = state);
+            MessageBox_WithCheckBox open = System.Windows.Forms.Application.OpenForms.OfType<MessageBox_WithCheckBox>().Single();
+            for (int i = 0; i < 10; i++) { System.Windows.Forms.Application.DoEvents(); Thread.Sleep(20); }
+            Assert.True(open.Controls.OfType<DevExpress.XtraEditors.LabelControl>().Single(l => l.Text == "Text").Height >= open.Font.Height);
+            open.Checked = true;
+            open.Controls.OfType<DevExpress.XtraEditors.SimpleButton>().Single().PerformClick();
+            Assert.True(reported);
+            Assert.True(open.IsDisposed);
+        }
+
+        [Fact]
+        public void PathLabelShownBeforeItsPathIsSet()
+        {
+            Form form = new Form();
+            PathLabel label = new PathLabel { Width = 80 };
+            form.Controls.Add(label);
+            form.Show();
+            Assert.Equal("", label.Text);
+            label.Text = @"C:aabb\cccile.txt";
+            label.Refresh();
+            form.Close();
         }
 
         [Fact]

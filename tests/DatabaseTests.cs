@@ -104,11 +104,13 @@ namespace Tests
             Wrapper wrapper = Open();
             CacheItemCollection items = new CacheItemCollection { new Row("a\t1"), new Row("b\t2") };
             Assert.Equal(2, wrapper.ExecuteDatabaseCopy(items, "COPY t (name, score) FROM STDIN"));
-            MemoryStream stream = new MemoryStream(Encoding.UTF8.GetBytes("c\t3\n"));
-            Assert.Equal(1, wrapper.ExecuteDatabaseCopy(stream, "COPY t (name, score) FROM STDIN"));
+            // A file whose last line has no newline: both lines are rows.
+            string file = Path.Combine(Folders.NewFolder(), "rows.txt");
+            File.WriteAllText(file, "c\t3\nd\t4");
+            Assert.Equal(2, wrapper.ExecuteDatabaseCopy(file, "COPY t (name, score) FROM STDIN"));
             List<object[]> rows = wrapper.ExecuteDatabaseQuery("SELECT name, score FROM t ORDER BY score");
             Assert.Equal(new object[] { "b", 2 }, rows[1]);
-            Assert.Equal(3, rows.Count);
+            Assert.Equal(4, rows.Count);
         }
 
         [Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Threading;
@@ -63,19 +64,22 @@ namespace Tests
                 Thread.Sleep(50);
             Assert.True(watcher.IsBlocked(file));
 
-            ManualResetEvent created = new ManualResetEvent(false);
-            string createdFile = null;
+            // A burst of new files, whose events come on several threads at once, is reported once each.
+            ConcurrentDictionary<string, int> created = new ConcurrentDictionary<string, int>();
             watcher.FileChanged = null;
             watcher.FileCreated = delegate (string path, string newFile, ref int blockedSeconds)
             {
-                createdFile = newFile;
-                created.Set();
+                created.AddOrUpdate(newFile, 1, (name, count) => count + 1);
                 return DateTime.Now;
             };
-            File.WriteAllText(Path.Combine(dir, "new.txt"), "n");
-            Assert.True(created.WaitOne(10000));
-            Assert.Equal(Path.Combine(dir, "new.txt"), createdFile);
+            for (int i = 0; i < 100; i++)
+                File.WriteAllText(Path.Combine(dir, "new" + i + ".txt"), "n");
+            for (int i = 0; i < 200 && created.Count < 100; i++)
+                Thread.Sleep(50);
             watcher.Stop();
+            Assert.Equal(100, created.Count);
+            Assert.All(created.Values, count => Assert.Equal(1, count));
+            Assert.True(created.ContainsKey(Path.Combine(dir, "new0.txt")));
         }
 
         [Fact]

@@ -27,7 +27,7 @@ namespace SOLVETRA {
           /// <summary>
           /// The text is held here and repainted on every change, since OnPaint draws it itself.
           /// </summary>
-          string text;
+          string text = "";
           //-------------------------------------------------------------------------------
           [DescriptionAttribute("Display Text"), CategoryAttribute("Appearance")]
           public override string Text {

@@ -57,7 +57,6 @@ namespace DevExpress.XtraEditors
         private readonly AppearanceObject appearance;
         private LabelAutoSizeMode autoSizeMode = LabelAutoSizeMode.Default;
         private BorderStyles borderStyle = BorderStyles.Default;
-        private int lastWidth;
 
         public LabelControl()
         {
@@ -105,7 +104,6 @@ namespace DevExpress.XtraEditors
 
         private void AdjustSize()
         {
-            lastWidth = Width;
             if (autoSizeMode == LabelAutoSizeMode.None || string.IsNullOrEmpty(Text))
                 return;
 
@@ -123,7 +121,6 @@ namespace DevExpress.XtraEditors
                 Height = height;
             else
                 Size = new Size((int)Math.Ceiling(size.Width) + Padding.Horizontal, height);
-            lastWidth = Width;
         }
 
         protected override void OnTextChanged(EventArgs e)
@@ -143,7 +140,7 @@ namespace DevExpress.XtraEditors
         protected override void OnSizeChanged(EventArgs e)
         {
             base.OnSizeChanged(e);
-            if (Wraps && Width != lastWidth)
+            if (Wraps)
                 AdjustSize();
         }
 

@@ -279,36 +279,40 @@ namespace SOLVETRA.IO
 
     private void OnWatcher_Changed(object sender, FileSystemEventArgs e)
     {
-      // Any exception, including one from the handler, is discarded and the event is dropped.
-      try
+      // Events arrive on several threads at once; one at a time keeps processedFiles whole.
+      lock (processedFiles)
       {
-        // Created events come here too and go to FileCreated.
-        FileChangedDelegate handler = e.ChangeType == WatcherChangeTypes.Created ? FileCreated : FileChanged;
-        if (handler == null) { return; }
-
-        FileSystemWatcher fileSystemWatcher = (FileSystemWatcher)sender;
-
-        if (IsBlocked(e.FullPath) || !IsChanged(e.FullPath))
+        // Any exception, including one from the handler, is discarded and the event is dropped.
+        try
         {
-          return;
-        }
+          // Created events come here too and go to FileCreated.
+          FileChangedDelegate handler = e.ChangeType == WatcherChangeTypes.Created ? FileCreated : FileChanged;
+          if (handler == null) { return; }
 
-        // The record must exist before the handler runs, so that SetFileUnblockTime and
-        // RemoveProcessedFile can find it.
-        AddFileIfNotExisting(e.FullPath);
-        Int32 blockedSeconds = 0;
-        DateTime dateTime = handler(fileSystemWatcher.Path, e.FullPath, ref blockedSeconds);
+          FileSystemWatcher fileSystemWatcher = (FileSystemWatcher)sender;
 
-        if (dateTime.Ticks != 0 && dateTime <= System.DateTime.Now)
-        {
-          RemoveProcessedFile(e.FullPath);
+          if (IsBlocked(e.FullPath) || !IsChanged(e.FullPath))
+          {
+            return;
+          }
+
+          // The record must exist before the handler runs, so that SetFileUnblockTime and
+          // RemoveProcessedFile can find it.
+          AddFileIfNotExisting(e.FullPath);
+          Int32 blockedSeconds = 0;
+          DateTime dateTime = handler(fileSystemWatcher.Path, e.FullPath, ref blockedSeconds);
+
+          if (dateTime.Ticks != 0 && dateTime <= System.DateTime.Now)
+          {
+            RemoveProcessedFile(e.FullPath);
+          }
+          else if (dateTime.Ticks != 0)
+          {
+            SetFileUnblockTime(e.FullPath, dateTime, blockedSeconds);
+          }
         }
-        else if (dateTime.Ticks != 0)
-        {
-          SetFileUnblockTime(e.FullPath, dateTime, blockedSeconds);
-        }
+        catch (Exception) { }
       }
-      catch (Exception) { }
     }
 
     private void OnWatcher_Created(object sender, FileSystemEventArgs e)

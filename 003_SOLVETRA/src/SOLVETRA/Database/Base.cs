@@ -170,6 +170,7 @@ namespace SOLVETRA.Database
         public int ExecuteQueryCopy(Stream stream, string copyCommand)
         {
             int lines = 0;
+            byte last = (byte)'\n';
             byte[] buffer = new byte[65536];
             using (StreamWriter writer = (StreamWriter)connection.BeginTextImport(copyCommand))
             {
@@ -181,8 +182,12 @@ namespace SOLVETRA.Database
                         if (buffer[i] == '\n')
                             lines++;
                     }
+                    last = buffer[read - 1];
                 }
             }
+            // A last line without a newline is a row too.
+            if (last != '\n')
+                lines++;
             return lines;
         }
 

@@ -237,6 +237,8 @@ namespace SOLVETRA.Windows.Forms.Dialogs
 			msgBox.SetCheckboxText(checkboxText);
 
 			msgBox.FormClosed += new FormClosedEventHandler(dialog_FormClosed);			
+			// A button's DialogResult closes only a modal form, so OK closes this one itself.
+			msgBox.buttonOK.Click += delegate { msgBox.Close(); };
 			// These are static, so a second non-modal dialog opened before the first one closes
 			// replaces the callback, and both dialogs then report to the newer one.
 			MessageBox_WithCheckBox.closedDelegate = closedDelegate;
