@@ -1,6 +1,8 @@
 // Stands in for DevExpress WinForms (a commercial control suite, not served by any registry):
-// DevExpress.Utils and DevExpress.LookAndFeel, only the members this tree uses, over plain WinForms.
+// DevExpress.Utils and DevExpress.LookAndFeel, only the members this tree uses, over plain WinForms,
+// and two pieces the other stand-in files share: OwnedCollection and BoundColumn.
 using System;
+using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
@@ -10,6 +12,54 @@ namespace DevExpress.Utils
     public enum DefaultBoolean { Default, True, False }
 
     public enum HorzAlignment { Default, Near, Center, Far }
+
+    /// <summary>
+    /// A list the designer fills; each item added is handed to the owner.
+    /// </summary>
+    public class OwnedCollection<T> : Collection<T>
+    {
+        private readonly Action<T> added;
+
+        internal OwnedCollection(Action<T> added)
+        {
+            this.added = added;
+        }
+
+        public void AddRange(T[] items)
+        {
+            foreach (T item in items)
+                Add(item);
+        }
+
+        protected override void InsertItem(int index, T item)
+        {
+            base.InsertItem(index, item);
+            added(item);
+        }
+    }
+
+    /// <summary>
+    /// A grid or tree list column showing the FieldName property of each record; it is visible
+    /// while VisibleIndex is 0 or more.
+    /// </summary>
+    public class BoundColumn
+    {
+        public string FieldName { get; set; }
+        public string Name { get; set; }
+        public int VisibleIndex { get; set; } = -1;
+
+        public bool Visible
+        {
+            get { return VisibleIndex >= 0; }
+            set
+            {
+                if (!value)
+                    VisibleIndex = -1;
+                else if (VisibleIndex < 0)
+                    VisibleIndex = 0;
+            }
+        }
+    }
 
     /// <summary>
     /// Text layout options of an appearance; a change is reported to the owning control.

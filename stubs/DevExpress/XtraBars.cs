@@ -7,6 +7,7 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using DevExpress.Utils;
 
 namespace DevExpress.XtraBars
 {
@@ -108,25 +109,11 @@ namespace DevExpress.XtraBars
     /// <summary>
     /// The designer's list of links; each one added becomes a link of the owner.
     /// </summary>
-    public class LinksInfo : Collection<LinkPersistInfo>
+    public class LinksInfo : OwnedCollection<LinkPersistInfo>
     {
-        private readonly BarItemLinkCollection links;
-
         internal LinksInfo(BarItemLinkCollection links)
+            : base(info => links.Add(new BarItemLink(info.Item, info.BeginGroup)))
         {
-            this.links = links;
-        }
-
-        public void AddRange(LinkPersistInfo[] infos)
-        {
-            foreach (LinkPersistInfo info in infos)
-                Add(info);
-        }
-
-        protected override void InsertItem(int index, LinkPersistInfo info)
-        {
-            base.InsertItem(index, info);
-            links.Add(new BarItemLink(info.Item, info.BeginGroup));
         }
     }
 
@@ -390,25 +377,11 @@ namespace DevExpress.XtraBars
     {
     }
 
-    public class BarManagerItems : Collection<BarItem>
+    public class BarManagerItems : OwnedCollection<BarItem>
     {
-        private readonly BarManager owner;
-
         internal BarManagerItems(BarManager owner)
+            : base(item => item.Manager = owner)
         {
-            this.owner = owner;
-        }
-
-        public void AddRange(BarItem[] items)
-        {
-            foreach (BarItem item in items)
-                Add(item);
-        }
-
-        protected override void InsertItem(int index, BarItem item)
-        {
-            base.InsertItem(index, item);
-            item.Manager = owner;
         }
     }
 

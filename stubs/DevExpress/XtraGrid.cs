@@ -11,18 +11,13 @@ using DevExpress.XtraGrid.Views.Base;
 namespace DevExpress.XtraGrid.Columns
 {
     /// <summary>
-    /// A column bound to the FieldName property of the rows; it is visible while VisibleIndex
-    /// is 0 or more.
+    /// A column of the grid; Caption and ToolTip reach its header once it is shown.
     /// </summary>
-    public class GridColumn
+    public class GridColumn : DevExpress.Utils.BoundColumn
     {
         private string caption;
         private string toolTip;
-        private int visibleIndex = -1;
         internal DataGridViewColumn view;
-
-        public string FieldName { get; set; }
-        public string Name { get; set; }
 
         public string Caption
         {
@@ -46,23 +41,6 @@ namespace DevExpress.XtraGrid.Columns
             }
         }
 
-        public int VisibleIndex
-        {
-            get { return visibleIndex; }
-            set { visibleIndex = value; }
-        }
-
-        public bool Visible
-        {
-            get { return visibleIndex >= 0; }
-            set
-            {
-                if (!value)
-                    visibleIndex = -1;
-                else if (visibleIndex < 0)
-                    visibleIndex = 0;
-            }
-        }
     }
 
     public class GridColumnCollection : List<GridColumn>

@@ -2,7 +2,6 @@
 // DevExpress.XtraTab, only the members this tree uses: pages hosted in a plain control, one
 // shown at a time, under a header strip of page buttons that ShowTabHeader can hide.
 using System;
-using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Windows.Forms;
 using DevExpress.Utils;
@@ -17,25 +16,11 @@ namespace DevExpress.XtraTab
     {
     }
 
-    public class XtraTabPageCollection : Collection<XtraTabPage>
+    public class XtraTabPageCollection : OwnedCollection<XtraTabPage>
     {
-        private readonly XtraTabControl owner;
-
         internal XtraTabPageCollection(XtraTabControl owner)
+            : base(owner.AddPage)
         {
-            this.owner = owner;
-        }
-
-        public void AddRange(XtraTabPage[] pages)
-        {
-            foreach (XtraTabPage page in pages)
-                Add(page);
-        }
-
-        protected override void InsertItem(int index, XtraTabPage page)
-        {
-            base.InsertItem(index, page);
-            owner.AddPage(page);
         }
     }
 

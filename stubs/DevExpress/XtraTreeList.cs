@@ -13,36 +13,10 @@ using DevExpress.XtraTreeList.Nodes;
 
 namespace DevExpress.XtraTreeList.Columns
 {
-    /// <summary>
-    /// A column shows the FieldName property of each record; it is visible while VisibleIndex
-    /// is 0 or more.
-    /// </summary>
-    public class TreeListColumn
+    public class TreeListColumn : DevExpress.Utils.BoundColumn
     {
-        private int visibleIndex = -1;
-
         public string Caption { get; set; }
-        public string FieldName { get; set; }
-        public string Name { get; set; }
         public int Width { get; set; }
-
-        public int VisibleIndex
-        {
-            get { return visibleIndex; }
-            set { visibleIndex = value; }
-        }
-
-        public bool Visible
-        {
-            get { return visibleIndex >= 0; }
-            set
-            {
-                if (!value)
-                    visibleIndex = -1;
-                else if (visibleIndex < 0)
-                    visibleIndex = 0;
-            }
-        }
     }
 
     public class TreeListColumnCollection : List<TreeListColumn>
