@@ -125,6 +125,20 @@ namespace Tests
             Assert.Empty(wrapper.ExecuteDatabaseQuery("SELECT name FROM t", true));
             Assert.True(done.WaitOne(10000));
             Assert.Equal("x", wrapper.ResultList[0][0]);
+
+            // Two calls in quick succession each run their own statement.
+            int completed = 0;
+            wrapper.AsynchronQueryCompleted = () => Interlocked.Increment(ref completed);
+            wrapper.ExecuteDatabaseNonQuery("INSERT INTO t (name) VALUES ('y')", true);
+            wrapper.ExecuteDatabaseNonQuery("INSERT INTO t (name) VALUES ('z')", true);
+            Assert.True(SpinWait.SpinUntil(() => completed == 2, 10000));
+            Assert.Equal(2L, wrapper.ExecuteDatabaseQueryScalar("SELECT count(DISTINCT name) FROM t WHERE name IN ('y', 'z')"));
+            // A handler that throws is raised once, and the exception stays on the background thread.
+            wrapper.AsynchronQueryCompleted = () => { Interlocked.Increment(ref completed); throw new InvalidOperationException(); };
+            wrapper.ExecuteDatabaseQuery("SELECT name FROM t", true);
+            Assert.True(SpinWait.SpinUntil(() => completed >= 3, 10000));
+            Assert.Equal(1L, wrapper.ExecuteDatabaseQueryScalar("SELECT count(*) FROM t WHERE name = 'x'"));
+            Assert.Equal(3, completed);
         }
 
         [Fact]

@@ -118,6 +118,10 @@ namespace Tests
             {
                 ToolStripMenuItem language = Menu(form, "Extras", "Language");
                 language.ShowDropDown();
+                int items = Get<DevExpress.XtraBars.BarManager>(form, "barManagerPS").Items.Count;
+                language.HideDropDown();
+                language.ShowDropDown();
+                Assert.Equal(items, Get<DevExpress.XtraBars.BarManager>(form, "barManagerPS").Items.Count);
                 Assert.Equal(new[] { "English", "Deutsch" }, language.DropDownItems.Cast<ToolStripItem>().Select(i => i.Text));
                 language.DropDownItems[1].PerformClick();
                 Assert.Equal("Datei", form.MainMenuStrip.Items[0].Text);

@@ -1124,7 +1124,9 @@ namespace ICMTrainerLight
         /// </summary>
         public void CreateLanguageMenu()
         {
-            // Rebuilt on every popup so the check mark follows CurrentLocale.
+            // Rebuilt on every popup so the check mark follows CurrentLocale; the old items leave the manager.
+            foreach (BarItemLink link in barSubItemLanguage.ItemLinks)
+                barManagerPS.Items.Remove(link.Item);
             barSubItemLanguage.ItemLinks.Clear();
 
             for (int i = 0; i < ApplicationObject.CurrentApplication.LocaleManager.RegisteredLocales.Count; i++)

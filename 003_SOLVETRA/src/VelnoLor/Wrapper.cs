@@ -21,8 +21,8 @@ namespace VelnoLor
         private List<object[]> resultList = new List<object[]>();
         private String query = "";
         /// <summary>
-        /// Holds only the most recently started background thread; a second asynchronous call
-        /// overwrites both this and the shared query text.
+        /// Holds only the most recently started background thread; each thread sets the shared
+        /// query text under the lock it runs in.
         /// </summary>
         private Thread doEventsThread;
 
@@ -180,6 +180,7 @@ namespace VelnoLor
         /// </summary>
         public void ExecuteDatabaseQuery()
         {
+            bool completed = false;
             lock (databaseLock)
             {
                 try
@@ -194,12 +195,14 @@ namespace VelnoLor
                             {
                                 if (!UseDatabase())
                                 {
+                                    completed = true;
                                     if (AsynchronQueryCompleted != null)
                                         AsynchronQueryCompleted();
                                     return;
                                 }
                                 continue;
                             }
+                            completed = true;
                             if (AsynchronQueryCompleted != null)
                                 AsynchronQueryCompleted();
                             return;
@@ -210,7 +213,7 @@ namespace VelnoLor
                 {
                     SOLVETRA.Debug.Log.Write(ex);
                 }
-                if (AsynchronQueryCompleted != null)
+                if (!completed && AsynchronQueryCompleted != null)
                     AsynchronQueryCompleted();
             }
         }
@@ -224,8 +227,7 @@ namespace VelnoLor
             if (!asynchron)
                 return ExecuteDatabaseQuery(query);
 
-            this.query = query;
-            this.doEventsThread = new Thread(this.ExecuteDatabaseQuery);
+            this.doEventsThread = new Thread(() => { lock (databaseLock) { this.query = query; ExecuteDatabaseQuery(); } });
             this.doEventsThread.Start();
             return new List<object[]>();
         }
@@ -278,6 +280,7 @@ namespace VelnoLor
         /// </summary>
         public void ExecuteDatabaseNonQuery()
         {
+            bool completed = false;
             lock (databaseLock)
             {
                 try
@@ -293,6 +296,7 @@ namespace VelnoLor
                             {
                                 if (!UseDatabase())
                                 {
+                                    completed = true;
                                     if (AsynchronQueryCompleted != null)
                                         AsynchronQueryCompleted();
                                     return;
@@ -300,6 +304,7 @@ namespace VelnoLor
                                 safetyCount--;
                                 continue;
                             }
+                            completed = true;
                             if (AsynchronQueryCompleted != null)
                                 AsynchronQueryCompleted();
                             return;
@@ -310,7 +315,7 @@ namespace VelnoLor
                 {
                     SOLVETRA.Debug.Log.Write(ex);
                 }
-                if (AsynchronQueryCompleted != null)
+                if (!completed && AsynchronQueryCompleted != null)
                     AsynchronQueryCompleted();
             }
         }
@@ -323,8 +328,7 @@ namespace VelnoLor
             if (!asynchron)
                 return ExecuteDatabaseNonQuery(query);
 
-            this.query = query;
-            this.doEventsThread = new Thread(this.ExecuteDatabaseNonQuery);
+            this.doEventsThread = new Thread(() => { lock (databaseLock) { this.query = query; ExecuteDatabaseNonQuery(); } });
             this.doEventsThread.Start();
             return 0;
         }
