@@ -115,16 +115,21 @@ namespace Tests
             again.ShowDialog();
             Assert.False(shown);
 
-            // The non-modal form shows its text, closes on OK and hands the checkbox state to the callback.
-            bool? reported = null;
+            // The non-modal form shows its text, closes on OK and hands the checkbox state to its own
+            // callback, also while a second one is open.
+            bool? reported = null, other = null;
             MessageBox_WithCheckBox.Show("Title", "Text", "Check", false, null, state => reported = state);
             MessageBox_WithCheckBox open = System.Windows.Forms.Application.OpenForms.OfType<MessageBox_WithCheckBox>().Single();
+            MessageBox_WithCheckBox.Show("Title", "Other", "Check", false, null, state => other = state);
             for (int i = 0; i < 10; i++) { System.Windows.Forms.Application.DoEvents(); Thread.Sleep(20); }
             Assert.True(open.Controls.OfType<DevExpress.XtraEditors.LabelControl>().Single(l => l.Text == "Text").Height >= open.Font.Height);
             open.Checked = true;
             open.Controls.OfType<DevExpress.XtraEditors.SimpleButton>().Single().PerformClick();
             Assert.True(reported);
+            Assert.Null(other);
             Assert.True(open.IsDisposed);
+            System.Windows.Forms.Application.OpenForms.OfType<MessageBox_WithCheckBox>().Single().Close();
+            Assert.False(other);
         }
 
         [Fact]

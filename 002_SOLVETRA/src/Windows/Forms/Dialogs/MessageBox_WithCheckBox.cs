@@ -18,7 +18,7 @@ namespace SOLVETRA.Windows.Forms.Dialogs
 
 		public delegate void Closed(bool dontShowAgain);
 
-		private static MessageBox_WithCheckBox.Closed closedDelegate = null;
+		private MessageBox_WithCheckBox.Closed closedDelegate = null;
 
 		private static Form parentForm = null;
 
@@ -183,6 +183,7 @@ namespace SOLVETRA.Windows.Forms.Dialogs
 		{
 			Graphics g = textBoxText.CreateGraphics();
 			SizeF size = g.MeasureString(textBoxText.Text, textBoxText.Font, textBoxText.Width);
+			g.Dispose();
 
 			// Each newline adds one more font line to the measured height, so multi-line text gets
 			// extra room.
@@ -202,6 +203,7 @@ namespace SOLVETRA.Windows.Forms.Dialogs
 			msgBox.SetTitle(title);
 			msgBox.SetText(text);
 			msgBox.ShowDialog();
+			msgBox.Dispose();
 		}
 
 		public static void Show(string title, string text, string checkboxText, ref bool dontShowAgain)
@@ -219,6 +221,7 @@ namespace SOLVETRA.Windows.Forms.Dialogs
 			msgBox.ShowDialog();
 
 			dontShowAgain = msgBox.Checked;
+			msgBox.Dispose();
 		}
 
 		///<summary>
@@ -239,19 +242,19 @@ namespace SOLVETRA.Windows.Forms.Dialogs
 			msgBox.FormClosed += new FormClosedEventHandler(dialog_FormClosed);			
 			// A button's DialogResult closes only a modal form, so OK closes this one itself.
 			msgBox.buttonOK.Click += delegate { msgBox.Close(); };
-			// These are static, so a second non-modal dialog opened before the first one closes
-			// replaces the callback, and both dialogs then report to the newer one.
-			MessageBox_WithCheckBox.closedDelegate = closedDelegate;
+			// Each dialog keeps its own callback, so a second one opened before the first closes
+			// does not take over the first one's report.
+			msgBox.closedDelegate = closedDelegate;
 			MessageBox_WithCheckBox.parentForm = parentForm;
 			msgBox.Show(parentForm);			
 		}
 
 		private static void dialog_FormClosed(object sender, FormClosedEventArgs e)
 		{
-			if (MessageBox_WithCheckBox.closedDelegate != null)
+			MessageBox_WithCheckBox msgBox = (MessageBox_WithCheckBox)sender;
+			if (msgBox.closedDelegate != null)
 			{
-				MessageBox_WithCheckBox msgBox = (MessageBox_WithCheckBox)sender;
-				MessageBox_WithCheckBox.closedDelegate(msgBox.Checked);
+				msgBox.closedDelegate(msgBox.Checked);
 			}
 		}
 
