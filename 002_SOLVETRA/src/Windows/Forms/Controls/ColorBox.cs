@@ -62,6 +62,7 @@ namespace SOLVETRA.Windows.Forms.Controls
 			{
 				ColorValue = colorD.Color;
 			}
+			colorD.Dispose();
 		}
 
 		public int GetIntValue()

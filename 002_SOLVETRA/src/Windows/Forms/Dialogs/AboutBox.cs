@@ -30,7 +30,10 @@ namespace SOLVETRA.Windows.Forms.Dialogs
 			this.labelControlVersion.Text = version;
 			// Image.FromFile throws if the file is missing or is not an image; that exception is
 			// not caught here.
-			this.pictureEditSplash.Image = Image.FromFile(filename);
+			Image splash = Image.FromFile(filename);
+			this.pictureEditSplash.Image = splash;
+			// The image read from the file belongs to the dialog and is released with it.
+			this.Disposed += delegate { splash.Dispose(); };
 			AdjustControlPositions();
 		}
 

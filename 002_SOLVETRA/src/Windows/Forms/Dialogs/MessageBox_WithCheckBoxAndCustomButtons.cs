@@ -149,6 +149,7 @@ namespace SOLVETRA.Windows.Forms.Dialogs {
 
             Graphics graph = this.labelText.CreateGraphics();
             SizeF textSize = graph.MeasureString(labelText.Text, this.labelText.Font, this.labelText.Width);
+            graph.Dispose();
 
             // Adds one font height per newline on top of the measured height for extra room.
             int occurrences = String.Occurrences(this.labelText.Text, "\n");

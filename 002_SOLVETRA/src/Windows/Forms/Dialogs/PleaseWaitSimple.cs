@@ -108,9 +108,21 @@ namespace SOLVETRA.Windows.Forms.Dialogs
 		public static PleaseWaitSimple ShowDialog(string caption, string message)
 		{
 			PleaseWaitSimple wait = new PleaseWaitSimple();
-			wait.labelControlPleaseWait.Text = message;
-			wait.Text = caption;
-			wait.marqueeProgressBarControlWait.Text = caption;
+			// The worker thread may already have shown the window, which then belongs to it, so
+			// the texts are set on that thread; before that, Start waits until they are set.
+			MethodInvoker setTexts = delegate
+			{
+				wait.labelControlPleaseWait.Text = message;
+				wait.Text = caption;
+				wait.marqueeProgressBarControlWait.Text = caption;
+			};
+			lock (wait)
+			{
+				if (wait.InvokeRequired)
+					wait.Invoke(setTexts);
+				else
+					setTexts();
+			}
 			System.Windows.Forms.Application.DoEvents();
 			return wait;
 		}
@@ -132,7 +144,8 @@ namespace SOLVETRA.Windows.Forms.Dialogs
 
 			try 
 			{ 
-				base.Show(); 
+				lock (this)
+					base.Show(); 
 		
 				// Pumps messages every 500 ms so the marquee keeps moving; the loop ends within
 				// about half a second after Stop clears keepGoing, and the window is closed.

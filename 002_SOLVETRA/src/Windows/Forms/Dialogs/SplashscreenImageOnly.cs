@@ -28,8 +28,11 @@ namespace SOLVETRA.Windows.Forms.Dialogs
 			{
 				// A missing or unreadable file throws here and is only logged, so the window keeps
 				// its designer size (350x241) with no picture.
-				this.BackgroundImage = Image.FromFile(image);
+				Image loaded = Image.FromFile(image);
+				this.BackgroundImage = loaded;
 				this.Size = BackgroundImage.Size;
+				// The image read from the file belongs to the splash and is released with it.
+				this.Disposed += delegate { loaded.Dispose(); };
 			}
 			catch (Exception ex)
 			{
