@@ -1327,6 +1327,7 @@ namespace ICMTrainerLight
             AboutBox aboutbox = new AboutBox(icon, title, version, SOLVETRA.IO.Path.CombineWithApplicationStartupPath("images", "splashscreen.png"));
 
             aboutbox.ShowDialog();
+            aboutbox.Dispose();
         }
 
 
