@@ -83,20 +83,23 @@ namespace Tests
         [Fact]
         public void DirectorySelectorKeepsAndReloadsRecentFolders()
         {
-            string older = NewFolder(), newer = NewFolder();
-            Registry.CurrentUser.CreateSubKey(key).SetValue("dir_7", older);
+            string oldest = NewFolder(), older = NewFolder(), newer = NewFolder();
+            RegistryKey stored = Registry.CurrentUser.CreateSubKey(key);
+            stored.SetValue("last_dir_3", oldest);
+            stored.SetValue("last_dir_2", older);
 
             DirectorySelector selector = new DirectorySelector();
-            selector.SetInitialDirectories(key, "dir");
+            selector.SetInitialDirectories(key, "last_dir");
             selector.SelectedDirectory = newer;
             Assert.Equal(newer, selector.GetSelectedPath());
             selector.Dispose();
 
-            // Renumbered newest first; the stale dir_7 is gone.
+            // Renumbered newest first by the number after the key name; the stale values are gone.
             RegistryKey values = Registry.CurrentUser.OpenSubKey(key);
-            Assert.Equal(new[] { "dir_0", "dir_1" }, values.GetValueNames().OrderBy(n => n));
-            Assert.Equal(newer, values.GetValue("dir_0"));
-            Assert.Equal(older, values.GetValue("dir_1"));
+            Assert.Equal(new[] { "last_dir_0", "last_dir_1", "last_dir_2" }, values.GetValueNames().OrderBy(n => n));
+            Assert.Equal(newer, values.GetValue("last_dir_0"));
+            Assert.Equal(older, values.GetValue("last_dir_1"));
+            Assert.Equal(oldest, values.GetValue("last_dir_2"));
         }
 
         [Fact]
@@ -195,6 +198,10 @@ namespace Tests
         [Fact]
         public void GraphicTrackBarStepsTowardAClickAndFollowsADrag()
         {
+            ClickableTrackBar bare = new ClickableTrackBar();  // no knob image yet
+            bare.Click(75);
+            Assert.Equal(50, bare.CurrentValue);
+
             ClickableTrackBar bar = new ClickableTrackBar();
             bar.Knob = new System.Drawing.Bitmap(10, 10);
             bar.StepForClick = 10;

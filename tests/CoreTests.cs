@@ -1,5 +1,8 @@
 using System.IO;
 using System.Windows.Forms;
+using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Columns;
+using DevExpress.XtraGrid.Views.Layout;
 using SOLVETRA.Application;
 using SOLVETRA.IO.Parsers;
 using Xunit;
@@ -36,7 +39,7 @@ namespace Tests
         {
             string dir = NewFolder();
             File.WriteAllText(Path.Combine(dir, "index.ini"), "[en]\nlanguage = English\nlocalefile = en.ini\n[de]\nlanguage = Deutsch\nlocalefile = de.ini\n");
-            File.WriteAllText(Path.Combine(dir, "en.ini"), "[misc]\nhello = Hello\\nworld\n");
+            File.WriteAllText(Path.Combine(dir, "en.ini"), "[misc]\nhello = Hello\\nworld\n[controls]\nform_colName = Title\n");
             File.WriteAllText(Path.Combine(dir, "de.ini"), "[misc]\nhello = Hallo\\nWelt\n");
             LocaleManager locales = new LocaleManager(Path.Combine(dir, "index.ini"));
             Assert.Equal(new[] { "en", "de" }, locales.RegisteredLocales);
@@ -49,6 +52,23 @@ namespace Tests
             Assert.Equal("?missing", locales.GetLocaleStringFromSection("misc", "missing"));
             locales.CurrentLocale = "fr";
             Assert.Equal("en", locales.CurrentLocale);
+
+            // A grid shown as a layout (card) view has its columns translated too.
+            LayoutView view = new LayoutView();
+            view.Columns.Add(new GridColumn { Name = "colName", Caption = "Name" });
+            Form form = new Form { Name = "form" };
+            form.Controls.Add(new GridControl { Name = "grid", MainView = view });
+            SOLVETRA.ApplicationObject application = SOLVETRA.ApplicationObject.CurrentApplication;
+            SOLVETRA.ApplicationObject.CurrentApplication = new SOLVETRA.ApplicationObject { LocaleManager = locales };
+            try { locales.SetLanguageStringsForControls(form, 0); }
+            finally { SOLVETRA.ApplicationObject.CurrentApplication = application; }
+            Assert.Equal("Title", view.Columns[0].Caption);
+
+            // An index the parser rejects (a section repeated last) leaves a manager without locales.
+            File.WriteAllText(Path.Combine(dir, "bad.ini"), "[en]\n[en]\nlanguage = English\n");
+            LocaleManager empty = new LocaleManager(Path.Combine(dir, "bad.ini"));
+            Assert.Empty(empty.RegisteredLocales);
+            Assert.Equal("?hello", empty.GetLocaleStringFromSection("misc", "hello"));
         }
 
         [Fact]

@@ -203,6 +203,11 @@ namespace Tests
             File.WriteAllText(Path.Combine(dir, "a(1).txt"), "");
             Assert.Equal(Path.Combine(dir, "a(2).txt"), SOLVETRA.IO.Path.GetNextFreeFilename(file));
             Assert.Equal(Path.Combine(dir, "a_001.txt"), SOLVETRA.IO.Path.GetNextFreeFilename(file, 3, "_", ""));
+            string old = Directory.GetCurrentDirectory();
+            Directory.SetCurrentDirectory(dir);
+            try { Assert.Equal(Path.Combine(".", "a(2).txt"), SOLVETRA.IO.Path.GetNextFreeFilename("a.txt")); }
+            finally { Directory.SetCurrentDirectory(old); }
+            Assert.Equal("a(1).txt", SOLVETRA.IO.Path.GetNextFreeFilename("a.txt", new List<string> { "a.txt" }));
 
             Assert.Equal(@"C:\...\ccc\file.txt", SOLVETRA.IO.Path.GetShortenedPath(@"C:\aaa\bbb\ccc\file.txt", 19));
             Assert.Equal(@"C:\a\file.txt", SOLVETRA.IO.Path.GetShortenedPath(@"C:\a\file.txt", 19));

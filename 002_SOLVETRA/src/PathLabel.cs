@@ -149,6 +149,7 @@ namespace SOLVETRA {
             }
             // Always drawn as one line at the computed position; word wrapping is not applied.
             graphics.DrawString(part, Font, brush, xPos, yPos);
+            brush.Dispose();
           }
         }
       }
@@ -301,6 +302,10 @@ namespace SOLVETRA {
           return filename;
         }
 
+        // A bare name lies in the current folder, which Directory.GetFiles needs spelled out.
+        if (System.IO.Path.GetDirectoryName(filename).Length == 0) {
+          filename = System.IO.Path.Combine(".", filename);
+        }
         string newFilename = filename;
         string path = System.IO.Path.GetDirectoryName(filename);
         string fixedFilename = System.IO.Path.Combine(path, System.IO.Path.GetFileNameWithoutExtension(filename));
@@ -330,7 +335,7 @@ namespace SOLVETRA {
 
         string returnFilename = filename;
         // Candidates are checked only against the given list, not against the disk.
-        string fixedFilename = System.IO.Path.GetDirectoryName(filename) + @"\" + System.IO.Path.GetFileNameWithoutExtension(filename);
+        string fixedFilename = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(filename), System.IO.Path.GetFileNameWithoutExtension(filename));
         string extension = System.IO.Path.GetExtension(filename);
 
         int i = 1;

@@ -26,15 +26,15 @@ namespace SOLVETRA.Application
     public class LocaleManager
     {
         private string localePath;
-        private string currentLocale;
+        private string currentLocale = string.Empty;
         /// <summary>
         /// Index INI data: one section per locale, with keys such as "language" and "localefile".
         /// </summary>
-        private Dictionary<string, StringDictionary> localeIndex;
+        private Dictionary<string, StringDictionary> localeIndex = new Dictionary<string, StringDictionary>();
         /// <summary>
         /// Sections of the active locale file; replaced wholesale on every locale change.
         /// </summary>
-        private Dictionary<string, StringDictionary> localeData;
+        private Dictionary<string, StringDictionary> localeData = new Dictionary<string, StringDictionary>();
         /// <summary>
         /// Cached section dictionary used by GetLocaleString; null until SetCurrentSection picks a
         /// section that exists.
@@ -48,8 +48,8 @@ namespace SOLVETRA.Application
         }
 
         /// <summary>
-        /// Any failure while loading is logged and swallowed, which leaves localeIndex and
-        /// localeData null, so later calls such as RegisteredLocales or Sections will throw.
+        /// Any failure while loading is logged and swallowed, which leaves no registered locale and
+        /// no data, as a missing index file does; lookups then return their defaults.
         /// </summary>
         public LocaleManager(string indexFilePath)
         {
@@ -445,9 +445,8 @@ namespace SOLVETRA.Application
                         DevExpress.XtraGrid.GridControl ctrl = (DevExpress.XtraGrid.GridControl)(Control)control;
                         for (int ii = 0; ii < ctrl.Views.Count; ii++)
                         {
-                            // The cast assumes every view of the grid is a GridView; any other
-                            // view type throws an InvalidCastException here.
-                            DevExpress.XtraGrid.Views.Grid.GridView view = (DevExpress.XtraGrid.Views.Grid.GridView)ctrl.Views[ii];
+                            // Grid, card and layout views all hold their columns as a ColumnView.
+                            DevExpress.XtraGrid.Views.Base.ColumnView view = (DevExpress.XtraGrid.Views.Base.ColumnView)ctrl.Views[ii];
                             for (int i = 0; i < view.Columns.Count; i++)
                             {
                                 DevExpress.XtraGrid.Columns.GridColumn column = view.Columns[i];

@@ -137,10 +137,9 @@ namespace SOLVETRA.Windows.Forms.Controls
                 {
                     if (keys[i].StartsWith(registryKey + "_"))
                     {
-                        string[] parts = keys[i].Split('_');
-                        // Only the text between the first and second underscore is taken as the
-                        // index.
-                        string sIndex = parts[1];
+                        // The index is the text after registryKey and its underscore, so a key
+                        // name may contain underscores itself.
+                        string sIndex = keys[i].Substring(registryKey.Length + 1);
                         int index = SOLVETRA.String.ToInt32(sIndex);
                         string value = SOLVETRA.Windows.Forms.Registry.HKCUReadString(registryPath, keys[i]);
                         if (value != null)

@@ -126,16 +126,18 @@ namespace SOLVETRA.Windows.Forms.Controls
         Point p = new Point(((int)(UInt16) LowWord((uint)((int)m.LParam))), ((int)(UInt16) HighWord((uint)((int)m.LParam))));
 
         int trackX = GetTrackX();
-        int left = trackX - Knob.Width / 2;
-        int right = trackX + Knob.Width / 2;
+        // Without a knob image the knob has no width, as PaintKnob draws none.
+        int knobWidth = Knob == null ? 0 : Knob.Width;
+        int left = trackX - knobWidth / 2;
+        int right = trackX + knobWidth / 2;
 
         if(left <= 0){
           left = 0;
-          right = Knob.Width;
+          right = knobWidth;
         }
 
         if(right >= Width){
-          left = Width - Knob.Width;
+          left = Width - knobWidth;
           right = Width;
         }
 

@@ -10,7 +10,7 @@ namespace SOLVETRA.Windows.Forms.Controls
 	/// </summary>
 	public partial class ImageButton : UserControl
 	{
-		private Brush brush = new SolidBrush(Color.Black);
+		private Brush brush = Brushes.Black;
 
 		#region Public Stuff
 
