@@ -134,7 +134,7 @@ namespace SOLVETRA.Math {
 					}
 					else
 					{
-						return numerator;
+						return numerator / denominator;
 					}
 				}
 				else
@@ -209,10 +209,10 @@ namespace SOLVETRA.Math {
 		}
 
 		/// <summary>
-		/// Subtraction Operator: takes right's counts off again, the reverse of Add.
+		/// Subtraction Operator
 		/// </summary>
 		public static Ratio operator-(Ratio left, Ratio right) {
-			return new Ratio(left.numerator - right.numerator, left.denominator - right.denominator);
+			return Add(left, -right);
 		}
 
 		public int CompareTo(object obj) {
@@ -223,15 +223,14 @@ namespace SOLVETRA.Math {
 			else if ( obj is Ratio ) {
 				return CompareTo((Ratio)obj);
 			} else if ( obj is int ) {
-				// Integers are divided by 100 first, so 50 compares equal to a Result of 0.5.
-				decimal tmp = (decimal)(int)obj / 100;
+				decimal tmp = (decimal)(int)obj;
 				if ( Result > tmp )
 					return 1;
 				else if ( Result < tmp )
 					return -1;
 				else return 0;
 			} else if ( obj is long ) {
-				decimal tmp = (decimal)(long)obj / 100;
+				decimal tmp = (decimal)(long)obj;
 				if ( Result > tmp )
 					return 1;
 				else if ( Result < tmp )
@@ -274,15 +273,15 @@ namespace SOLVETRA.Math {
 		}
 
 		/// <summary>
-		/// A null right argument throws NullReferenceException. Equal denominators compare
-		/// numerators directly, and this also covers two x/0 values.
+		/// A null right argument throws NullReferenceException. Equal denominators that are not
+		/// negative compare numerators directly, and this also covers two x/0 values.
 		/// </summary>
 		public int CompareTo(Ratio right)
 		{
 			int result=0;
 
 			// check denominators first, and compare if they are equal
-			if (this.denominator == right.denominator)
+			if (this.denominator == right.denominator && this.denominator >= 0)
 			{
 				if (this.numerator < right.numerator)
 				{
@@ -371,8 +370,8 @@ namespace SOLVETRA.Math {
 		#region Private methods
 
 		private static Ratio Add(Ratio left, Ratio right) {
-			decimal num = left.numerator + right.numerator;
-			int den = left.denominator + right.denominator;
+			decimal num = left.numerator * right.denominator + right.numerator * left.denominator;
+			int den = left.denominator * right.denominator;
 			return(new Ratio(num,den));
 
 		}
