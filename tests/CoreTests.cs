@@ -28,7 +28,18 @@ namespace Tests
             IniFile reloaded = new IniFile();
             reloaded.ReadFromFile(saved);
             Assert.Equal("with \"quotes\" = kept", reloaded.GetFromSection("main", "name"));
-            Assert.Equal(2.5m, reloaded.GetDecimal(reloaded.GetFromSection("extra", "value")));
+            Assert.Equal("1", reloaded.GetFromSection("@", "top"));
+            System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try { Assert.Equal(2.5m, reloaded.GetDecimal(reloaded.GetFromSection("extra", "value"))); }
+            finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
+
+            ini.SaveToFile("plain.ini");
+            Assert.True(File.Exists("plain.ini"));
+            File.Delete("plain.ini");
+            File.WriteAllText(Path.Combine(dir, "self.ini"), "[main]\nname = a\n#include self.ini\n");
+            Assert.True(System.Threading.Tasks.Task.Run(() => ini.ReadFromFile(Path.Combine(dir, "self.ini"))).Wait(10000));
+            Assert.Equal("a", ini.GetFromSection("main", "name"));
         }
 
         [Fact]

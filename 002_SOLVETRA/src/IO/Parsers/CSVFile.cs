@@ -109,6 +109,7 @@ namespace SOLVETRA.IO.Parsers
             if (file.ReadInFile(encapsulation, directlyToMemory, mustBeValid, encrypted))
                 return file;
 
+            file.Shutdown();
             file = null;
             return null;
         }

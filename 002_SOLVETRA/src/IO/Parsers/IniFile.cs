@@ -71,12 +71,15 @@ namespace SOLVETRA.IO.Parsers
 
 
 		/// <summary>
-		/// Files are assumed to be version 1 (unquoted values) until an [internal] version entry
-		/// says otherwise. A null encoding means the encoding is detected from the byte order mark.
+		/// Files are assumed to be version 1 (unquoted values) unless an [internal] version entry
+		/// says otherwise; such a file is read again, so its version holds for the lines before the
+		/// entry too. A null encoding means the encoding is detected from the byte order mark.
 		/// </summary>
 		public void ReadFromFile(string path, Encoding encoding) {
 			this.iniVersion = 1;
 			ParseIniLines(ReadLinesFromFile(path, encoding), path, encoding);
+			if (this.iniVersion >= 2)
+				ParseIniLines(ReadLinesFromFile(path, encoding), path, encoding);
 		}
 
 		public void ReadFromFile(string path) {
@@ -90,7 +93,7 @@ namespace SOLVETRA.IO.Parsers
 		public void SaveToFile(string path) {
 			try {
 				try {
-					if (!System.IO.Directory.Exists(System.IO.Path.GetDirectoryName(path)))
+					if (!string.IsNullOrEmpty(System.IO.Path.GetDirectoryName(path)) && !System.IO.Directory.Exists(System.IO.Path.GetDirectoryName(path)))
 						System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(path));
 				} catch (Exception ex) {
 					Debug.Log.Write(ex);
@@ -132,8 +135,8 @@ namespace SOLVETRA.IO.Parsers
 
 		/// <summary>
 		/// Lines before the first header go into section "@". Included lines are appended to the
-		/// same list and parsed by this loop later, so nested includes work, but an include cycle
-		/// never ends.
+		/// same list and parsed by this loop later, so nested includes work; an include line met
+		/// before is skipped, so an include cycle ends.
 		/// </summary>
 		private void ParseIniLines(List<string> rawLines, string filename, Encoding encoding) {
 			List<string> lines = rawLines;
@@ -168,8 +171,8 @@ namespace SOLVETRA.IO.Parsers
 								this.iniVersion = versionInConfig;
 						}
 
-						// Quotes are stripped only once the version is at least 2, so an
-						// [internal] version line must come before the quoted values it governs.
+						// Quotes are stripped only once the version is at least 2; ReadFromFile
+						// reads the file again when its version entry comes after quoted values.
 						if (iniVersion >= 2 && value.StartsWith("\"") && value.EndsWith("\"")) {
 							if ((value.Length - 2) > 0)
 								value = value.Substring(1, value.Length - 2);
@@ -186,16 +189,15 @@ namespace SOLVETRA.IO.Parsers
 					} else {
 						// Comments, lines without "=" and lines with an empty key reach this
 						// point; only "#include" lines produce anything.
-						lines.AddRange(ParseForDirectives(line, filename, encoding));
+						if (lines.IndexOf(line) == i)
+							lines.AddRange(ParseForDirectives(line, filename, encoding));
 						continue;
 					}
 
 				}
 			}
-			// Add, not an indexer set, is used here, so a trailing section whose name already
-			// appeared earlier throws.
 			if (cur_data_collection.Count > 0)
-				this.iniData.Add(cur_section, cur_data_collection);
+				this.AddSection(cur_section, cur_data_collection);
 		}
 
 		private List<string> ParseForDirectives(string line, string filename, Encoding encoding) {
@@ -257,11 +259,12 @@ namespace SOLVETRA.IO.Parsers
 					sr = new System.IO.StreamReader(path, true);
 
 				string line = string.Empty;
-				while ((line = sr.ReadLine()) != null) {
-					line = line.Trim();
-					result.Add(line);
+				using (sr) {
+					while ((line = sr.ReadLine()) != null) {
+						line = line.Trim();
+						result.Add(line);
+					}
 				}
-				sr.Close();
 			} catch (Exception ex) {
 				result.Add("Exception:\n\n" + ex.Message);
 			}
