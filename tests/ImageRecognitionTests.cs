@@ -113,5 +113,25 @@ namespace Tests
                 }
             }
         }
+
+        private class Strip : SOLVETRA.Drawing.AnimationStrip
+        {
+            public Strip(System.Windows.Forms.ImageList frames, AnimationStyles style) : base(frames, 100, style) { }
+            public void Step() { Animate(); }
+        }
+
+        [Fact]
+        public void AnimationShowsEveryFrameAndStaysOnASingleOne()
+        {
+            System.Windows.Forms.ImageList frames = new System.Windows.Forms.ImageList();
+            frames.Images.Add(new Bitmap(1, 1));
+            Strip strip = new Strip(frames, Strip.AnimationStyles.LoopForwardAndBack);
+            for (int i = 0; i < 3; i++) { strip.Step(); Assert.Equal(0, strip.CurrentFrameIndex); }
+            frames.Images.Add(new Bitmap(1, 1));
+            strip.AnimationStyle = Strip.AnimationStyles.Random;
+            bool lastShown = false;
+            for (int i = 0; i < 64; i++) { strip.Step(); lastShown |= strip.CurrentFrameIndex == 1; }
+            Assert.True(lastShown);
+        }
     }
 }

@@ -68,6 +68,7 @@ namespace SOLVETRA
 				// The bitmap is created from the window's Graphics so it shares that device's
 				// resolution.
 				Bitmap returnBmp = new Bitmap(rect.Width, rect.Height, desktopGFX);
+				desktopGFX.Dispose();
 				Graphics memoryGFX = windowGFX = Graphics.FromImage(returnBmp);
 				try
 				{
@@ -92,6 +93,9 @@ namespace SOLVETRA
 							Point pt = new Point(cPt.X - rect.X, Cursor.Position.Y - rect.Y);
 							pt.Offset(-icon.xHotspot, -icon.yHotspot);
 							cur.Draw(windowGFX, new System.Drawing.Rectangle(pt, cur.Size));
+							// GetIconInfo hands over copies of the cursor's bitmaps, which the caller deletes.
+							DLLImports.DeleteObject(icon.hbmMask);
+							DLLImports.DeleteObject(icon.hbmColor);
 						}
 					}
 
@@ -183,6 +187,7 @@ namespace SOLVETRA
 				{
 					file = SOLVETRA.IO.Path.GetNextFreeFilename(file);
 					bmp.Save(file, ImageFormat.Bmp);
+					bmp.Dispose();
 					return file;
 				}
 			}
@@ -474,21 +479,21 @@ namespace SOLVETRA
 		}
 
 		/// <summary>
-		/// Returns null on any failure. The Bitmap is built from the stream after the whole file
-		/// has been read into data.
+		/// Returns null on any failure. The Bitmap is built from the data after the whole file
+		/// has been read and closed, so the file is not held open.
 		/// </summary>
 		public static Bitmap ReadFromFile(string path)
 		{
 			try
 			{
-				Stream fileStream = new FileStream(path, FileMode.Open);
+				Stream fileStream = new FileStream(path, FileMode.Open, FileAccess.Read);
 				long fileSize = fileStream.Length;
 				
 				byte[] data = new byte[fileSize];
 				fileStream.Seek(0, SeekOrigin.Begin);
 				fileStream.Read(data, 0, (int)fileSize);
-				Bitmap bmp = new Bitmap(fileStream);
 				fileStream.Close();
+				Bitmap bmp = new Bitmap(new MemoryStream(data));
 				return bmp;
 			}
 			catch (Exception)
@@ -816,7 +821,7 @@ namespace SOLVETRA
 				{
 					if (toAndFroGoingForward)
 					{
-						currentFrameIndex++;
+						CurrentFrameIndex++;
 						if (currentFrameIndex == Frames.Images.Count - 1)
 						{
 							toAndFroGoingForward = false;
@@ -857,7 +862,7 @@ namespace SOLVETRA
 				{
 					if (toAndFroGoingForward)
 					{
-						currentFrameIndex++;
+						CurrentFrameIndex++;
 						if (currentFrameIndex == Frames.Images.Count - 1)
 						{
 							toAndFroGoingForward = false;
@@ -865,7 +870,7 @@ namespace SOLVETRA
 					} 
 					else
 					{
-						currentFrameIndex--;
+						CurrentFrameIndex--;
 						if (currentFrameIndex == 0)
 						{
 							toAndFroGoingForward = true; 
@@ -876,7 +881,7 @@ namespace SOLVETRA
 				if ( AnimationStyle == AnimationStyles.Random )
 				{
 					// The single argument is taken as an exclusive upper bound, as in Random.Next.
-					currentFrameIndex = RandomGenerator.Next(Frames.Images.Count - 1);
+					currentFrameIndex = RandomGenerator.Next(Frames.Images.Count);
 				}
 
 				return this.CurrentFrameIndex;
