@@ -273,6 +273,8 @@ namespace SOLVETRA {
           icon = GetIcon(currentPrintIcon, printIconSize.Width, printIconSize.Height);
           bitmap = icon.ToBitmap();
           e.Graphics.DrawImage(bitmap, _xPos + (xTime * xRange), _yPos, printIconSize.Width, printIconSize.Height);
+          bitmap.Dispose();
+          icon.Dispose();
           e.Graphics.DrawString(GetIconName(currentPrintIcon), iconNameFont, Brushes.Black, _xPos + (xTime * xRange), _yPos + printIconSize.Height + 5);
 
           currentPrintIcon++;
@@ -290,6 +292,7 @@ namespace SOLVETRA {
             xTime = 0;
           }
         }
+        iconNameFont.Dispose();
         e.HasMorePages = (currentPrintIcon < icons.Count);
       }
     }

@@ -45,6 +45,7 @@ namespace SOLVETRA.CSharp
             ErrorOutput frmErrorOutput = new ErrorOutput();
             frmErrorOutput.SetData(code, errors);
             frmErrorOutput.ShowDialog();
+            frmErrorOutput.Dispose();
         }
 
         #endregion

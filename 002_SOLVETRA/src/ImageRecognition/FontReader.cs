@@ -176,7 +176,10 @@ namespace SOLVETRA.ImageRecognition
                 {
                     // A fully transparent background, so only the white glyph pixels carry data.
                     Brush   backgroundBrush = new SolidBrush(Color.FromArgb(0, 0, 0, 0));
-                    g.FillRegion(backgroundBrush, new Region(new Rectangle(0, 0, image.Width, image.Height)));
+                    Region  backgroundRegion = new Region(new Rectangle(0, 0, image.Width, image.Height));
+                    g.FillRegion(backgroundBrush, backgroundRegion);
+                    backgroundRegion.Dispose();
+                    backgroundBrush.Dispose();
 
                     g.TextRenderingHint = useAntialiasing ? TextRenderingHint.ClearTypeGridFit : TextRenderingHint.SystemDefault;
                     g.PixelOffsetMode   = PixelOffsetMode.Half;
@@ -187,15 +190,19 @@ namespace SOLVETRA.ImageRecognition
                     sf.LineAlignment = StringAlignment.Far;
 
                     g.DrawString(str, font, Brushes.White, new RectangleF((image.Width - symbolSize.Width) * 0.5f, (image.Height - symbolSize.Height) * 0.5f, symbolSize.Width, symbolSize.Height), sf);
+                    sf.Dispose();
                 }
+                font.Dispose();
 
+                // The symbol copies the pixels, so the image is no longer needed.
                 Symbol  symbol  = new Symbol(image, str, fontName + "_" + fontSize.ToString() + "_" + (bold ? "B" : string.Empty), 0);
+                image.Dispose();
 
                 return symbol;
             }
-            catch (System.Exception)
+            catch (System.Exception ex)
             {
-            	// ignore
+                SOLVETRA.Debug.Log.Write(ex);
             }
 
             // A font that fails to load gives null, which CreateSymbols leaves out.
@@ -315,6 +322,10 @@ namespace SOLVETRA.ImageRecognition
                     symbol.Dispose();
                 }
             }
+
+            // Only the string-based constructor creates the reference graphics.
+            if (this.refGraphics != null) { this.refGraphics.Dispose(); }
+            if (this.refBitmap != null) { this.refBitmap.Dispose(); }
         }
 
         #endregion
