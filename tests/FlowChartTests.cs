@@ -90,6 +90,12 @@ namespace Tests
             Assert.Null(editor.GetScriptBlock("Check"));
             Assert.Equal("a check", editor.GetScriptBlock("Renamed").Description);
             Assert.Equal("Renamed", ((ComboBox)editor.Controls["comboBoxEditScriptBlocks"]).SelectedItem);
+
+            // A block file that ends after the name is left out.
+            using (BinaryWriter writer = new BinaryWriter(File.Create(Path.Combine(Scripts, "Broken.blk")))) writer.Write("Broken");
+            editor.ReloadScriptBlocks();
+            Assert.Null(editor.GetScriptBlock("Broken"));
+            Assert.NotNull(editor.GetScriptBlock("Renamed"));
         }
 
         [Fact]
@@ -154,6 +160,11 @@ namespace Tests
             editor.LoadStrategy(file);
             Assert.Equal("First", editor.GetLogicBlock("Start").JoinedBlock);
             Assert.Equal(2, editor.GetExitNode(1, "high"));
+
+            // A file that ends early is not left open: writing it again succeeds.
+            File.WriteAllBytes(file, new byte[] { 2, 0, 0, 0 });
+            editor.LoadStrategy(file);
+            File.WriteAllBytes(file, new byte[0]);
         }
 
         [Fact]

@@ -627,7 +627,8 @@ namespace SOLVETRA.FlowChart
                     // this constructor deserializes the script block
                     ScriptBlock block = new ScriptBlock(reader);
 
-                    scriptBlocks.Add(block);
+                    // a file that ends early leaves the code unread; such a block is left out
+                    if (block.Code != null) scriptBlocks.Add(block);
 
                     reader.Close();
                     stream.Close();
@@ -976,11 +977,12 @@ namespace SOLVETRA.FlowChart
         /// <param name="filename">The file name.</param>
         public void LoadStrategy(string filename)
         {
+            FileStream file = null;
             try
             {
                 logicBlocks.Clear();
 
-                FileStream file = File.OpenRead(filename);
+                file = File.OpenRead(filename);
                 BinaryReader reader = new BinaryReader(file);
                 // The binary format is an Int32 block count followed by that many serialized
                 // LogicBlocks.
@@ -994,8 +996,12 @@ namespace SOLVETRA.FlowChart
 
                 treeListStrategy.RefreshDataSource();
             }
-            catch (Exception)
-            { }
+            catch (Exception ex)
+            {
+                // A file that ends early is closed here, as the reads above skip the Close.
+                if (file != null) file.Close();
+                Log.Write(ex);
+            }
         }
 
         /// <summary>
@@ -1030,7 +1036,7 @@ namespace SOLVETRA.FlowChart
             try
             {
                 // Both lists are cleared before parsing, so a failure part-way leaves a partly
-                // loaded chart. The exception is swallowed.
+                // loaded chart. The exception is logged.
                 logicBlocks.Clear();
                 variables.Clear();
 
@@ -1078,8 +1084,8 @@ namespace SOLVETRA.FlowChart
                     openedFileChanged(filename);
                 }
             }
-            catch (Exception)
-            { }
+            catch (Exception ex)
+            { Log.Write(ex); }
         }
         
         /// <summary>
