@@ -265,8 +265,14 @@ namespace Tests
             Assert.Equal(7, app.HKCUReadInt("Grid", "count"));
             Assert.True(app.HKCUReadBool("Grid", "flag"));
             Assert.True(app.HKCUReadCheckbox("Grid", "box", false));
-            Assert.Equal("x", app.HKCUGetStringList("Grid", "recent")["1"]);
+            using (RegistryKey grid = Registry.CurrentUser.OpenSubKey(key + @"\Grid", true)) grid.SetValue("Recent_2", 2);
+            Assert.Equal("x", Assert.Single(app.HKCUGetStringList("Grid", "recent").Values.Cast<string>()));
             Assert.Equal("none", app.HKCUReadString("Grid", "missing", "none"));
+            Assert.Equal("none", app.HKCUReadString(null, "missing", "none"));
+            // HKLM (writable here as root) skips non-text values the same way.
+            using (RegistryKey machine = Registry.LocalMachine.CreateSubKey(key + @"\List")) machine.SetValue("Recent_2", 2);
+            try { Assert.Empty(app.HKLMGetStringList("List", "recent")); }
+            finally { Registry.LocalMachine.DeleteSubKeyTree(key); }
 
             app.HKCUWriteWithTimestamp("A", "path", "first");
             Thread.Sleep(20);

@@ -628,6 +628,7 @@ namespace SOLVETRA
                     regKey = Registry.CurrentUser.CreateSubKey(registryRoot);
                 }
                 regKey.SetValue(name, value);
+                regKey.Close();
             }
             catch (Exception)
             {
@@ -711,7 +712,9 @@ namespace SOLVETRA
                 // The cast throws for non-string registry values such as DWORD. The catch below
                 // turns that into a fallback lookup, so only REG_SZ values are ever returned from
                 // HKCU.
-                value = (string)regKey.GetValue(name);
+                object stored = regKey.GetValue(name);
+                regKey.Close();
+                value = (string)stored;
                 if (value == null)
                 {
                     return GetFallbackString(module, name, defaultValue);
@@ -823,6 +826,7 @@ namespace SOLVETRA
                     regKey = Registry.LocalMachine.CreateSubKey(registryRoot);
                 }
                 regKey.SetValue(name, value);
+                regKey.Close();
             }
             catch (Exception)
             {
@@ -865,7 +869,9 @@ namespace SOLVETRA
                 {
                     return defaultValue;
                 }
-                value = (string)regKey.GetValue(name);
+                object stored = regKey.GetValue(name);
+                regKey.Close();
+                value = (string)stored;
                 if (value == null)
                 {
                     return defaultValue;
@@ -943,6 +949,7 @@ namespace SOLVETRA
             string[] keys = regKey.GetValueNames();
             if (keys.Length == 0)
             {
+                regKey.Close();
                 return this.HKLMGetStringList(module, name);
             }
             StringDictionary list = new StringDictionary();
@@ -954,7 +961,7 @@ namespace SOLVETRA
                     if (idx >= 0)
                     {
                         string postName = keys[i].Substring(idx + 1);
-                        string value = (string)regKey.GetValue(keys[i]);
+                        string value = regKey.GetValue(keys[i]) as string;
                         if (value != null)
                         {
                             list[postName] = value;
@@ -962,6 +969,7 @@ namespace SOLVETRA
                     }
                 }
             }
+            regKey.Close();
 
             return list;
         }
@@ -986,6 +994,7 @@ namespace SOLVETRA
             string[] keys = regKey.GetValueNames();
             if (keys.Length == 0)
             {
+                regKey.Close();
                 return null;
             }
             StringDictionary list = new StringDictionary();
@@ -997,7 +1006,7 @@ namespace SOLVETRA
                     if (idx >= 0)
                     {
                         string postName = keys[i].Substring(idx + 1);
-                        string value = (string)regKey.GetValue(keys[i]);
+                        string value = regKey.GetValue(keys[i]) as string;
                         if (value != null)
                         {
                             list[postName] = value;
@@ -1005,6 +1014,7 @@ namespace SOLVETRA
                     }
                 }
             }
+            regKey.Close();
 
             return list;
         }
@@ -1018,7 +1028,7 @@ namespace SOLVETRA
         /// </summary>
         private string GetFallbackString(string module, string name, string defaultValue)
         {
-            string moduleWithFallback = Path.Combine(this.Settings["HKLMFallback"].ToString(), module);
+            string moduleWithFallback = Path.Combine(this.Settings["HKLMFallback"].ToString(), module ?? string.Empty);
             return this.HKLMReadString(moduleWithFallback, name, defaultValue);
         }
 	}
