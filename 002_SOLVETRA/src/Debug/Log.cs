@@ -22,8 +22,8 @@ namespace SOLVETRA.Debug {
         #region --- Eigenschaften ---
 
         /// <summary>
-        /// Single lock object shared by file writes and Clear; callers may lock it too to keep
-        /// several writes together.
+        /// Single lock object shared by file writes, Clear and the in-memory list; callers may lock
+        /// it too to keep several writes together.
         /// </summary>
         private static object logLock = new object();
         /// <summary>Ermöglicht die Sperrung der Klasse für exklusive Anwendung.</summary>
@@ -263,6 +263,7 @@ namespace SOLVETRA.Debug {
                     if (!startMessageLoop) {
                         bcForm.ShowDialog();
                         OwnEmailAddress = bcForm.OwnEmail;
+                        bcForm.Dispose();
                     } else {
                         System.Windows.Forms.Application.Run(bcForm);
                     }
@@ -335,9 +336,9 @@ namespace SOLVETRA.Debug {
                     lock (logLock) {
                         // Encoding.Default is the system ANSI code page, not UTF-8; readers must
                         // use the same code page.
-                        StreamWriter fWriter = new StreamWriter(Logfile, true, System.Text.Encoding.Default);
-                        fWriter.WriteLine(debugLine);
-                        fWriter.Close();
+                        using (StreamWriter fWriter = new StreamWriter(Logfile, true, System.Text.Encoding.Default)) {
+                            fWriter.WriteLine(debugLine);
+                        }
 
                         // The line goes to the in-memory list too; the "--" from the timestamp is
                         // what its duplicate check splits on.
@@ -598,23 +599,25 @@ namespace SOLVETRA.Debug {
             // Lines are compared by the text after " -- "; a line whose text, timestamp aside, is
             // already listed is skipped.
             List<string> debugLineParts = String.SplitToList(debugLine, "--");
-            for (int i = 0; i < debugOutputLines.Count; i++) {
-                // Lines without exactly one "--" are never treated as duplicates, so lines without
-                // timestamp or with extra "--" always go in.
-                if (debugLineParts.Count == 2) {
-                    List<string> debugOutputLineParts = String.SplitToList(debugOutputLines[i].Line, "--");
-                    if (debugOutputLineParts.Count == 2 && debugOutputLineParts[1] == debugLineParts[1]) {
-                        insert = true;
+            lock (logLock) {
+                for (int i = 0; i < debugOutputLines.Count; i++) {
+                    // Lines without exactly one "--" are never treated as duplicates, so lines without
+                    // timestamp or with extra "--" always go in.
+                    if (debugLineParts.Count == 2) {
+                        List<string> debugOutputLineParts = String.SplitToList(debugOutputLines[i].Line, "--");
+                        if (debugOutputLineParts.Count == 2 && debugOutputLineParts[1] == debugLineParts[1]) {
+                            insert = true;
+                        }
                     }
+
                 }
 
-            }
-
-            // Zeile in den Ausgabestack packen, der im konsolenlosen Modus den Logik-Formen ausgegeben werden kennte...:
-            if (!insert) {
-                debugOutputLines.Add(new DebugLine(debugLine, debugLevel));
-                // Set directly, not through the property, so the list is not cleared.
-                debugOutputAvailable = true;
+                // Zeile in den Ausgabestack packen, der im konsolenlosen Modus den Logik-Formen ausgegeben werden kennte...:
+                if (!insert) {
+                    debugOutputLines.Add(new DebugLine(debugLine, debugLevel));
+                    // Set directly, not through the property, so the list is not cleared.
+                    debugOutputAvailable = true;
+                }
             }
         }
 
@@ -624,8 +627,10 @@ namespace SOLVETRA.Debug {
         /// <param name="debugLine">Debugzeile.</param>
         private static void WriteLineToConsole(string debugLine) {
             // This overload has no duplicate check and always uses level 10.
-            debugOutputLines.Add(new DebugLine(debugLine, 10));
-            debugOutputAvailable = true;
+            lock (logLock) {
+                debugOutputLines.Add(new DebugLine(debugLine, 10));
+                debugOutputAvailable = true;
+            }
         }
         #endregion
 

@@ -74,6 +74,10 @@ namespace SOLVETRA.Debug {
         /// Variable, die anzeigt, dass der Timer-Handler ausgeführt werden darf.
         /// </summary>
         private static bool doTimer = true;
+        /// <summary>
+        /// Sperrt Prüfen und Setzen von doTimer gegen gleichzeitige Timer-Ereignisse.
+        /// </summary>
+        private static readonly object timerLock = new object();
 
         /// <summary>
         /// Startet den Timer mit vorgegebenem Interval (und Methode).
@@ -82,8 +86,10 @@ namespace SOLVETRA.Debug {
         /// <param name="timerHandler">Methode für den Timer.</param>
         public static void StartTimer(double interval, DoTimer timerHandler) {
             Notifications.TimerHandler = timerHandler;
-            // A new timer replaces the field; one started earlier is neither stopped nor disposed
-            // and keeps firing.
+            // A new timer replaces the field; one started earlier is disposed, which stops it.
+            if (timer != null) {
+                timer.Dispose();
+            }
             timer = new System.Timers.Timer(interval);
             // System.Timers.Timer raises Elapsed on a thread-pool thread, so the handler runs off
             // the UI thread.
@@ -99,18 +105,23 @@ namespace SOLVETRA.Debug {
         /// <param name="e">Nicht verwendet.</param>
         public static void DummyTimerHandler(object sender, System.Timers.ElapsedEventArgs e) {
             // doTimer skips a tick while the previous run is still busy.
-            if (!doTimer || (timer == null)) {
-                return;
+            lock (timerLock) {
+                if (!doTimer || (timer == null)) {
+                    return;
+                }
+                doTimer = false;
             }
-            doTimer = false;
 
-            // Nachrichten laden
-            if ((Notifications.TimerHandler != null) && (!TimerHandler())) {
-                timer.Stop();
-                timer.Dispose();
-                timer = null;
+            try {
+                // Nachrichten laden
+                if ((Notifications.TimerHandler != null) && (!TimerHandler())) {
+                    timer.Stop();
+                    timer.Dispose();
+                    timer = null;
+                }
+            } finally {
+                doTimer = true;
             }
-            doTimer = true;
         }
         #endregion
 

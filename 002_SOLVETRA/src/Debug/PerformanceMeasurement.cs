@@ -232,6 +232,7 @@ namespace SOLVETRA.Debug
                     // ShowDialog blocks while the lock is still held. Other threads that start or
                     // stop zones wait until the window is closed.
                     form.ShowDialog();
+                    form.Dispose();
 
                     form = null;
                 }

@@ -87,7 +87,8 @@ namespace SOLVETRA.Net {
 						httpRequest.CookieContainer = new CookieContainer();
 					} else {
 						httpRequest.CookieContainer = httpWebRequest.CookieContainer;
-						System.Diagnostics.Debugger.Break();
+						if (System.Diagnostics.Debugger.IsAttached)
+							System.Diagnostics.Debugger.Break();
 					}
 				}
 
@@ -99,7 +100,7 @@ namespace SOLVETRA.Net {
 					httpRequest.Headers = headers;
 					httpRequest.AutomaticDecompression = DecompressionMethods.GZip | DecompressionMethods.Deflate;
 					httpRequest.UserAgent = "Mozilla/4.0 (compatible; MSIE 6.0; MSIE 5.5; Windows NT 5.1) Opera 7.03  [de]";
-					httpRequest.Accept = "displayText/html, newImage/png, newImage/jpeg, newImage/gif, newImage/x-xbitmap, *//*;q=0.1";
+					httpRequest.Accept = "text/html, image/png, image/jpeg, image/gif, image/x-xbitmap, */*;q=0.1";
 				}
 
 				if (postData != null && postData.Length > 0) {
@@ -125,7 +126,7 @@ namespace SOLVETRA.Net {
 
 			httpWebRequest = null;
 
-			// Any status other than 200 returns null, and in that case the response is not closed.
+			// Any status other than 200 returns null, after the response is closed.
 			if (httpResponse.StatusCode == HttpStatusCode.OK) {
 				System.Text.Encoding encoding = System.Text.Encoding.GetEncoding(1252);
 				StreamReader sr = new StreamReader(httpResponse.GetResponseStream(), encoding, false);
@@ -134,8 +135,10 @@ namespace SOLVETRA.Net {
 				httpResponse = null;
 				httpWebRequest = httpRequest;
 				return result;
-			} else
+			} else {
+				httpResponse.Close();
 				return null;
+			}
 		}
 
 		/// <summary>
@@ -167,7 +170,7 @@ namespace SOLVETRA.Net {
 					httpRequest.Headers = headers;
 					httpRequest.AutomaticDecompression = DecompressionMethods.GZip | DecompressionMethods.Deflate;
 					httpRequest.UserAgent = "Mozilla/4.0 (compatible; MSIE 6.0; MSIE 5.5; Windows NT 5.1) Opera 7.03  [de]";
-					httpRequest.Accept = "displayText/html, newImage/png, newImage/jpeg, newImage/gif, newImage/x-xbitmap, */*;q=0.1";
+					httpRequest.Accept = "text/html, image/png, image/jpeg, image/gif, image/x-xbitmap, */*;q=0.1";
 				}
 
 				httpResponse = (HttpWebResponse)httpRequest.GetResponse();
@@ -185,7 +188,10 @@ namespace SOLVETRA.Net {
 				httpResponse = null;
 				httpRequest = null;
 				return result;
-			} else return null;
+			} else {
+				httpResponse.Close();
+				return null;
+			}
 		}
 
 		/// <summary>
@@ -256,7 +262,10 @@ namespace SOLVETRA.Net {
 				httpResponse = null;
 				httpRequest = null;
 				return result;
-			} else return null;
+			} else {
+				httpResponse.Close();
+				return null;
+			}
 		}
 
 		#region TempTest
