@@ -75,8 +75,8 @@ namespace Tests
             finally { SOLVETRA.ApplicationObject.CurrentApplication = application; }
             Assert.Equal("Title", view.Columns[0].Caption);
 
-            // An index the parser rejects (a section repeated last) leaves a manager without locales.
-            File.WriteAllText(Path.Combine(dir, "bad.ini"), "[en]\n[en]\nlanguage = English\n");
+            // An index the parser rejects (a header cut short) leaves a manager without locales.
+            File.WriteAllText(Path.Combine(dir, "bad.ini"), "[\nlanguage = English\n");
             LocaleManager empty = new LocaleManager(Path.Combine(dir, "bad.ini"));
             Assert.Empty(empty.RegisteredLocales);
             Assert.Equal("?hello", empty.GetLocaleStringFromSection("misc", "hello"));
