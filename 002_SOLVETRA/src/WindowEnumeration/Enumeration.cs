@@ -236,7 +236,7 @@ namespace SOLVETRA.WindowEnumeration
 		public static FoundWindow GetFoundWindow(int id)
 		{
 			for (int i = 0; i < foundWindows.Count; i++) {
-				FoundWindow fw = (FoundWindow) foundWindows[i];
+				FoundWindow fw = foundWindows[i];
 					if (fw != null && fw.SearchID == id) {
 						return fw;
 					}
@@ -248,7 +248,7 @@ namespace SOLVETRA.WindowEnumeration
 		public static FoundWindowEx GetFoundWindowEx(string name)
 		{
 			for (int i = 0; i < foundWindowExObjects.Count; i++) {
-				FoundWindowEx fwEx = (FoundWindowEx) foundWindowExObjects[i];
+				FoundWindowEx fwEx = foundWindowExObjects[i];
 				if (fwEx.WindowName == name) {
 					return fwEx;
 				}
@@ -260,7 +260,7 @@ namespace SOLVETRA.WindowEnumeration
 		public static FoundWindowEx GetFoundWindowEx(IntPtr handle)
 		{
 			for (int i = 0; i < foundWindowExObjects.Count; i++) {
-				FoundWindowEx fwEx = (FoundWindowEx) foundWindowExObjects[i];
+				FoundWindowEx fwEx = foundWindowExObjects[i];
 				if (fwEx.Handle == handle) {
 					return fwEx;
 				}
