@@ -48,9 +48,9 @@ namespace SOLVETRA.WindowEnumeration
 		/// </summary>
 		public static int EnumToplevelWindows(IntPtr handle, IntPtr parameters)
 		{
-                        StringBuilder s1 = new StringBuilder(1024);
-                        Win32.DLLImports.GetWindowText(handle, s1, 1024);
-                        string windowTitle = s1.ToString().ToLower();
+                        StringBuilder buffer = new StringBuilder(1024);
+                        Win32.DLLImports.GetWindowText(handle, buffer, 1024);
+                        string windowTitle = buffer.ToString().ToLower();
                         // Windows with no title are skipped. They can never match, and an empty
                         // title would satisfy any StartsWith on an empty search.
                         if (windowTitle == string.Empty) return 1; 
@@ -72,19 +72,19 @@ namespace SOLVETRA.WindowEnumeration
                                             fw.FoundWindows.Add(handle);
                                             // The original-case title is kept for FoundWindowEx,
                                             // while matching uses the lower-cased copy.
-                                            foundWindowExObjects.Add(new FoundWindowEx(handle, s1.ToString()));
+                                            foundWindowExObjects.Add(new FoundWindowEx(handle, buffer.ToString()));
                                             return 1;
                                         }
                                     }
                                     else
                                     {
                                         fw.FoundWindows.Add(handle);
-                                        foundWindowExObjects.Add(new FoundWindowEx(handle, s1.ToString()));
+                                        foundWindowExObjects.Add(new FoundWindowEx(handle, buffer.ToString()));
                                         return 1;
                                     }
                                 }else{
                                     fw.Window = handle;
-                                    foundWindowExObjects.Add(new FoundWindowEx(handle, s1.ToString()));
+                                    foundWindowExObjects.Add(new FoundWindowEx(handle, buffer.ToString()));
                                     return 0;
                                 }
                             }
@@ -102,11 +102,11 @@ namespace SOLVETRA.WindowEnumeration
 			        if (index >= 0){ 
 			            if(fw.FindAllWindows){
 		                        fw.FoundWindows.Add(handle);
-                                foundWindowExObjects.Add(new FoundWindowEx(handle, s1.ToString()));
+                                foundWindowExObjects.Add(new FoundWindowEx(handle, buffer.ToString()));
 		                        return 1;
 			            }else{ 
 		                        fw.Window = handle;
-                                foundWindowExObjects.Add(new FoundWindowEx(handle, s1.ToString()));
+                                foundWindowExObjects.Add(new FoundWindowEx(handle, buffer.ToString()));
 		                        return 0;
 			            }
 			        }
@@ -114,11 +114,11 @@ namespace SOLVETRA.WindowEnumeration
                         }else if(windowTitle.CompareTo(fw.WindowTitleToFind.ToLower()) == 0){ 
                           if(fw.FindAllWindows){
                             fw.FoundWindows.Add(handle);
-                            foundWindowExObjects.Add(new FoundWindowEx(handle, s1.ToString()));
+                            foundWindowExObjects.Add(new FoundWindowEx(handle, buffer.ToString()));
                             return 1;
                           }else{
                             fw.Window = handle;
-                            foundWindowExObjects.Add(new FoundWindowEx(handle, s1.ToString()));
+                            foundWindowExObjects.Add(new FoundWindowEx(handle, buffer.ToString()));
 	                        return 0;
                           }
                         }
@@ -132,9 +132,9 @@ namespace SOLVETRA.WindowEnumeration
 		/// </summary>
 		public static int EnumChildWindowsByClassName(IntPtr handle, IntPtr parameters)
 		{
-             StringBuilder s1 = new StringBuilder(1024);
-                        DLLImports.GetClassName(handle, s1, 1024);
-                        string className = s1.ToString().ToLower();
+             StringBuilder buffer = new StringBuilder(1024);
+                        DLLImports.GetClassName(handle, buffer, 1024);
+                        string className = buffer.ToString().ToLower();
                         FoundWindow fw = GetFoundWindow((int)parameters);
                     // DoTitleBeginMatch is reused here to mean a class-name prefix match.
                     if (fw.DoTitleBeginMatch)
@@ -175,9 +175,9 @@ namespace SOLVETRA.WindowEnumeration
 		/// </summary>
 		public static int EnumChildWindowWithStart(IntPtr handle, IntPtr parameters)
 		{
-			StringBuilder s1 = new StringBuilder(1024);
-		        DLLImports.SendMessage(handle, 0x000D, (IntPtr)1024, s1);
-		        string outText = s1.ToString();
+			StringBuilder buffer = new StringBuilder(1024);
+		        DLLImports.SendMessage(handle, 0x000D, (IntPtr)1024, buffer);
+		        string outText = buffer.ToString();
 		        FoundWindow fw = GetFoundWindow((int)parameters);
 		        if (outText.StartsWith(fw.WindowTitleToFind))
 		        {
@@ -193,9 +193,9 @@ namespace SOLVETRA.WindowEnumeration
 		/// </summary>
 		public static int EnumToplevelWindowsByClassName(IntPtr handle, IntPtr parameters)
 		{
-			StringBuilder s1 = new StringBuilder(1024);
-                        DLLImports.GetClassName(handle, s1, 1024);
-                        string className = s1.ToString().ToLower();
+			StringBuilder buffer = new StringBuilder(1024);
+                        DLLImports.GetClassName(handle, buffer, 1024);
+                        string className = buffer.ToString().ToLower();
                         FoundWindow fw = GetFoundWindow((int)parameters);
                         bool foundWindowClass = false;
 
@@ -275,9 +275,9 @@ namespace SOLVETRA.WindowEnumeration
 		/// </summary>
 		public int EnumChildWindowContaining(IntPtr handle, IntPtr parameters)
 		{
-			 StringBuilder s1 = new StringBuilder(1024);
-		        DLLImports.SendMessage(handle, 0x000D, (IntPtr)1024, s1);
-		        string outText = s1.ToString().ToLower();
+			 StringBuilder buffer = new StringBuilder(1024);
+		        DLLImports.SendMessage(handle, 0x000D, (IntPtr)1024, buffer);
+		        string outText = buffer.ToString().ToLower();
 		        FoundWindow fw = GetFoundWindow((int)parameters);
 		        if (outText.IndexOf(fw.WindowTitleToFind.ToLower()) >= 0)
 		        {
