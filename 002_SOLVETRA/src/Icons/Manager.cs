@@ -85,7 +85,7 @@ namespace SOLVETRA {
 
         int headerLength = 0;
         for (int i = 0; i < icons.Count; i++) {
-          IconData iconData = (IconData)icons[i];
+          IconData iconData = icons[i];
           // Example: names "a" and "bc" give (12 + 1) + (12 + 2) + 4 = 31 header bytes, so the
           // first icon's data starts at offset 31.
           headerLength += 3 * 4; // Name Length Integer (4 bytes), Offset Integer (4 bytes), Length Integer (4 bytes)
@@ -95,7 +95,7 @@ namespace SOLVETRA {
 
         int offset = headerLength;
         for (int i = 0; i < icons.Count; i++) {
-          IconData iconData = (IconData)icons[i];
+          IconData iconData = icons[i];
 
           bw.Write(BitConverter.GetBytes(iconData.Name.Length));
           for (int j = 0; j < iconData.Name.Length; j++) {
@@ -113,7 +113,7 @@ namespace SOLVETRA {
         bw.Write(0); // Ending null name length (4 bytes)
 
         for (int i = 0; i < icons.Count; i++) {
-          IconData iconData = (IconData)icons[i];
+          IconData iconData = icons[i];
           if (iconData.Data == null) {
             // Entries read from the archive have no Data of their own; their bytes are copied from
             // the loaded buffer, so data must still be loaded when saving.
@@ -135,15 +135,15 @@ namespace SOLVETRA {
           return null;
         }
         for (int i = 0; i < icons.Count; i++) {
-          IconData iconData = (IconData)icons[i];
+          IconData iconData = icons[i];
           // Names match without regard to case; the first match wins when names repeat.
           if (iconData.Name.ToLower().CompareTo(iconName.ToLower()) == 0) {
             // Reads from the loaded archive buffer, so icons added with AddIcon but not yet saved
             // and reloaded are not found through this path.
-            MemoryStream Stream = new MemoryStream(data, iconData.Offset, iconData.Length);
-            Icon icon = new Icon(Stream, width, height);
-            Stream.Close();
-            Stream = null;
+            MemoryStream stream = new MemoryStream(data, iconData.Offset, iconData.Length);
+            Icon icon = new Icon(stream, width, height);
+            stream.Close();
+            stream = null;
             return icon;
           }
         }
@@ -158,11 +158,11 @@ namespace SOLVETRA {
         if (icons.Count <= iconIndex) {
           return null;
         }
-        IconData iconData = (IconData)icons[iconIndex];
-        MemoryStream Stream = new MemoryStream(data, iconData.Offset, iconData.Length);
-        Icon icon = new Icon(Stream, width, height);
-        Stream.Close();
-        Stream = null;
+        IconData iconData = icons[iconIndex];
+        MemoryStream stream = new MemoryStream(data, iconData.Offset, iconData.Length);
+        Icon icon = new Icon(stream, width, height);
+        stream.Close();
+        stream = null;
         return icon;
       }
       //-------------------------------------------------------------------------------
@@ -173,7 +173,7 @@ namespace SOLVETRA {
         if (icons.Count <= index) {
           return null;
         }
-        IconData iconData = (IconData)icons[index];
+        IconData iconData = icons[index];
         return iconData.Name;
       }
       //-------------------------------------------------------------------------------
@@ -214,9 +214,9 @@ namespace SOLVETRA {
             }
             string name = string.Empty;
             for (int i = 0; i < nameLength; i++) {
-              byte iData = data[offsetPosition];
+              byte nameByte = data[offsetPosition];
               offsetPosition += 1;
-              name = name + (char)iData;
+              name = name + (char)nameByte;
             }
             int offset = BitConverter.ToInt32(data, offsetPosition);
             offsetPosition += 4;
