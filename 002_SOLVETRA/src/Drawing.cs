@@ -21,7 +21,6 @@ namespace SOLVETRA
 		/// </summary>
 		public static System.Drawing.Size GetScaledSize(System.Drawing.Size size, System.Drawing.Size availableSize)
 		{
-			float factor = size.Width / (float) size.Height;
 			float widthFactor = availableSize.Width / (float) size.Width;
 			float heightFactor = availableSize.Height / (float) size.Height;
 			int width, height;
@@ -257,17 +256,17 @@ namespace SOLVETRA
 				{
 					//get a DC for the current screen
 					IntPtr srcHdc = DLLImports.CreateDC(null, screen.DeviceName, null, IntPtr.Zero);
-					int xx = screen.Bounds.X, x = screenBounds.X, xy = screen.Bounds.Y, y = screenBounds.Y;
+					int screenX = screen.Bounds.X, originX = screenBounds.X, screenY = screen.Bounds.Y, originY = screenBounds.Y;
 					// Monitor bounds can be negative, so each monitor is placed at its offset from
 					// the union's top-left corner. Example: union starting at -1920 puts a monitor
 					// at 0 at x 1920.
-					bool result_ = DLLImports.StretchBlt(
-						dstHdc, xx - x, xy - y, screen.Bounds.Width, screen.Bounds.Height,
+					bool copied = DLLImports.StretchBlt(
+						dstHdc, screenX - originX, screenY - originY, screen.Bounds.Width, screen.Bounds.Height,
 						srcHdc, 0, 0, screen.Bounds.Width, screen.Bounds.Height,
 						DLLImports.TernaryRasterOperations.SRCCOPY);
 					// A failed copy for one monitor is traced and the remaining monitors are still
 					// copied.
-					if (!result_)
+					if (!copied)
 					{
 						System.ComponentModel.Win32Exception ex = new System.ComponentModel.Win32Exception();
 						System.Diagnostics.Trace.WriteLine(ex);
@@ -401,8 +400,7 @@ namespace SOLVETRA
 				FontStyle fontStyle = FontStyle.Regular;
 				if (isBold) fontStyle |= FontStyle.Bold;
 				if (isItalic) fontStyle |= FontStyle.Italic;
-				Font newFont = new Font(fontName, size, fontStyle);
-				return newFont;
+				return new Font(fontName, size, fontStyle);
 			}
 			catch (Exception ex)
 			{
@@ -415,12 +413,12 @@ namespace SOLVETRA
 		{
 			try
 			{
-				Bitmap cutted = new Bitmap(width, height, PixelFormat.Format32bppArgb);
-				Graphics gfx = Graphics.FromImage(cutted);
+				Bitmap piece = new Bitmap(width, height, PixelFormat.Format32bppArgb);
+				Graphics gfx = Graphics.FromImage(piece);
 				gfx.DrawImage(bitmap, new System.Drawing.Rectangle(0, 0, width, height), x, y, width, height, GraphicsUnit.Pixel);
 				gfx.Dispose();
 				gfx = null;
-				return cutted;
+				return piece;
 			}
 			catch (Exception ex)
 			{
@@ -446,8 +444,7 @@ namespace SOLVETRA
 		/// </summary>
 		public static System.Drawing.Point GetClick(Rectangle rect, int shrink)
 		{
-			Rectangle r = new Rectangle(rect.Left + shrink, rect.Top + shrink, rect.Width - 2 * shrink, rect.Height - 2 * shrink);
-			rect = r;
+			rect = new Rectangle(rect.Left + shrink, rect.Top + shrink, rect.Width - 2 * shrink, rect.Height - 2 * shrink);
 			double[] rnd = RandomGenerator.NextNormal(0.0, 1.0, 2);
 			double x_dev = 0.5 * rect.Width * rnd[0]/3.5;
 			double y_dev = 0.5 * rect.Height * rnd[1]/3.5;
@@ -493,8 +490,7 @@ namespace SOLVETRA
 				fileStream.Seek(0, SeekOrigin.Begin);
 				fileStream.Read(data, 0, (int)fileSize);
 				fileStream.Close();
-				Bitmap bmp = new Bitmap(new MemoryStream(data));
-				return bmp;
+				return new Bitmap(new MemoryStream(data));
 			}
 			catch (Exception)
 			{
@@ -1033,14 +1029,14 @@ namespace SOLVETRA
 					System.Collections.Generic.List<string> sortList = new System.Collections.Generic.List<string>();
 					sortList.AddRange(files);
 					sortList.Sort();
-					System.Drawing.Image img1;
+					System.Drawing.Image image;
 					foreach (string file in sortList)
 					{
-						img1 = System.Drawing.Image.FromFile(file);
+						image = System.Drawing.Image.FromFile(file);
 						// The list size follows the last file read; ImageList scales every image
 						// to ImageSize.
-						imgs.ImageSize = img1.Size;
-						imgs.Images.Add(img1);    
+						imgs.ImageSize = image.Size;
+						imgs.Images.Add(image);    
 					}
 				}
 				catch(Exception e)
