@@ -137,8 +137,8 @@ namespace SOLVETRA.Application
         {
             if (RegisteredLocales.Contains(locale))
             {
-                StringDictionary localeData = localeIndex[locale];
-                return localeData["language"];
+                StringDictionary localeEntry = localeIndex[locale];
+                return localeEntry["language"];
             }
             return string.Empty;
         }
@@ -149,9 +149,7 @@ namespace SOLVETRA.Application
         public string GetCurrentLocaleFilename()
         {
             StringDictionary data = localeIndex[CurrentLocale];
-            string filename = data["localefile"];
-
-            return filename;
+            return data["localefile"];
         }
 
         /// <summary>
@@ -183,14 +181,14 @@ namespace SOLVETRA.Application
         /// </summary>
         public string GetLocaleStringFromSection(string section, string text, string defaultValue)
         {
-            StringDictionary currentLocaleSection = GetLocaleStrings(section);
-            if (currentLocaleSection == null)
+            StringDictionary sectionStrings = GetLocaleStrings(section);
+            if (sectionStrings == null)
                 return defaultValue;
 
-            if (false == currentLocaleSection.ContainsKey(text))
+            if (false == sectionStrings.ContainsKey(text))
                 return defaultValue;
 
-            string result = currentLocaleSection[text].Replace("\\n", "\n").Replace("\\r", "\r");
+            string result = sectionStrings[text].Replace("\\n", "\n").Replace("\\r", "\r");
             result = result.Replace("\"", string.Empty);
             return result;
         }
@@ -297,63 +295,63 @@ namespace SOLVETRA.Application
                     if (control.GetType().BaseType == typeof(XtraUserControl) ||
                         control.GetType().BaseType == typeof(UserControl))
                     {
-                        UserControl ctrl = (UserControl)(Control)control;
+                        UserControl ctrl = (UserControl)control;
                         SetLanguageStringsForControls(ctrl.Controls, true, controlname, level + 1);
                     }
                     else if (control.GetType() == typeof(LabelControl))
                     {
-                        LabelControl ctrl = (LabelControl)(Control)control;
+                        LabelControl ctrl = (LabelControl)control;
                         ctrl.Text = GetControlText(controlname, newControlText, controlText);
                     }
                     else if (control.GetType() == typeof(GroupControl))
                     {
-                        GroupControl ctrl = (GroupControl)(Control)control;
+                        GroupControl ctrl = (GroupControl)control;
                         ctrl.Text = GetControlText(controlname, newControlText, controlText);
                         SetLanguageStringsForControls(ctrl.Controls, true, prefix, level + 1);
                     }
                     else if (control.GetType() == typeof(SimpleButton))
                     {
-                        SimpleButton ctrl = (SimpleButton)(Control)control;
+                        SimpleButton ctrl = (SimpleButton)control;
                         ctrl.Text = GetControlText(controlname, newControlText, controlText);
                         ctrl.ToolTip = GetControlTooltip(controlname, newControlTooltip);
                     }
 
                     else if (control.GetType() == typeof(CheckEdit))
                     {
-                        CheckEdit ctrl = (CheckEdit)(Control)control;
+                        CheckEdit ctrl = (CheckEdit)control;
                         ctrl.Text = GetControlText(controlname, newControlText, controlText);
                         ctrl.ToolTip = GetControlTooltip(controlname, newControlTooltip);
                     }
                     else if (control.GetType() == typeof(MemoExEdit))
                     {
-                        MemoExEdit ctrl = (MemoExEdit)(Control)control;
+                        MemoExEdit ctrl = (MemoExEdit)control;
                         ctrl.ToolTip = GetControlTooltip(controlname, newControlTooltip);
                     }
 
                     else if (control.GetType() == typeof(MemoEdit))
                     {
-                        MemoEdit ctrl = (MemoEdit)(Control)control;
+                        MemoEdit ctrl = (MemoEdit)control;
                         ctrl.ToolTip = GetControlTooltip(controlname, newControlTooltip);
                     }
 
                     else if (control.GetType() == typeof(ComboBoxEdit))
                     {
-                        ComboBoxEdit ctrl = (ComboBoxEdit)(Control)control;
+                        ComboBoxEdit ctrl = (ComboBoxEdit)control;
                         ctrl.ToolTip = GetControlTooltip(controlname, newControlTooltip);
                     }
 
                     else if (control.GetType() == typeof(System.Windows.Forms.PictureBox))
                     {
-                        System.Windows.Forms.PictureBox ctrl = (System.Windows.Forms.PictureBox)(Control)control;
+                        System.Windows.Forms.PictureBox ctrl = (System.Windows.Forms.PictureBox)control;
                     }
                     else if (control.GetType() == typeof(PanelControl))
                     {
-                        PanelControl ctrl = (PanelControl)(Control)control;
+                        PanelControl ctrl = (PanelControl)control;
                         SetLanguageStringsForControls(ctrl.Controls, true, controlname, level + 1);
                     }
                     else if (control.GetType() == typeof(DockPanel))
                     {
-                        DockPanel ctrl = (DockPanel)(Control)control;
+                        DockPanel ctrl = (DockPanel)control;
                         ctrl.Text = GetControlText(controlname, newControlText, controlText);
                         ctrl.Refresh();
 
@@ -365,7 +363,7 @@ namespace SOLVETRA.Application
                     }
                     else if (control.GetType() == typeof(AutoHideContainer))
                     {
-                        AutoHideContainer ctrl = (AutoHideContainer)(Control)control;
+                        AutoHideContainer ctrl = (AutoHideContainer)control;
 
                         Control.ControlCollection col = ctrl.Controls;
                         foreach (Control subcontrol in col)
@@ -380,16 +378,16 @@ namespace SOLVETRA.Application
                     }
                     else if (control.GetType() == typeof(DevExpress.XtraTreeList.TreeList))
                     {
-                        DevExpress.XtraTreeList.TreeList ctrl = (DevExpress.XtraTreeList.TreeList)(Control)control;
+                        DevExpress.XtraTreeList.TreeList ctrl = (DevExpress.XtraTreeList.TreeList)control;
                     }
 
                     else if (control.GetType() == typeof(WebBrowser))
                     {
-                        WebBrowser ctrl = (WebBrowser)(Control)control;
+                        WebBrowser ctrl = (WebBrowser)control;
                     }
                     else if (control.GetType() == typeof(RadioGroup))
                     {
-                        RadioGroup ctrl = (RadioGroup)(Control)control;
+                        RadioGroup ctrl = (RadioGroup)control;
                         for (int i = 0; i < ctrl.Properties.Items.Count; i++)
                         {
                             // Each radio item is keyed by its index, for example
@@ -405,7 +403,7 @@ namespace SOLVETRA.Application
                     }
                     else if (control.GetType() == typeof(DevExpress.XtraTab.XtraTabControl))
                     {
-                        DevExpress.XtraTab.XtraTabControl ctrl = (DevExpress.XtraTab.XtraTabControl)(Control)control;
+                        DevExpress.XtraTab.XtraTabControl ctrl = (DevExpress.XtraTab.XtraTabControl)control;
                         for (int i = 0; i < ctrl.TabPages.Count; i++)
                         {
                             string newControlname = prefix + "_" + ctrl.TabPages[i].Name;
@@ -420,7 +418,7 @@ namespace SOLVETRA.Application
 
                     else if (control.GetType() == typeof(DevExpress.XtraNavBar.NavBarControl))
                     {
-                        DevExpress.XtraNavBar.NavBarControl ctrl = (DevExpress.XtraNavBar.NavBarControl)(Control)control;
+                        DevExpress.XtraNavBar.NavBarControl ctrl = (DevExpress.XtraNavBar.NavBarControl)control;
 
                         for (int i = 0; i < ctrl.Groups.Count; i++)
                         {
@@ -442,7 +440,7 @@ namespace SOLVETRA.Application
 
                     else if (control.GetType() == typeof(DevExpress.XtraGrid.GridControl))
                     {
-                        DevExpress.XtraGrid.GridControl ctrl = (DevExpress.XtraGrid.GridControl)(Control)control;
+                        DevExpress.XtraGrid.GridControl ctrl = (DevExpress.XtraGrid.GridControl)control;
                         for (int ii = 0; ii < ctrl.Views.Count; ii++)
                         {
                             // Grid, card and layout views all hold their columns as a ColumnView.
@@ -467,7 +465,7 @@ namespace SOLVETRA.Application
                     }
                     else if (control.GetType() == typeof(DevExpress.XtraBars.Ribbon.RibbonControl))
                     {
-                        DevExpress.XtraBars.Ribbon.RibbonControl ctrl = (DevExpress.XtraBars.Ribbon.RibbonControl)(Control)control;
+                        DevExpress.XtraBars.Ribbon.RibbonControl ctrl = (DevExpress.XtraBars.Ribbon.RibbonControl)control;
 
                         for (int i = 0; i < ctrl.Pages.Count; i++)
                         {
@@ -480,12 +478,12 @@ namespace SOLVETRA.Application
                             
                             for (int j = 0; j < ctrl.Pages[i].Groups.Count; j++)
                             {
-                                var page0 = ctrl.Pages[i].Groups[j];
-                                newControlname = prefix + "_" + page0.Name;
+                                var group = ctrl.Pages[i].Groups[j];
+                                newControlname = prefix + "_" + group.Name;
                                 newControlText2 =
                                     ApplicationObject.CurrentApplication.LocaleManager.GetLocaleStringFromSection("controls", newControlname);
 
-                                page0.Text = GetControlText(newControlname, newControlText2, page0.Text);
+                                group.Text = GetControlText(newControlname, newControlText2, group.Text);
                             }
                         }
 
@@ -585,18 +583,18 @@ namespace SOLVETRA.Application
         /// </summary>
         public void AddLocaleStringToSection(string section, string text, string value)
         {
-            StringDictionary currentLocaleSection = GetLocaleStrings(section);
-            if (currentLocaleSection == null)
+            StringDictionary sectionStrings = GetLocaleStrings(section);
+            if (sectionStrings == null)
             {
                 StringDictionary newStrDict = new StringDictionary();
                 localeData.Add(section, newStrDict);
-                currentLocaleSection = newStrDict;
+                sectionStrings = newStrDict;
             }
 
-            if (currentLocaleSection.ContainsKey(text))
-                currentLocaleSection[text] = value;
+            if (sectionStrings.ContainsKey(text))
+                sectionStrings[text] = value;
             else
-                currentLocaleSection.Add(text, value);
+                sectionStrings.Add(text, value);
         }
 
         /// <summary>
@@ -604,9 +602,9 @@ namespace SOLVETRA.Application
         /// </summary>
         public void RemoveLocaleStringFromSection(string section, string text)
         {
-            StringDictionary currentLocaleSection = GetLocaleStrings(section);
-            if (currentLocaleSection.ContainsKey(text))
-                currentLocaleSection.Remove(text);
+            StringDictionary sectionStrings = GetLocaleStrings(section);
+            if (sectionStrings.ContainsKey(text))
+                sectionStrings.Remove(text);
         }
 
         /// <summary>
