@@ -143,12 +143,12 @@ namespace SOLVETRA
 			
 			string[] versionNumbers = version.Split(new char[] { '.' });
 
-			int daysSince232000 = String.ToInt32(versionNumbers[2]);
-			int secondsBetweenBuilds = String.ToInt32(versionNumbers[3]);
+			int daysSince2000 = String.ToInt32(versionNumbers[2]);
+			int halfSecondsSinceMidnight = String.ToInt32(versionNumbers[3]);
 			
 			DateTime dt = new DateTime(2000, 1, 1);
-			dt = dt.AddDays( daysSince232000 );
-			dt = dt.AddSeconds( secondsBetweenBuilds * 2 );
+			dt = dt.AddDays( daysSince2000 );
+			dt = dt.AddSeconds( halfSecondsSinceMidnight * 2 );
 
 			if(System.TimeZone.IsDaylightSavingTime(System.DateTime.Now, System.TimeZone.CurrentTimeZone.GetDaylightChanges(System.DateTime.Now.Year)) == true)
 			{
@@ -156,9 +156,7 @@ namespace SOLVETRA
 			}
 
 			// Major and minor version
-			string versionString = versionNumbers[0] + "." + versionNumbers[1];
-
-			return versionString;
+			return versionNumbers[0] + "." + versionNumbers[1];
 		}
 
 
@@ -173,12 +171,12 @@ namespace SOLVETRA
 			
 			string[] versionNumbers = version.Split(new char[] { '.' });
 
-			int daysSince232000 = String.ToInt32(versionNumbers[2]);
-			int secondsBetweenBuilds = String.ToInt32(versionNumbers[3]);
+			int daysSince2000 = String.ToInt32(versionNumbers[2]);
+			int halfSecondsSinceMidnight = String.ToInt32(versionNumbers[3]);
 			
 			DateTime dt = new DateTime(2000, 1, 1);
-			dt = dt.AddDays(daysSince232000);
-			dt = dt.AddSeconds(secondsBetweenBuilds * 2);
+			dt = dt.AddDays(daysSince2000);
+			dt = dt.AddSeconds(halfSecondsSinceMidnight * 2);
 
 			if(System.TimeZone.IsDaylightSavingTime(System.DateTime.Now, System.TimeZone.CurrentTimeZone.GetDaylightChanges(System.DateTime.Now.Year)) == true)
 			{
@@ -593,13 +591,13 @@ namespace SOLVETRA
         public string GetNewerString(string firstPath, string firstName, string secondPath, string secondName)
         {
             string firstString = this.HKCUReadString(firstPath, firstName);
-            string firstSub = this.HKCUReadString(firstPath, firstName + "Changed", "0");
+            string firstTimestamp = this.HKCUReadString(firstPath, firstName + "Changed", "0");
 
             string secondString = this.HKCUReadString(secondPath, secondName);
-            string secondSub = this.HKCUReadString(secondPath, secondName + "Changed", "0");
+            string secondTimestamp = this.HKCUReadString(secondPath, secondName + "Changed", "0");
 
-            long firstTicks = String.ToLong(firstSub);
-            long secondTicks = String.ToLong(secondSub);
+            long firstTicks = String.ToLong(firstTimestamp);
+            long secondTicks = String.ToLong(secondTimestamp);
 
             if (firstTicks > secondTicks)
             {
