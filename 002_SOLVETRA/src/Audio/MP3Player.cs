@@ -29,13 +29,13 @@ namespace SOLVETRA.Audio
 			if (DLLImports.GetShortPathName(fileName, stringBuilder, stringBuilder.Length) > 0)
 			{
 				int result = DLLImports.mciSendString( string.Format("open \"{0}\" type MPEGVideo alias {1}", stringBuilder.ToString(), alias), string.Empty, 0, IntPtr.Zero);
-				int result2 = -1;
+				int playResult = -1;
 				if (result == 0)
 				{
-					result2 = DLLImports.mciSendString(string.Format("play {0} from 0", alias), string.Empty, 0, IntPtr.Zero);
+					playResult = DLLImports.mciSendString(string.Format("play {0} from 0", alias), string.Empty, 0, IntPtr.Zero);
 				}
 			
-				playing = (result2 == 0);
+				playing = (playResult == 0);
 			}
 
 			return playing;
