@@ -118,11 +118,9 @@ namespace SOLVETRA.FlowChart
         /// }</returns>
         public string GetMethod()
         {
-            string result = string.Empty;
             // The braces are passed as format arguments because a literal brace inside a format
             // string must otherwise be doubled.
-            result += string.Format("public string {0}(SOLVETRA.FlowChart.FlowChartData data, string parameter, Poker.ChartDecision chartDecision, Poker.ICMNash nashDecision)\r\n{2}\r\n\t{1}\r\n{3}", new object[] { name, code, "{", "}" });
-            return result;
+            return string.Format("public string {0}(SOLVETRA.FlowChart.FlowChartData data, string parameter, Poker.ChartDecision chartDecision, Poker.ICMNash nashDecision)\r\n{2}\r\n\t{1}\r\n{3}", new object[] { name, code, "{", "}" });
         }
 
         /// <summary>
