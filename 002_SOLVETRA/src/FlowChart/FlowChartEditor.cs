@@ -198,14 +198,14 @@ namespace SOLVETRA.FlowChart
         /// <returns>True, if the blocking expired, otherwise false.</returns>
         public static bool ActionIsAllowed(string key, string action)
         {
-            bool allowed = true;
+            bool removed = true;
 
             // The loop purges expired entries one at a time. After each removal it breaks out of
             // both foreach loops, because changing a dictionary while enumerating it throws. It
             // then restarts the scan until a full pass removes nothing.
             do
             {
-                allowed = false;
+                removed = false;
 
                 foreach (KeyValuePair<string, Dictionary<string, System.DateTime>> pair in blockedActions)
                 {
@@ -217,7 +217,7 @@ namespace SOLVETRA.FlowChart
                         {
                             pair.Value.Remove(actionPair.Key);
 
-                            allowed = true;
+                            removed = true;
 
                             break;
                         }
@@ -232,7 +232,7 @@ namespace SOLVETRA.FlowChart
                         }
                     }
 
-                    if (allowed)
+                    if (removed)
                     {
                         // An empty inner dictionary is dropped so the key disappears entirely,
                         // which lets BlockAction create a fresh entry for it later.
@@ -244,7 +244,7 @@ namespace SOLVETRA.FlowChart
                         break;
                     }
                 }
-            } while (allowed);
+            } while (removed);
 
             // Keys or actions that were never blocked are allowed.
             return true;
