@@ -779,7 +779,7 @@ namespace SOLVETRA.FlowChart
             }
             else
             {
-                string variable = string.Empty;
+                string exit = string.Empty;
 
                 // is a block defined at this logic block
                 if (!string.IsNullOrEmpty(logicBlock.JoinedBlock))
@@ -791,7 +791,7 @@ namespace SOLVETRA.FlowChart
                     };
 
                     // call its method
-                    variable = strategyAssemblyAccess.GetString(
+                    exit = strategyAssemblyAccess.GetString(
                                     logicBlock.JoinedBlock, defaultParameters);
 
                     // add this node to flow chart list
@@ -799,14 +799,14 @@ namespace SOLVETRA.FlowChart
                     nodeDebug.Index = flowChartOutput.Count + 1;
                     nodeDebug.Parent = 0;
                     nodeDebug.Name = logicBlock.JoinedBlock;
-                    nodeDebug.Value = variable;
+                    nodeDebug.Value = exit;
                     flowChartOutput.Add(nodeDebug);
                 }
 
                 // get the successor node depending on the exit
                 // here we ignore for now that the same exit might
                 // appear more than once as child of a logic block
-                int nextNode = GetExitNode(node, variable);
+                int nextNode = GetExitNode(node, exit);
                 if (nextNode != 0)
                 {
                     // continue strategy with the next node
@@ -817,7 +817,7 @@ namespace SOLVETRA.FlowChart
                     // what the earlier block has to say
                     if (string.IsNullOrEmpty(decision))
                     {
-                        return variable;
+                        return exit;
                     }
                     else
                     {
@@ -832,7 +832,7 @@ namespace SOLVETRA.FlowChart
                     exitNodeFound = true;
                 }
 
-                return variable;
+                return exit;
             }
         }
 
