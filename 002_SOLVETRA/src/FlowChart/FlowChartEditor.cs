@@ -198,14 +198,14 @@ namespace SOLVETRA.FlowChart
         /// <returns>True, if the blocking expired, otherwise false.</returns>
         public static bool ActionIsAllowed(string key, string action)
         {
-            bool allowed = true;
+            bool removed = true;
 
             // The loop purges expired entries one at a time. After each removal it breaks out of
             // both foreach loops, because changing a dictionary while enumerating it throws. It
             // then restarts the scan until a full pass removes nothing.
             do
             {
-                allowed = false;
+                removed = false;
 
                 foreach (KeyValuePair<string, Dictionary<string, System.DateTime>> pair in blockedActions)
                 {
@@ -217,7 +217,7 @@ namespace SOLVETRA.FlowChart
                         {
                             pair.Value.Remove(actionPair.Key);
 
-                            allowed = true;
+                            removed = true;
 
                             break;
                         }
@@ -232,7 +232,7 @@ namespace SOLVETRA.FlowChart
                         }
                     }
 
-                    if (allowed)
+                    if (removed)
                     {
                         // An empty inner dictionary is dropped so the key disappears entirely,
                         // which lets BlockAction create a fresh entry for it later.
@@ -244,7 +244,7 @@ namespace SOLVETRA.FlowChart
                         break;
                     }
                 }
-            } while (allowed);
+            } while (removed);
 
             // Keys or actions that were never blocked are allowed.
             return true;
@@ -779,7 +779,7 @@ namespace SOLVETRA.FlowChart
             }
             else
             {
-                string variable = string.Empty;
+                string exit = string.Empty;
 
                 // is a block defined at this logic block
                 if (!string.IsNullOrEmpty(logicBlock.JoinedBlock))
@@ -791,7 +791,7 @@ namespace SOLVETRA.FlowChart
                     };
 
                     // call its method
-                    variable = strategyAssemblyAccess.GetString(
+                    exit = strategyAssemblyAccess.GetString(
                                     logicBlock.JoinedBlock, defaultParameters);
 
                     // add this node to flow chart list
@@ -799,14 +799,14 @@ namespace SOLVETRA.FlowChart
                     nodeDebug.Index = flowChartOutput.Count + 1;
                     nodeDebug.Parent = 0;
                     nodeDebug.Name = logicBlock.JoinedBlock;
-                    nodeDebug.Value = variable;
+                    nodeDebug.Value = exit;
                     flowChartOutput.Add(nodeDebug);
                 }
 
                 // get the successor node depending on the exit
                 // here we ignore for now that the same exit might
                 // appear more than once as child of a logic block
-                int nextNode = GetExitNode(node, variable);
+                int nextNode = GetExitNode(node, exit);
                 if (nextNode != 0)
                 {
                     // continue strategy with the next node
@@ -817,7 +817,7 @@ namespace SOLVETRA.FlowChart
                     // what the earlier block has to say
                     if (string.IsNullOrEmpty(decision))
                     {
-                        return variable;
+                        return exit;
                     }
                     else
                     {
@@ -832,7 +832,7 @@ namespace SOLVETRA.FlowChart
                     exitNodeFound = true;
                 }
 
-                return variable;
+                return exit;
             }
         }
 
