@@ -50,10 +50,10 @@ namespace SOLVETRA {
             }
             // Both separators are treated alike so forward-slash paths shorten the same way.
             text = text.Replace('/', '\\');
-            string[] note = text.Split('\\');
+            string[] segments = text.Split('\\');
             List<string> list = new List<string>();
-            for (int i = 0; i < note.Length; i++) {
-              list.Add(note[i]);
+            for (int i = 0; i < segments.Length; i++) {
+              list.Add(segments[i]);
             }
             string part;
             float length;
@@ -77,8 +77,8 @@ namespace SOLVETRA {
               // before it, keeping the first and last. Example: C:\a\b\c\file becomes
               // C:\a\b\...\file, then C:\a\...\file, then C:\...\file.
               if (list.Count > 3 || (list.Count == 3 && list[1].CompareTo("...") != 0)) {
-                string test = list[list.Count - 2];
-                if (test.CompareTo("...") == 0) {
+                string beforeLast = list[list.Count - 2];
+                if (beforeLast.CompareTo("...") == 0) {
                   list.RemoveAt(list.Count - 3);
                 } else {
                   list[list.Count - 2] = "...";
@@ -111,8 +111,7 @@ namespace SOLVETRA {
             // Margins may be negative when the text still exceeds the client area, placing it
             // partly outside.
             int widthMargin = clientSize.Width - partWidth;
-            Size size2 = ClientSize;
-            int heightMargin = size2.Height - lineHeight;
+            int heightMargin = clientSize.Height - lineHeight;
 
             ContentAlignment alignment = TextAlign;
             switch (alignment) {
@@ -194,21 +193,18 @@ namespace SOLVETRA {
       }
       //-------------------------------------------------------------------------------
       public static string GetSystem32Path() {
-        string system32path = Environment.GetFolderPath(Environment.SpecialFolder.System);
-        return system32path;
+        return Environment.GetFolderPath(Environment.SpecialFolder.System);
       }
       //-------------------------------------------------------------------------------
       public static string GetUserPath() {
-        string userPath = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
-        return userPath;
+        return Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
       }
       //-------------------------------------------------------------------------------
       public static string GetWindowsPath() {
         // Gets the System wide windows directory
         System.Text.StringBuilder winPath = new System.Text.StringBuilder(260);
         Win32.DLLImports.GetWindowsDirectory(winPath, winPath.Capacity);
-        string windowsPath = winPath.ToString();
-        return windowsPath;
+        return winPath.ToString();
       }
       //-------------------------------------------------------------------------------
       public static string GetRunDLL32Path() {
@@ -289,8 +285,7 @@ namespace SOLVETRA {
         } else {
           filename = changeFileName;
         }
-        string returnPath = System.IO.Path.Combine(path, filename + extension);
-        return returnPath;
+        return System.IO.Path.Combine(path, filename + extension);
       }
       //-------------------------------------------------------------------------------
       public static string GetNextFreeFilename(string filename, int length) {
