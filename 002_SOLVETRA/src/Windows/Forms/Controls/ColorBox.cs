@@ -68,8 +68,7 @@ namespace SOLVETRA.Windows.Forms.Controls
 		public int GetIntValue()
 		{
 			// Alpha is the top byte, so opaque white gives 0xFFFFFFFF, which is -1.
-			int colVal = ColorValue.ToArgb();
-			return colVal;
+			return ColorValue.ToArgb();
 		}
 	}
 }

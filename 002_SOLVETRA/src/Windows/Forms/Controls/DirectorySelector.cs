@@ -66,9 +66,9 @@ namespace SOLVETRA.Windows.Forms.Controls
 
             public int CompareTo(object obj)
             {
-                RecentDirectory reci = (RecentDirectory)obj;
+                RecentDirectory other = (RecentDirectory)obj;
                 // Ascending by Index, so List.Sort puts the newest folder first.
-                return Index - reci.Index;
+                return Index - other.Index;
             }
 
 
@@ -326,15 +326,15 @@ namespace SOLVETRA.Windows.Forms.Controls
         {
             if (registryPath != null && registryKey != null)
             {
-                string[] keys2 = SOLVETRA.Windows.Forms.Registry.HKCUEnumerateAllKeys(registryPath);
-                if (keys2 != null)
+                string[] keys = SOLVETRA.Windows.Forms.Registry.HKCUEnumerateAllKeys(registryPath);
+                if (keys != null)
                 {
-                    for (int i = 0; i < keys2.Length; i++)
+                    for (int i = 0; i < keys.Length; i++)
                     {
 
-                        if (keys2[i].StartsWith(registryKey + "_"))
+                        if (keys[i].StartsWith(registryKey + "_"))
                         {
-                            SOLVETRA.Windows.Forms.Registry.HKCUDeleteValue(registryPath, keys2[i]);
+                            SOLVETRA.Windows.Forms.Registry.HKCUDeleteValue(registryPath, keys[i]);
 
                         }
                     }
@@ -361,12 +361,12 @@ namespace SOLVETRA.Windows.Forms.Controls
                 shortenedText = "";
             }
             shortenedText = shortenedText.Replace(Path.AltDirectorySeparatorChar, Path.DirectorySeparatorChar);
-            string[] parts0 = shortenedText.Split(Path.DirectorySeparatorChar);
+            string[] segments = shortenedText.Split(Path.DirectorySeparatorChar);
             List<string> parts = new List<string>();
 
-            for (int i = 0; i < parts0.Length; i++)
+            for (int i = 0; i < segments.Length; i++)
             {
-                parts.Add(parts0[i]);
+                parts.Add(segments[i]);
             }
             while (true)
             {
@@ -410,8 +410,8 @@ namespace SOLVETRA.Windows.Forms.Controls
             while (returnValue.Length > 0)
             {
                 returnValue = returnValue.Substring(0, returnValue.Length - 1);
-                float textwWidth = graphics.MeasureString(returnValue, font).Width;
-                if (textwWidth <= width)
+                float textWidth = graphics.MeasureString(returnValue, font).Width;
+                if (textWidth <= width)
                 {
                     break;
                 }

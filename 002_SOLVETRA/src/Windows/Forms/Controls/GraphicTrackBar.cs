@@ -123,7 +123,7 @@ namespace SOLVETRA.Windows.Forms.Controls
         if(leftMouseButtonDown) return;
         leftMouseButtonDown = true;
 
-        Point p = new Point(((int)(UInt16) LowWord((uint)((int)m.LParam))), ((int)(UInt16) HighWord((uint)((int)m.LParam))));
+        Point p = new Point(LowWord((uint)((int)m.LParam)), HighWord((uint)((int)m.LParam)));
 
         int trackX = GetTrackX();
         // Without a knob image the knob has no width, as PaintKnob draws none.
@@ -178,7 +178,7 @@ namespace SOLVETRA.Windows.Forms.Controls
 
       if(m.Msg == 0x0200 && leftMouseButtonDown && grabOffset >= 0)
       {
-        Point p = new Point(((int)(UInt16) LowWord((uint)((int)m.LParam))), ((int)(UInt16) HighWord((uint)((int)m.LParam))));
+        Point p = new Point(LowWord((uint)((int)m.LParam)), HighWord((uint)((int)m.LParam)));
         // Dragging left of the control wraps the 16-bit coordinate to a large number. That is
         // clamped to 0, giving MinimumValue.
         if(p.X < 0 || p.X > 20000) p.X = 0;

@@ -193,9 +193,7 @@ namespace SOLVETRA.Windows.Forms.Controls
             {
                 totalTime = value;
                 labelTotalTimeValue.Text = String.CreateTimeStringFromSeconds(totalTime, String.TimeUnit.AtLeastMinutes, String.TimeUnitDisplay.AbbreviatedNames);
-                // The long cast makes the multiplication 64-bit, so large second counts convert to
-                // ticks without int overflow.
-                totalTimeInTicks = totalTime * (long) TimeSpan.TicksPerSecond;
+                totalTimeInTicks = totalTime * TimeSpan.TicksPerSecond;
             }
 
         }

@@ -46,28 +46,28 @@ namespace SOLVETRA.Windows.Forms.Controls
 			// Until StartTimer has run, only the bar moves and no time is computed.
 			if (manualTimer)
 			{
-				long ticksRequired = DateTime.Now.Ticks;
-				long ticksPassed = ticksRequired - startTicks;
+				long ticksNow = DateTime.Now.Ticks;
+				long ticksPassed = ticksNow - startTicks;
 
 				remainingTimeTotal.TotalTimeInTicks = ticksPassed;
 
-				float fullOfTen = ((float)graphicProgressBarRemainingTime.CurrentValue /
+				float fractionDone = ((float)graphicProgressBarRemainingTime.CurrentValue /
 					(float)graphicProgressBarRemainingTime.MaximumValue);
 
 				float remainingTime = 0;
 
 				// Zero progress gives no basis for an estimate and would divide by zero, so the
 				// localized "determining" text is shown instead.
-				if (fullOfTen > 0)
+				if (fractionDone > 0)
 				{
 					// To calculate the remaining time we are using the following algorithm:
 					// Remaining Time =  Time Passed / Persons Percentual
 
-					float totalPercents = (1-fullOfTen) * 100;
+					float percentLeft = (1-fractionDone) * 100;
 
 					// Here we calculate the time that would be required if only that percentage
 					// of persons, which is passed, passes the complete area examined
-					remainingTime = ticksPassed / ( fullOfTen * 100 ) * totalPercents;
+					remainingTime = ticksPassed / ( fractionDone * 100 ) * percentLeft;
 					// Remaining time is elapsed time divided by the share done, times the share
 					// left; 30 s elapsed at 25 % gives 30 / 25 * 75 = 90 s.
 					remainingTimeTotal.RemainingTimeInTicks = (long) remainingTime;
