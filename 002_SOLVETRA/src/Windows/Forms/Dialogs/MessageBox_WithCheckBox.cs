@@ -274,8 +274,7 @@ namespace SOLVETRA.Windows.Forms.Dialogs
 				{
 					if (checkBoxCheck.Checked)
 					{
-						string whereToWrite = "ok";
-						Registry.HKCUWrite(registryPath, fieldIdentifier, whereToWrite);
+						Registry.HKCUWrite(registryPath, fieldIdentifier, "ok");
 					}
 				}
 			}

@@ -183,7 +183,7 @@ namespace SOLVETRA.Windows.Forms.Dialogs {
             button.Tag = value;
             button.Width = buttonWidth;
             // All buttons sit 6 pixels above the separator line.
-            button.Top = this.labelSeparator.Top - button.Height - 6; ;
+            button.Top = this.labelSeparator.Top - button.Height - 6;
 
             if (buttons.Count == 0) {
                 // Buttons are placed right to left from x=301, each 5 pixels left of the previous
@@ -218,19 +218,18 @@ namespace SOLVETRA.Windows.Forms.Dialogs {
             // Only with both path and identifier set is a remembered answer read, and written back
             // when the box is ticked.
             if (registryPath != null && fieldIdentifier != null) {
-                string i = Registry.HKCUReadString(registryPath, fieldIdentifier);
+                string storedValue = Registry.HKCUReadString(registryPath, fieldIdentifier);
                 // A stored value other than empty or "-1" is returned at once without showing the
                 // dialog.
-                if (i != null && i.Length > 0 && i != "-1") {
-                    returnValue = String.ToInt32(i);
+                if (storedValue != null && storedValue.Length > 0 && storedValue != "-1") {
+                    returnValue = String.ToInt32(storedValue);
                     return;
                 }
                 base.ShowDialog();
                 if (checkBoxCheck.Checked) {
-                    string i2 = returnValue.ToString();
                     // The value is stored even if the dialog was closed without a button, so -1 is
                     // written and read back as "not remembered".
-                    Registry.HKCUWrite(registryPath, fieldIdentifier, i2);
+                    Registry.HKCUWrite(registryPath, fieldIdentifier, returnValue.ToString());
                 }
             } else {
                 // Without a registry key there is nowhere to store the choice, so the checkbox is

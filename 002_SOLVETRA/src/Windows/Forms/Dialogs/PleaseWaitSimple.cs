@@ -100,8 +100,7 @@ namespace SOLVETRA.Windows.Forms.Dialogs
 		/// </summary>
 		public static PleaseWaitSimple ShowDialog()
 		{
-			PleaseWaitSimple wait = new PleaseWaitSimple();
-			return wait;
+			return new PleaseWaitSimple();
 		}
 
 
