@@ -262,10 +262,10 @@ namespace SOLVETRA.Windows.Forms.Dialogs
 		{
 			if (registryPath != null && fieldIdentifier != null)
 			{
-				string temp = Registry.HKCUReadString(registryPath, fieldIdentifier);			
+				string storedValue = Registry.HKCUReadString(registryPath, fieldIdentifier);			
 				// The notice is skipped only when the stored value is exactly "ok"; a missing
 				// value, an empty one or "unset" still shows it.
-				if (temp != null && temp != "" && temp != "unset" && temp == "ok")
+				if (storedValue != null && storedValue != "" && storedValue != "unset" && storedValue == "ok")
 					return;
 				base.ShowDialog();
 				// The registry is written only when the box is checked, so unchecking it later
