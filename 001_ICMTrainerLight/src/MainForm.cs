@@ -73,7 +73,7 @@ namespace ICMTrainerLight
         /// <summary>
         /// Hands of the current run in dealt order, used by the result page and reviews.
         /// </summary>
-        private List<Poker.ICMSituation> lastICMSitationList = new List<Poker.ICMSituation>();
+        private List<Poker.ICMSituation> lastICMSituationList = new List<Poker.ICMSituation>();
         private System.Random randomGenerator = new System.Random();
 
         /// <summary>
@@ -2119,7 +2119,7 @@ namespace ICMTrainerLight
                 // The previous score for this lesson is dropped at the start of every run, so the
                 // saved list only reflects the latest run.
                 correctHandsOfLection[lastLection].Clear();
-                lastICMSitationList.Clear();
+                lastICMSituationList.Clear();
                 handIndexListActual.Clear();
 
                 int actualNumberOfHands = numberOfHandsList[lastLection];
@@ -2177,9 +2177,9 @@ namespace ICMTrainerLight
                 int numberLection = handIndexListActual[lastHand] + 1;
                 string xmlFileName = SOLVETRA.IO.Path.CombineWithApplicationStartupPath("lections", lections, string.Format("{0}.xml", numberLection));
                 icmSituationActual = LoadICMSituationFromXML(xmlFileName);
-                // lastICMSitationList keeps the dealt order, so its positions match lastHand and
+                // lastICMSituationList keeps the dealt order, so its positions match lastHand and
                 // the review links.
-                lastICMSitationList.Add(icmSituationActual);
+                lastICMSituationList.Add(icmSituationActual);
                 ShowICMSituationInTable(icmSituationActual, lastLection);
                 // "actuallectionandhand" takes {0} lesson number, {1} 1-based hand number and {2}
                 // hands in the run.
@@ -2214,14 +2214,14 @@ namespace ICMTrainerLight
             simpleButtonNextHand.Text = ApplicationObject.CurrentApplication.LocaleManager.GetLocaleStringFromSection("misc", "showresult");
 
             // Update Table
-            ShowICMSituationInTable(lastICMSitationList[icmIndex], 10);
+            ShowICMSituationInTable(lastICMSituationList[icmIndex], 10);
 
             List<string> pairs = new List<string>();
             List<string> suited = new List<string>();
             List<string> offsuited = new List<string>();
 
             // Parses the push range the same way as ShowResult does.
-            List<string> listHandRange = SOLVETRA.String.SplitToList(lastICMSitationList[icmIndex].HeroPushRange, " ");
+            List<string> listHandRange = SOLVETRA.String.SplitToList(lastICMSituationList[icmIndex].HeroPushRange, " ");
             string hand = "";
             for (int i = 0; i < listHandRange.Count; i++)
             {
@@ -2344,7 +2344,7 @@ namespace ICMTrainerLight
                 labelControlDecision.Text = ApplicationObject.CurrentApplication.LocaleManager.GetLocaleStringFromSection("misc", "correct");
                 pictureBoxCorrect.Visible = true;
                 // Records the position in the run, not the hand file number. This keeps it in line
-                // with lastICMSitationList and the result page links.
+                // with lastICMSituationList and the result page links.
                 correctHandsOfLection[lastLection].Add(lastHand);
             }
             else
@@ -2416,7 +2416,7 @@ namespace ICMTrainerLight
 
             // The locale text is wrapped in h4 before it is formatted. "correctAnswers" must
             // therefore hold {0} for correct answers and {1} for hands dealt, e.g. 8 and 10.
-            result += string.Format(correctAnswersString, correctHandsOfLection[lastLection].Count, lastICMSitationList.Count);
+            result += string.Format(correctAnswersString, correctHandsOfLection[lastLection].Count, lastICMSituationList.Count);
 
             result += finalTest;
             string text = "";
@@ -2425,15 +2425,15 @@ namespace ICMTrainerLight
             int j = 0;
             // The grid expects 10, 20 or 30 hands in the run. With 20 or 30 it has 10 rows of 2 or
             // 3 cells. Any other count falls to a fixed 5 by 2 grid that reads exactly ten entries
-            // of lastICMSitationList.
-            if (lastICMSitationList.Count == 30 || lastICMSitationList.Count == 20)
+            // of lastICMSituationList.
+            if (lastICMSituationList.Count == 30 || lastICMSituationList.Count == 20)
             {
                 result += "<table cellspacing=2 cellpadding=2>";
                 j = 0;
                 for (int i = 0; i < 10; i++)
                 {
                     result += "<tr>";
-                    for (int j2 = 0; j2 < lastICMSitationList.Count / 10; j2++)
+                    for (int j2 = 0; j2 < lastICMSituationList.Count / 10; j2++)
                     {
                         // Each icon links to ";" plus the hand's 0-based position in the run.
                         // webBrowserLectionResult_Navigating catches this link and opens that hand
@@ -2445,7 +2445,7 @@ namespace ICMTrainerLight
                         {
                             text = "<a href=\"" + link + "\"><img width=16 height=16 src=\"" + imageCorrect + "\" border=0></a>";
                         }
-                        cards = CardsToHTMLImage(lastICMSitationList[j].HeroCards);
+                        cards = CardsToHTMLImage(lastICMSituationList[j].HeroCards);
                         result = result + "<td style=\"color:000000\">" + (j + 1).ToString() + ".</td><td style=\"color:000000\">" + cards + "</td><td>" + text + "</td>";
                         j++;
                         
@@ -2468,7 +2468,7 @@ namespace ICMTrainerLight
                         {
                             text = "<a href=\"" + link + "\"><img width=16 height=16 src=\"" + imageCorrect + "\" border=0></a>";
                         }
-                        cards = CardsToHTMLImage(lastICMSitationList[j].HeroCards);
+                        cards = CardsToHTMLImage(lastICMSituationList[j].HeroCards);
                         result = result + "<td style=\"color:000000\">" + (j + 1).ToString() + ".</td><td style=\"color:000000\">" + cards + "</td><td>" + text + "</td>";
                         j++;
                     }
