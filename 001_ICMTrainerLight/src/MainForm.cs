@@ -1494,7 +1494,7 @@ namespace ICMTrainerLight
             {
 
                 int players = icmSituation.PlayerStacks.Count;
-                int playerIndexButton = 0;
+                int blindIndex = 0;
                 GamePlayerInfo gamePlayerInfo;
 
                 Information.GameFlowItemSetupAction setupAction = new Information.GameFlowItemSetupAction(information);
@@ -1528,35 +1528,35 @@ namespace ICMTrainerLight
                 }
 
                 // Small Blind
-                playerIndexButton = icmSituation.PlayerStacks.Count - 2;
+                blindIndex = icmSituation.PlayerStacks.Count - 2;
                 // Stack 1400 with a bet of 100 shows as 1500 before the post.
-                gamePlayerInfo = new GamePlayerInfo(GetPositionStringForIndex(playerIndexButton, players), playerIndexButton + 1, (Decimal)(float)icmSituation.PlayerStacks[playerIndexButton] + (Decimal)(float)icmSituation.PlayerBets[playerIndexButton]);
-                string playerName1 = gamePlayerInfo.PlayerName;
+                gamePlayerInfo = new GamePlayerInfo(GetPositionStringForIndex(blindIndex, players), blindIndex + 1, (Decimal)(float)icmSituation.PlayerStacks[blindIndex] + (Decimal)(float)icmSituation.PlayerBets[blindIndex]);
+                string smallBlindName = gamePlayerInfo.PlayerName;
                 // A hero in a blind is keyed "Hero" in the dictionary, while PlayerName keeps the
                 // position name.
-                if (playerIndexButton == icmSituation.HeroIndex)
+                if (blindIndex == icmSituation.HeroIndex)
                 {
-                    playerName1 = "Hero";
+                    smallBlindName = "Hero";
                 }
                 gamePlayerInfo.PlayerPosition = GetPlayerPosition(gamePlayerInfo.PlayerName);
-                information.Setup.PlayerDictionary.Add(playerName1, gamePlayerInfo);
+                information.Setup.PlayerDictionary.Add(smallBlindName, gamePlayerInfo);
 
                 // Small Blind Action
-                information.GameFlow.Add(new Information.GameFlowItemPlayerAction(Information.GamePhases.Preflop, playerName1, PlayerAction.PostSmallBlind, information.Setup.SmallBlind));
+                information.GameFlow.Add(new Information.GameFlowItemPlayerAction(Information.GamePhases.Preflop, smallBlindName, PlayerAction.PostSmallBlind, information.Setup.SmallBlind));
 
                 // Big Blind
-                playerIndexButton = icmSituation.PlayerStacks.Count - 1;
-                gamePlayerInfo = new GamePlayerInfo(GetPositionStringForIndex(playerIndexButton, players), playerIndexButton + 1, (Decimal)(float)icmSituation.PlayerStacks[playerIndexButton] + (Decimal)(float)icmSituation.PlayerBets[playerIndexButton]);
-                string playerName = gamePlayerInfo.PlayerName;
-                if (playerIndexButton == icmSituation.HeroIndex)
+                blindIndex = icmSituation.PlayerStacks.Count - 1;
+                gamePlayerInfo = new GamePlayerInfo(GetPositionStringForIndex(blindIndex, players), blindIndex + 1, (Decimal)(float)icmSituation.PlayerStacks[blindIndex] + (Decimal)(float)icmSituation.PlayerBets[blindIndex]);
+                string bigBlindName = gamePlayerInfo.PlayerName;
+                if (blindIndex == icmSituation.HeroIndex)
                 {
-                    playerName = "Hero";
+                    bigBlindName = "Hero";
                 }
                 gamePlayerInfo.PlayerPosition = GetPlayerPosition(gamePlayerInfo.PlayerName);
-                information.Setup.PlayerDictionary.Add(playerName, gamePlayerInfo);
+                information.Setup.PlayerDictionary.Add(bigBlindName, gamePlayerInfo);
 
                 // Big Blind Action
-                information.GameFlow.Add(new Information.GameFlowItemPlayerAction(Information.GamePhases.Preflop, playerName, PlayerAction.PostBigBlind, information.Setup.BigBlind));
+                information.GameFlow.Add(new Information.GameFlowItemPlayerAction(Information.GamePhases.Preflop, bigBlindName, PlayerAction.PostBigBlind, information.Setup.BigBlind));
 
                 bool heroFound = false;
 
@@ -2167,15 +2167,15 @@ namespace ICMTrainerLight
             pictureBoxCorrect.Visible = false;
             pictureBoxIncorrect.Visible = false;
 
-            string lections = (lastLection + 1).ToString();
+            string lectionNumber = (lastLection + 1).ToString();
 
             // Deals while hands remain in the run. Once lastHand reaches the run size, or while
             // reviewing, it shows the result page instead.
             if (lastHand < numberOfHandsList[lastLection] && showSpecialHand == false)
             {
                 // Hand files are numbered from 1, so index 0 loads lections/<lesson number>/1.xml.
-                int numberLection = handIndexListActual[lastHand] + 1;
-                string xmlFileName = SOLVETRA.IO.Path.CombineWithApplicationStartupPath("lections", lections, string.Format("{0}.xml", numberLection));
+                int handFileNumber = handIndexListActual[lastHand] + 1;
+                string xmlFileName = SOLVETRA.IO.Path.CombineWithApplicationStartupPath("lections", lectionNumber, string.Format("{0}.xml", handFileNumber));
                 icmSituationActual = LoadICMSituationFromXML(xmlFileName);
                 // lastICMSituationList keeps the dealt order, so its positions match lastHand and
                 // the review links.
@@ -2183,7 +2183,7 @@ namespace ICMTrainerLight
                 ShowICMSituationInTable(icmSituationActual, lastLection);
                 // "actuallectionandhand" takes {0} lesson number, {1} 1-based hand number and {2}
                 // hands in the run.
-                labelControlActualLectionAndHand.Text = string.Format(ApplicationObject.CurrentApplication.LocaleManager.GetLocaleStringFromSection("misc", "actuallectionandhand"), lections, lastHand + 1, handIndexListActual.Count);
+                labelControlActualLectionAndHand.Text = string.Format(ApplicationObject.CurrentApplication.LocaleManager.GetLocaleStringFromSection("misc", "actuallectionandhand"), lectionNumber, lastHand + 1, handIndexListActual.Count);
                 Application.DoEvents();
             }
             else
@@ -2682,11 +2682,11 @@ namespace ICMTrainerLight
 
                 // The text after the semicolon is the 0-based hand position, so ";7" opens the
                 // eighth hand dealt.
-                List<string> arrayIndex = SOLVETRA.String.SplitToList(url, ";");
+                List<string> urlParts = SOLVETRA.String.SplitToList(url, ";");
 
-                if (arrayIndex.Count >= 2)
+                if (urlParts.Count >= 2)
                 {
-                    int index = SOLVETRA.String.ToInt32(arrayIndex[1], 0);
+                    int index = SOLVETRA.String.ToInt32(urlParts[1], 0);
                     ShowSpecialHand(index);
                 }
             }
