@@ -1321,10 +1321,9 @@ namespace ICMTrainerLight
         /// </summary>
         public void ShowAbout()
         {
-            Icon icon = Icon;
             string title = ApplicationObject.GetLocaleFromSection("base", "title");
             string version = string.Format(ApplicationObject.GetLocaleFromSection("base", "version"), ApplicationObject.GetApplicationVersion(Assembly.GetExecutingAssembly()));
-            AboutBox aboutbox = new AboutBox(icon, title, version, SOLVETRA.IO.Path.CombineWithApplicationStartupPath("images", "splashscreen.png"));
+            AboutBox aboutbox = new AboutBox(Icon, title, version, SOLVETRA.IO.Path.CombineWithApplicationStartupPath("images", "splashscreen.png"));
 
             aboutbox.ShowDialog();
             aboutbox.Dispose();
@@ -1353,10 +1352,7 @@ namespace ICMTrainerLight
             }
             else
             {
-                string s = "";
-                List<string> cardList = new List<string>();
-
-                cardList = SOLVETRA.String.SplitToList(cards, ",");
+                List<string> cardList = SOLVETRA.String.SplitToList(cards, ",");
 
                 string clubImage = "<img src=\"" + SOLVETRA.IO.Path.Combine(imagePath, "club.gif") + "\" border=0>";
                 string diamondImage = "<img src=\"" + SOLVETRA.IO.Path.Combine(imagePath, "diamond.gif") + "\" border=0>";
@@ -1415,8 +1411,7 @@ namespace ICMTrainerLight
 
                 }
 
-                s = SOLVETRA.String.Concatenate(" ", cardList);
-                return s;
+                return SOLVETRA.String.Concatenate(" ", cardList);
             }
 
         }
@@ -1734,9 +1729,7 @@ namespace ICMTrainerLight
             }
             // Random.Next excludes its upper bound, hence +1, so both ends are included. from
             // greater than to throws ArgumentOutOfRangeException.
-            int r = randomGenerator.Next(from, to + 1);
-
-            return r;
+            return randomGenerator.Next(from, to + 1);
 
         }
 
