@@ -1900,8 +1900,8 @@ namespace ICMTrainerLight
                 Application.DoEvents();
 
                 // load help
-                string helpLectionHTML = string.Format("help{0}.html", lection);
-                sr = new StreamReader(SOLVETRA.IO.Path.CombineWithApplicationStartupPath("templates", lang, helpLectionHTML), true);
+                string helpLectionHTMLFile = string.Format("help{0}.html", lection);
+                sr = new StreamReader(SOLVETRA.IO.Path.CombineWithApplicationStartupPath("templates", lang, helpLectionHTMLFile), true);
                 string htmlHelpLection = sr.ReadToEnd();
 
                 backgroundImagePath = SOLVETRA.IO.Path.Combine(imagePath, "info_back.jpg");
