@@ -73,7 +73,7 @@ namespace ICMTrainerLight
         /// <summary>
         /// Hands of the current run in dealt order, used by the result page and reviews.
         /// </summary>
-        private List<Poker.ICMSituation> lastICMSitationList = new List<Poker.ICMSituation>();
+        private List<Poker.ICMSituation> lastICMSituationList = new List<Poker.ICMSituation>();
         private System.Random randomGenerator = new System.Random();
 
         /// <summary>
@@ -1321,10 +1321,9 @@ namespace ICMTrainerLight
         /// </summary>
         public void ShowAbout()
         {
-            Icon icon = Icon;
             string title = ApplicationObject.GetLocaleFromSection("base", "title");
             string version = string.Format(ApplicationObject.GetLocaleFromSection("base", "version"), ApplicationObject.GetApplicationVersion(Assembly.GetExecutingAssembly()));
-            AboutBox aboutbox = new AboutBox(icon, title, version, SOLVETRA.IO.Path.CombineWithApplicationStartupPath("images", "splashscreen.png"));
+            AboutBox aboutbox = new AboutBox(Icon, title, version, SOLVETRA.IO.Path.CombineWithApplicationStartupPath("images", "splashscreen.png"));
 
             aboutbox.ShowDialog();
             aboutbox.Dispose();
@@ -1353,10 +1352,7 @@ namespace ICMTrainerLight
             }
             else
             {
-                string s = "";
-                List<string> cardList = new List<string>();
-
-                cardList = SOLVETRA.String.SplitToList(cards, ",");
+                List<string> cardList = SOLVETRA.String.SplitToList(cards, ",");
 
                 string clubImage = "<img src=\"" + SOLVETRA.IO.Path.Combine(imagePath, "club.gif") + "\" border=0>";
                 string diamondImage = "<img src=\"" + SOLVETRA.IO.Path.Combine(imagePath, "diamond.gif") + "\" border=0>";
@@ -1415,8 +1411,7 @@ namespace ICMTrainerLight
 
                 }
 
-                s = SOLVETRA.String.Concatenate(" ", cardList);
-                return s;
+                return SOLVETRA.String.Concatenate(" ", cardList);
             }
 
         }
@@ -1494,7 +1489,7 @@ namespace ICMTrainerLight
             {
 
                 int players = icmSituation.PlayerStacks.Count;
-                int playerIndexButton = 0;
+                int blindIndex = 0;
                 GamePlayerInfo gamePlayerInfo;
 
                 Information.GameFlowItemSetupAction setupAction = new Information.GameFlowItemSetupAction(information);
@@ -1528,35 +1523,35 @@ namespace ICMTrainerLight
                 }
 
                 // Small Blind
-                playerIndexButton = icmSituation.PlayerStacks.Count - 2;
+                blindIndex = icmSituation.PlayerStacks.Count - 2;
                 // Stack 1400 with a bet of 100 shows as 1500 before the post.
-                gamePlayerInfo = new GamePlayerInfo(GetPositionStringForIndex(playerIndexButton, players), playerIndexButton + 1, (Decimal)(float)icmSituation.PlayerStacks[playerIndexButton] + (Decimal)(float)icmSituation.PlayerBets[playerIndexButton]);
-                string playerName1 = gamePlayerInfo.PlayerName;
+                gamePlayerInfo = new GamePlayerInfo(GetPositionStringForIndex(blindIndex, players), blindIndex + 1, (Decimal)(float)icmSituation.PlayerStacks[blindIndex] + (Decimal)(float)icmSituation.PlayerBets[blindIndex]);
+                string smallBlindName = gamePlayerInfo.PlayerName;
                 // A hero in a blind is keyed "Hero" in the dictionary, while PlayerName keeps the
                 // position name.
-                if (playerIndexButton == icmSituation.HeroIndex)
+                if (blindIndex == icmSituation.HeroIndex)
                 {
-                    playerName1 = "Hero";
+                    smallBlindName = "Hero";
                 }
                 gamePlayerInfo.PlayerPosition = GetPlayerPosition(gamePlayerInfo.PlayerName);
-                information.Setup.PlayerDictionary.Add(playerName1, gamePlayerInfo);
+                information.Setup.PlayerDictionary.Add(smallBlindName, gamePlayerInfo);
 
                 // Small Blind Action
-                information.GameFlow.Add(new Information.GameFlowItemPlayerAction(Information.GamePhases.Preflop, playerName1, PlayerAction.PostSmallBlind, information.Setup.SmallBlind));
+                information.GameFlow.Add(new Information.GameFlowItemPlayerAction(Information.GamePhases.Preflop, smallBlindName, PlayerAction.PostSmallBlind, information.Setup.SmallBlind));
 
                 // Big Blind
-                playerIndexButton = icmSituation.PlayerStacks.Count - 1;
-                gamePlayerInfo = new GamePlayerInfo(GetPositionStringForIndex(playerIndexButton, players), playerIndexButton + 1, (Decimal)(float)icmSituation.PlayerStacks[playerIndexButton] + (Decimal)(float)icmSituation.PlayerBets[playerIndexButton]);
-                string playerName = gamePlayerInfo.PlayerName;
-                if (playerIndexButton == icmSituation.HeroIndex)
+                blindIndex = icmSituation.PlayerStacks.Count - 1;
+                gamePlayerInfo = new GamePlayerInfo(GetPositionStringForIndex(blindIndex, players), blindIndex + 1, (Decimal)(float)icmSituation.PlayerStacks[blindIndex] + (Decimal)(float)icmSituation.PlayerBets[blindIndex]);
+                string bigBlindName = gamePlayerInfo.PlayerName;
+                if (blindIndex == icmSituation.HeroIndex)
                 {
-                    playerName = "Hero";
+                    bigBlindName = "Hero";
                 }
                 gamePlayerInfo.PlayerPosition = GetPlayerPosition(gamePlayerInfo.PlayerName);
-                information.Setup.PlayerDictionary.Add(playerName, gamePlayerInfo);
+                information.Setup.PlayerDictionary.Add(bigBlindName, gamePlayerInfo);
 
                 // Big Blind Action
-                information.GameFlow.Add(new Information.GameFlowItemPlayerAction(Information.GamePhases.Preflop, playerName, PlayerAction.PostBigBlind, information.Setup.BigBlind));
+                information.GameFlow.Add(new Information.GameFlowItemPlayerAction(Information.GamePhases.Preflop, bigBlindName, PlayerAction.PostBigBlind, information.Setup.BigBlind));
 
                 bool heroFound = false;
 
@@ -1734,9 +1729,7 @@ namespace ICMTrainerLight
             }
             // Random.Next excludes its upper bound, hence +1, so both ends are included. from
             // greater than to throws ArgumentOutOfRangeException.
-            int r = randomGenerator.Next(from, to + 1);
-
-            return r;
+            return randomGenerator.Next(from, to + 1);
 
         }
 
@@ -1907,8 +1900,8 @@ namespace ICMTrainerLight
                 Application.DoEvents();
 
                 // load help
-                string helpLectionHTML = string.Format("help{0}.html", lection);
-                sr = new StreamReader(SOLVETRA.IO.Path.CombineWithApplicationStartupPath("templates", lang, helpLectionHTML), true);
+                string helpLectionHTMLFile = string.Format("help{0}.html", lection);
+                sr = new StreamReader(SOLVETRA.IO.Path.CombineWithApplicationStartupPath("templates", lang, helpLectionHTMLFile), true);
                 string htmlHelpLection = sr.ReadToEnd();
 
                 backgroundImagePath = SOLVETRA.IO.Path.Combine(imagePath, "info_back.jpg");
@@ -2119,7 +2112,7 @@ namespace ICMTrainerLight
                 // The previous score for this lesson is dropped at the start of every run, so the
                 // saved list only reflects the latest run.
                 correctHandsOfLection[lastLection].Clear();
-                lastICMSitationList.Clear();
+                lastICMSituationList.Clear();
                 handIndexListActual.Clear();
 
                 int actualNumberOfHands = numberOfHandsList[lastLection];
@@ -2167,23 +2160,23 @@ namespace ICMTrainerLight
             pictureBoxCorrect.Visible = false;
             pictureBoxIncorrect.Visible = false;
 
-            string lections = (lastLection + 1).ToString();
+            string lectionNumber = (lastLection + 1).ToString();
 
             // Deals while hands remain in the run. Once lastHand reaches the run size, or while
             // reviewing, it shows the result page instead.
             if (lastHand < numberOfHandsList[lastLection] && showSpecialHand == false)
             {
                 // Hand files are numbered from 1, so index 0 loads lections/<lesson number>/1.xml.
-                int numberLection = handIndexListActual[lastHand] + 1;
-                string xmlFileName = SOLVETRA.IO.Path.CombineWithApplicationStartupPath("lections", lections, string.Format("{0}.xml", numberLection));
+                int handFileNumber = handIndexListActual[lastHand] + 1;
+                string xmlFileName = SOLVETRA.IO.Path.CombineWithApplicationStartupPath("lections", lectionNumber, string.Format("{0}.xml", handFileNumber));
                 icmSituationActual = LoadICMSituationFromXML(xmlFileName);
-                // lastICMSitationList keeps the dealt order, so its positions match lastHand and
+                // lastICMSituationList keeps the dealt order, so its positions match lastHand and
                 // the review links.
-                lastICMSitationList.Add(icmSituationActual);
+                lastICMSituationList.Add(icmSituationActual);
                 ShowICMSituationInTable(icmSituationActual, lastLection);
                 // "actuallectionandhand" takes {0} lesson number, {1} 1-based hand number and {2}
                 // hands in the run.
-                labelControlActualLectionAndHand.Text = string.Format(ApplicationObject.CurrentApplication.LocaleManager.GetLocaleStringFromSection("misc", "actuallectionandhand"), lections, lastHand + 1, handIndexListActual.Count);
+                labelControlActualLectionAndHand.Text = string.Format(ApplicationObject.CurrentApplication.LocaleManager.GetLocaleStringFromSection("misc", "actuallectionandhand"), lectionNumber, lastHand + 1, handIndexListActual.Count);
                 Application.DoEvents();
             }
             else
@@ -2214,14 +2207,14 @@ namespace ICMTrainerLight
             simpleButtonNextHand.Text = ApplicationObject.CurrentApplication.LocaleManager.GetLocaleStringFromSection("misc", "showresult");
 
             // Update Table
-            ShowICMSituationInTable(lastICMSitationList[icmIndex], 10);
+            ShowICMSituationInTable(lastICMSituationList[icmIndex], 10);
 
             List<string> pairs = new List<string>();
             List<string> suited = new List<string>();
             List<string> offsuited = new List<string>();
 
             // Parses the push range the same way as ShowResult does.
-            List<string> listHandRange = SOLVETRA.String.SplitToList(lastICMSitationList[icmIndex].HeroPushRange, " ");
+            List<string> listHandRange = SOLVETRA.String.SplitToList(lastICMSituationList[icmIndex].HeroPushRange, " ");
             string hand = "";
             for (int i = 0; i < listHandRange.Count; i++)
             {
@@ -2344,7 +2337,7 @@ namespace ICMTrainerLight
                 labelControlDecision.Text = ApplicationObject.CurrentApplication.LocaleManager.GetLocaleStringFromSection("misc", "correct");
                 pictureBoxCorrect.Visible = true;
                 // Records the position in the run, not the hand file number. This keeps it in line
-                // with lastICMSitationList and the result page links.
+                // with lastICMSituationList and the result page links.
                 correctHandsOfLection[lastLection].Add(lastHand);
             }
             else
@@ -2416,7 +2409,7 @@ namespace ICMTrainerLight
 
             // The locale text is wrapped in h4 before it is formatted. "correctAnswers" must
             // therefore hold {0} for correct answers and {1} for hands dealt, e.g. 8 and 10.
-            result += string.Format(correctAnswersString, correctHandsOfLection[lastLection].Count, lastICMSitationList.Count);
+            result += string.Format(correctAnswersString, correctHandsOfLection[lastLection].Count, lastICMSituationList.Count);
 
             result += finalTest;
             string text = "";
@@ -2425,15 +2418,15 @@ namespace ICMTrainerLight
             int j = 0;
             // The grid expects 10, 20 or 30 hands in the run. With 20 or 30 it has 10 rows of 2 or
             // 3 cells. Any other count falls to a fixed 5 by 2 grid that reads exactly ten entries
-            // of lastICMSitationList.
-            if (lastICMSitationList.Count == 30 || lastICMSitationList.Count == 20)
+            // of lastICMSituationList.
+            if (lastICMSituationList.Count == 30 || lastICMSituationList.Count == 20)
             {
                 result += "<table cellspacing=2 cellpadding=2>";
                 j = 0;
                 for (int i = 0; i < 10; i++)
                 {
                     result += "<tr>";
-                    for (int j2 = 0; j2 < lastICMSitationList.Count / 10; j2++)
+                    for (int j2 = 0; j2 < lastICMSituationList.Count / 10; j2++)
                     {
                         // Each icon links to ";" plus the hand's 0-based position in the run.
                         // webBrowserLectionResult_Navigating catches this link and opens that hand
@@ -2445,7 +2438,7 @@ namespace ICMTrainerLight
                         {
                             text = "<a href=\"" + link + "\"><img width=16 height=16 src=\"" + imageCorrect + "\" border=0></a>";
                         }
-                        cards = CardsToHTMLImage(lastICMSitationList[j].HeroCards);
+                        cards = CardsToHTMLImage(lastICMSituationList[j].HeroCards);
                         result = result + "<td style=\"color:000000\">" + (j + 1).ToString() + ".</td><td style=\"color:000000\">" + cards + "</td><td>" + text + "</td>";
                         j++;
                         
@@ -2468,7 +2461,7 @@ namespace ICMTrainerLight
                         {
                             text = "<a href=\"" + link + "\"><img width=16 height=16 src=\"" + imageCorrect + "\" border=0></a>";
                         }
-                        cards = CardsToHTMLImage(lastICMSitationList[j].HeroCards);
+                        cards = CardsToHTMLImage(lastICMSituationList[j].HeroCards);
                         result = result + "<td style=\"color:000000\">" + (j + 1).ToString() + ".</td><td style=\"color:000000\">" + cards + "</td><td>" + text + "</td>";
                         j++;
                     }
@@ -2682,11 +2675,11 @@ namespace ICMTrainerLight
 
                 // The text after the semicolon is the 0-based hand position, so ";7" opens the
                 // eighth hand dealt.
-                List<string> arrayIndex = SOLVETRA.String.SplitToList(url, ";");
+                List<string> urlParts = SOLVETRA.String.SplitToList(url, ";");
 
-                if (arrayIndex.Count >= 2)
+                if (urlParts.Count >= 2)
                 {
-                    int index = SOLVETRA.String.ToInt32(arrayIndex[1], 0);
+                    int index = SOLVETRA.String.ToInt32(urlParts[1], 0);
                     ShowSpecialHand(index);
                 }
             }
