@@ -24,7 +24,7 @@ namespace VelnoLor
         /// Holds only the most recently started background thread; each thread sets the shared
         /// query text under the lock it runs in.
         /// </summary>
-        private Thread doEventsThread;
+        private Thread queryThread;
 
         public List<object[]> ResultList
         {
@@ -154,7 +154,7 @@ namespace VelnoLor
                 {
                     if (ValidDatabaseSelected())
                     {
-                        for (int nSaftey = 5; nSaftey > 0; nSaftey--)
+                        for (int nSafety = 5; nSafety > 0; nSafety--)
                         {
                             bool res = database.ExecuteQuery(in_sQuery, lines, handler);
                             if (!res)
@@ -227,8 +227,8 @@ namespace VelnoLor
             if (!asynchron)
                 return ExecuteDatabaseQuery(query);
 
-            this.doEventsThread = new Thread(() => { lock (databaseLock) { this.query = query; ExecuteDatabaseQuery(); } });
-            this.doEventsThread.Start();
+            this.queryThread = new Thread(() => { lock (databaseLock) { this.query = query; ExecuteDatabaseQuery(); } });
+            this.queryThread.Start();
             return new List<object[]>();
         }
 
@@ -328,8 +328,8 @@ namespace VelnoLor
             if (!asynchron)
                 return ExecuteDatabaseNonQuery(query);
 
-            this.doEventsThread = new Thread(() => { lock (databaseLock) { this.query = query; ExecuteDatabaseNonQuery(); } });
-            this.doEventsThread.Start();
+            this.queryThread = new Thread(() => { lock (databaseLock) { this.query = query; ExecuteDatabaseNonQuery(); } });
+            this.queryThread.Start();
             return 0;
         }
 

@@ -240,20 +240,17 @@ namespace SOLVETRA.Database
 
         public static Query DeleteQuery(string in_sTable)
         {
-            Query oReturn = new Query(QueryType.Delete, in_sTable, false);
-            return oReturn;
+            return new Query(QueryType.Delete, in_sTable, false);
         }
 
         public static Query InsertQuery(string in_sTable)
         {
-            Query oReturn = new Query(QueryType.Insert, in_sTable, false);
-            return oReturn;
+            return new Query(QueryType.Insert, in_sTable, false);
         }
 
         public static Query UpdateQuery(string in_sTable)
         {
-            Query oReturn = new Query(QueryType.Update, in_sTable, false);
-            return oReturn;
+            return new Query(QueryType.Update, in_sTable, false);
         }
 
         public static Query SelectQuery(string in_sTable, string in_sSelectClause)
@@ -275,8 +272,7 @@ namespace SOLVETRA.Database
 
         public static Query CountQuery(string in_sTable)
         {
-            Query oReturn = new Query(QueryType.Count, in_sTable, false);
-            return oReturn;
+            return new Query(QueryType.Count, in_sTable, false);
         }
 
         /// <summary>
@@ -284,8 +280,7 @@ namespace SOLVETRA.Database
         /// </summary>
         public static Query IdentityQuery()
         {
-            Query oReturn = new Query(QueryType.Identity, null, false);
-            return oReturn;
+            return new Query(QueryType.Identity, null, false);
         }
 
         public List<object[]> ExecuteQuery()
