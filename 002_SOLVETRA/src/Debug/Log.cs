@@ -515,7 +515,7 @@ namespace SOLVETRA.Debug {
             } catch {
                 // Reached when Logfile is null or the file cannot be opened; with no file this
                 // only goes to the in-memory list.
-                Write("Error clearing logfile: " + Logfile, 9);
+                Write("Error clearing logfile: " + Logfile, LogLevel.Warn);
                 return false;
             }
         }
@@ -527,19 +527,18 @@ namespace SOLVETRA.Debug {
         public static void Write(System.Exception ex) {
             // aktuelle Position bestimmen:
             System.Diagnostics.StackTrace trace = new System.Diagnostics.StackTrace(0, true);
-            System.Diagnostics.StackFrame frame = new System.Diagnostics.StackFrame();
 
             // Frame 1 is the caller of this method, not the place the exception was thrown; file
             // and line are empty or 0 without debug symbols.
-            frame = trace.GetFrame(1);
-            string fileName = frame.GetFileName() + ", line " + frame.GetFileLineNumber() + ": " + ex.ToString();
+            System.Diagnostics.StackFrame frame = trace.GetFrame(1);
+            string message = frame.GetFileName() + ", line " + frame.GetFileLineNumber() + ": " + ex.ToString();
           
             if (LoggingEnabled) {
                 // Write already adds to the in-memory list, so with a file set the text appears
                 // there twice.
-                Write(fileName);
+                Write(message);
             }
-            WriteLineToConsole(fileName);
+            WriteLineToConsole(message);
         }
 
         /// <summary>
@@ -569,8 +568,8 @@ namespace SOLVETRA.Debug {
         /// </summary>
         public static string GetProcessorInformations() {
             try {
-                System.Management.ObjectQuery ramQuery = new System.Management.ObjectQuery("select * from Win32_Processor");
-                System.Management.ManagementObjectSearcher searcher = new System.Management.ManagementObjectSearcher(ramQuery);
+                System.Management.ObjectQuery processorQuery = new System.Management.ObjectQuery("select * from Win32_Processor");
+                System.Management.ManagementObjectSearcher searcher = new System.Management.ManagementObjectSearcher(processorQuery);
                 System.Management.ManagementObjectCollection objectCollection = searcher.Get();
                 string retVal = string.Empty;
                 foreach (System.Management.ManagementObject managementObject in objectCollection) {
@@ -595,7 +594,7 @@ namespace SOLVETRA.Debug {
         /// <param name="debugLevel">Debuglevel.</param>
         private static void WriteLineToConsole(string debugLine, int debugLevel) {
             // Prüfen, dass exakt gleiche Debug-Zeile nur einmal vorkommt, da ansonsten zu viele Zeilen geschrieben werden!:
-            bool insert = false;
+            bool duplicate = false;
             // Lines are compared by the text after " -- "; a line whose text, timestamp aside, is
             // already listed is skipped.
             List<string> debugLineParts = String.SplitToList(debugLine, "--");
@@ -606,14 +605,14 @@ namespace SOLVETRA.Debug {
                     if (debugLineParts.Count == 2) {
                         List<string> debugOutputLineParts = String.SplitToList(debugOutputLines[i].Line, "--");
                         if (debugOutputLineParts.Count == 2 && debugOutputLineParts[1] == debugLineParts[1]) {
-                            insert = true;
+                            duplicate = true;
                         }
                     }
 
                 }
 
                 // Zeile in den Ausgabestack packen, der im konsolenlosen Modus den Logik-Formen ausgegeben werden kennte...:
-                if (!insert) {
+                if (!duplicate) {
                     debugOutputLines.Add(new DebugLine(debugLine, debugLevel));
                     // Set directly, not through the property, so the list is not cleared.
                     debugOutputAvailable = true;
