@@ -84,14 +84,12 @@ namespace SOLVETRA.Debug
 
 			public TreeNode CreateNode()
 			{
-				TreeNode node = new TreeNode(Print());
-				return node;
+				return new TreeNode(Print());
 			}
 
 			public string Print()
 			{
-				string printString = zoneName + ": " + highPerformanceTimer.Duration.ToString("f5");
-				return printString;
+				return zoneName + ": " + highPerformanceTimer.Duration.ToString("f5");
 			}
 
 			/// <summary>

@@ -104,12 +104,11 @@ namespace SOLVETRA.Net {
 				}
 
 				if (postData != null && postData.Length > 0) {
-					string data = postData;
 					httpRequest.Method = "POST";
 					httpRequest.ContentType = "application/x-www-form-urlencoded";
 					// The body is encoded as code page 1252, and ContentLength must be set from
 					// the encoded byte count before the request stream is opened.
-					byte[] formitems = System.Text.Encoding.GetEncoding(1252).GetBytes(data);
+					byte[] formitems = System.Text.Encoding.GetEncoding(1252).GetBytes(postData);
 					httpRequest.ContentLength = formitems.Length;
 					System.IO.Stream outputStream = httpRequest.GetRequestStream();
 					outputStream.Write(formitems, 0, formitems.Length);
@@ -158,8 +157,7 @@ namespace SOLVETRA.Net {
 
 			try {
 				if (user != null && password != null) {
-					NetworkCredential retCred = new NetworkCredential(user, password);
-					httpRequest.Credentials = retCred;
+					httpRequest.Credentials = new NetworkCredential(user, password);
 				}
 
 				if (maskAsMozilla) {

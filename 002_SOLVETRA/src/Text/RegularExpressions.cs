@@ -101,8 +101,7 @@ namespace SOLVETRA.Text
 
 			foreach (Match match in matches)
 			{
-				string ret = match.Groups[1].ToString();
-				return ret;
+				return match.Groups[1].ToString();
 			}
 
 			return null;
@@ -147,8 +146,7 @@ namespace SOLVETRA.Text
 
 			Match match = matches[0];
 
-			string ret = match.Groups[1].ToString();
-			return ret;
+			return match.Groups[1].ToString();
 		}
 	}
 }
