@@ -74,12 +74,9 @@ namespace SOLVETRA.ImageRecognition
 			{
 				Symbol  similarSymbol	= null;
 				float	minimumValue	= float.MaxValue;
-                int     symbolIndex     = -1;
 
 				foreach(Symbol symbol in this.symbolList)
 				{
-                    symbolIndex++;
-
                     // Only symbols exactly the size of the node are compared, so any other size is
                     // never matched.
                     if (symbol.Width != node.Rect.Width)
@@ -213,9 +210,7 @@ namespace SOLVETRA.ImageRecognition
         {
             try
             {
-                Symbol  symbol  = new Symbol(entry.Bitmap, entry.Interpretation, "characterEntry", 0);
-
-                return symbol;
+                return new Symbol(entry.Bitmap, entry.Interpretation, "characterEntry", 0);
             }
             catch (System.Exception ex)
             {

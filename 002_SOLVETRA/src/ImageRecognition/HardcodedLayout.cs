@@ -14,15 +14,15 @@ namespace SOLVETRA.ImageRecognition
 
 			Node firstLine = new Node("Line", new Rectangle(10, 10, 200, 12));
 
-			Node start = new Node("CharacterBlock", new Rectangle(10,10,8,12));
-			Node start1 = new Node("CharacterBlock", new Rectangle(18,10,8,12));
-			Node start2 = new Node("CharacterBlock", new Rectangle(30,10,16,12));
+			Node firstBlock = new Node("CharacterBlock", new Rectangle(10,10,8,12));
+			Node secondBlock = new Node("CharacterBlock", new Rectangle(18,10,8,12));
+			Node thirdBlock = new Node("CharacterBlock", new Rectangle(30,10,16,12));
 
 			document.Children.Add(firstLine);
 
-			firstLine.Children.Add(start);
-			firstLine.Children.Add(start1);
-			firstLine.Children.Add(start2);
+			firstLine.Children.Add(firstBlock);
+			firstLine.Children.Add(secondBlock);
+			firstLine.Children.Add(thirdBlock);
 
 			return document;
 		}
