@@ -110,7 +110,6 @@ namespace SOLVETRA.IO.Parsers
                 return file;
 
             file.Shutdown();
-            file = null;
             return null;
         }
         public void AddCommentTag(string tag)

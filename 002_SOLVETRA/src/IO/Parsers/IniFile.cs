@@ -122,10 +122,10 @@ namespace SOLVETRA.IO.Parsers
 		/// "1.5" saved under "." reads correctly under ",".
 		/// </summary>
 		public decimal GetDecimal(string entry) {
-			string seperator = this.GetFromSection("internal", "decimalseparator");
-			if (string.IsNullOrEmpty(seperator))
+			string separator = this.GetFromSection("internal", "decimalseparator");
+			if (string.IsNullOrEmpty(separator))
 				return String.ToDecimal(entry);
-			entry = entry.Replace(seperator, System.Globalization.CultureInfo.CurrentCulture.NumberFormat.CurrencyDecimalSeparator);
+			entry = entry.Replace(separator, System.Globalization.CultureInfo.CurrentCulture.NumberFormat.CurrencyDecimalSeparator);
 			return String.ToDecimal(entry);
 		}
 		#endregion
@@ -138,9 +138,7 @@ namespace SOLVETRA.IO.Parsers
 		/// same list and parsed by this loop later, so nested includes work; an include line met
 		/// before is skipped, so an include cycle ends.
 		/// </summary>
-		private void ParseIniLines(List<string> rawLines, string filename, Encoding encoding) {
-			List<string> lines = rawLines;
-
+		private void ParseIniLines(List<string> lines, string filename, Encoding encoding) {
 			iniData.Clear();
 			string cur_section = "@";
 			StringDictionary cur_data_collection = new StringDictionary();
@@ -201,21 +199,21 @@ namespace SOLVETRA.IO.Parsers
 		}
 
 		private List<string> ParseForDirectives(string line, string filename, Encoding encoding) {
-			List<string> llines = new List<string>();
+			List<string> lines = new List<string>();
 
 			if (line.StartsWith("#include")) {
 				// Splitting on an empty separator array splits on whitespace. An include path that
 				// contains spaces is therefore cut at the first space.
 				string[] elem = line.Split(new char[0]);
 				if (elem.Length < 2)
-					return llines;
+					return lines;
 
 				string directory = System.IO.Path.GetDirectoryName(filename);
-				string _filename = System.IO.Path.Combine(directory, elem[1].Trim());
+				string includePath = System.IO.Path.Combine(directory, elem[1].Trim());
 
-				return ReadLinesFromFile(_filename, encoding);
+				return ReadLinesFromFile(includePath, encoding);
 			} else
-				return llines;
+				return lines;
 		}
 
 		/// <summary>
