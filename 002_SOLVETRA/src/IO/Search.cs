@@ -326,8 +326,7 @@ namespace SOLVETRA.IO
             this.types = searchedTypes;
 
             // Start searching.
-            ThreadStart threadStart = new ThreadStart(DoSearch);
-            searchThread = new Thread(threadStart);
+            searchThread = new Thread(new ThreadStart(DoSearch));
             // Returns at once. Completion is reported only through SearchIsDoneHandler.
             searchThread.Start();
         }
@@ -365,26 +364,26 @@ namespace SOLVETRA.IO
                 foreach (string type in searchedTypes)
                 {
                     // Get the files in this directory ...
-                    string[] foundFiles = Directory.GetFiles(startDirectory, type);
+                    string[] matchingFiles = Directory.GetFiles(startDirectory, type);
 
-                    for (int j = 0; j < foundFiles.Length; ++j)
+                    for (int j = 0; j < matchingFiles.Length; ++j)
                     {
                         if (currentFileNameHandler != null)
-                            currentFileNameHandler(System.IO.Path.GetFileName(foundFiles[j]));
+                            currentFileNameHandler(System.IO.Path.GetFileName(matchingFiles[j]));
 
                         // Check whether the user wants the file.
                         Search.WantedFileResult wantedResult = WantedFileResult.FileNotWanted;
                         object wantedFileObject = null;
                         // With no wanted handler set, every listed file counts as wanted.
                         if (WantedFileHandler != null)
-                            wantedResult = WantedFileHandler(foundFiles[j], ref wantedFileObject);
+                            wantedResult = WantedFileHandler(matchingFiles[j], ref wantedFileObject);
                         else
                             wantedResult = Search.WantedFileResult.FileWanted;
 
                         // FileRepaired files are passed on in the same way as FileWanted files.
                         if (wantedResult == WantedFileResult.FileWanted || wantedResult == WantedFileResult.FileRepaired)
                         {
-                            interestedFiles.Add(foundFiles[j]);
+                            interestedFiles.Add(matchingFiles[j]);
 
                             if (FoundFileHandler != null)
                             {
@@ -393,7 +392,7 @@ namespace SOLVETRA.IO
                                 // next file.
                                 try
                                 {
-                                    if (FoundFileHandler(foundFiles[j], wantedResult, ref wantedFileObject, ref wantedFileResult))
+                                    if (FoundFileHandler(matchingFiles[j], wantedResult, ref wantedFileObject, ref wantedFileResult))
                                     {
                                         FileFound = true;
                                     }
@@ -405,7 +404,7 @@ namespace SOLVETRA.IO
                             }
                         }
                         else
-                            defectiveFiles.Add(foundFiles[j]);
+                            defectiveFiles.Add(matchingFiles[j]);
 
                         if (FileFound)
                             return interestedFiles.ToArray();
@@ -420,14 +419,14 @@ namespace SOLVETRA.IO
                 if (searchRecursive)
                 {
                     string[] childDirs = Directory.GetDirectories(startDirectory);
-                    for (int childDirCount = 0; childDirCount < childDirs.Length; ++childDirCount)
+                    for (int childDirIndex = 0; childDirIndex < childDirs.Length; ++childDirIndex)
                     {
                         // This list is never filled, so every child directory passes this check;
                         // repeat visits are stopped by the searchedDirectories check in the call
                         // itself.
-                        if (!recursiveSearchedDirectories.Contains(childDirs[childDirCount]))
+                        if (!recursiveSearchedDirectories.Contains(childDirs[childDirIndex]))
                         {
-                            string[] childDirFiles = LoadFiles(childDirs[childDirCount], ref searchedTypes, searchRecursive);
+                            string[] childDirFiles = LoadFiles(childDirs[childDirIndex], ref searchedTypes, searchRecursive);
                             if (childDirFiles != null)
                                 all.AddRange(childDirFiles);
                             // A found file stops the search with the files collected so far.
